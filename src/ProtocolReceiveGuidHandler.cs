@@ -1,0 +1,73 @@
+using ExitGames.Client.Photon;
+using IO.Operations;
+using UnityEngine;
+
+public class ProtocolReceiveGuidHandler : BaseProtocolReceive
+{
+    public override MyOperationCode operationCode
+    {
+        get
+        {
+            return MyOperationCode.MyGuid;
+        }
+    }
+
+    public override void ReceieveProtocol(OperationResponse _response)
+    {
+        base.ReceieveProtocol(_response);
+
+        if (jsonData.IsNull())
+        {
+            return;
+        }
+
+        switch (curSubOpCode)
+        {
+            case MySubOperationCode.GetList:
+                {
+                }
+                break;
+            case MySubOperationCode.AddItem:
+                {
+                }
+                break;
+            case MySubOperationCode.UpdateItem:
+                {
+                    BaseMgrSingleton<MgrGuid>.Instance.ResGuidResult(jsonData);
+                }
+                break;
+            case MySubOperationCode.DeleteItem:
+                {
+                }
+                break;
+            default:
+                break;
+        }
+    }
+
+    public override void ReceieveProtocol(EventData eventData)
+    {
+        base.ReceieveProtocol(eventData);
+
+        if (jsonData.IsNull())
+        {
+            return;
+        }
+
+        switch (curSubOpCode)
+        {
+            case MySubOperationCode.UpdateItem:
+                {
+
+                }
+                break;
+            case MySubOperationCode.DeleteItem:
+                {
+
+                }
+                break;
+            default:
+                break;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class WndEventShareMono : BaseMono
+{
+
+    public GameObject Btn_Share;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using 	UnityEngine.UI;
+
+public class WndIconItemMono : BaseMono
+{
+
+    public Image Icon;
+
+    public GameObject Obj_Toggle;
+}

@@ -1,0 +1,7 @@
+using 	UnityEngine;
+
+public class WndReConnectMono : BaseMono
+{
+    public GameObject btnCancel;
+    public GameObject btnReconnect;
+}

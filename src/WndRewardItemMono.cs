@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class WndRewardItemMono : BaseMono
+{
+    public Image Img_ChipIcon;
+
+    public Image Img_NotChipIcon;
+
+    public Text Txt_Count;
+
+    public GameObject Obj_Trade;
+
+    public Text Txt_currency;
+
+    public Text Txt_Name;
+
+    public GameObject Obj_AllPanel;
+
+    public GameObject Obj_HeroFrame;
+
+    public GameObject Obj_SkillFrame;
+
+    public GameObject Obj_ChipPanel;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class WndSearchMono : BaseMono
+{
+    public WndSearchAccurateMono accurateMono;
+    public WndSearchVagueMono VagueMono;
+}
