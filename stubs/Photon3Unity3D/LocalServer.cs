@@ -1,0 +1,38 @@
+// Stand-in plumbing of the Photon client replacement: servers that live in the same process and
+// that PhotonPeer.Connect reaches by the address it is given (e.g. "127.0.0.1:5055").
+using System.Collections.Generic;
+
+namespace ExitGames.Client.Photon
+{
+    public interface ILocalServer
+    {
+        void OnConnect(LocalConnection connection);
+        void OnOperation(LocalConnection connection, byte operationCode, Dictionary<byte, object> parameters);
+        void OnDisconnect(LocalConnection connection);
+    }
+
+    public static class LocalServers
+    {
+        private static readonly Dictionary<string, ILocalServer> servers = new Dictionary<string, ILocalServer>();
+
+        public static void Register(string address, ILocalServer server) { servers[address] = server; }
+
+        public static ILocalServer Find(string address)
+        {
+            ILocalServer server;
+            return servers.TryGetValue(address, out server) ? server : null;
+        }
+    }
+
+    /// <summary>One connected peer as its server sees it; what the server sends is queued for the
+    /// peer and delivered, in order, by the peer's next Service().</summary>
+    public class LocalConnection
+    {
+        /// <summary>Whatever the server keeps for this connection (e.g. the logged-in account).</summary>
+        public object State;
+        internal readonly Queue<object> Outbox = new Queue<object>();
+
+        public void SendResponse(OperationResponse response) { Outbox.Enqueue(response); }
+        public void SendEvent(EventData eventData) { Outbox.Enqueue(eventData); }
+    }
+}
