@@ -1,5 +1,5 @@
 /*
- * Consecutive values 0 to 11, one per skill id in the names; LENGTH is 12, the member count, which
+ * Consecutive values 0 to 11, one per skill id in the names; MAX is 12, the member count, which
  * can size arrays indexed by this enum.
  */
 using UnityEngine;
@@ -18,5 +18,5 @@ public enum AttackPoolType
 	ATK_SKILL_ID_6006 = 9,
 	ATK_SKILL_ID_6007 = 10,
 	ATK_SKILL_ID_2004 = 11,
-	LENGTH = 12,
+	MAX = 12,
 }

@@ -5,6 +5,8 @@
 using System.Collections.Generic;
 using System.Text;
 
+namespace LitJson;
+
 public static class JsonWriter
 {
 	public static string Write(JsonValue json)
@@ -25,7 +27,14 @@ public static class JsonWriter
 
 		private static string QuoteString(string val)
 		{
-			return "\"" + val + "\"";
+			StringBuilder sb = new StringBuilder("\"");
+			foreach (char c in val)
+			{
+				if (c == '"' || c == '\\') sb.Append('\\').Append(c);
+				else if (c < ' ') sb.Append("\\u").Append(((int)c).ToString("x4"));
+				else sb.Append(c);
+			}
+			return sb.Append('"').ToString();
 		}
 
 		public string Write(JsonValue value)
@@ -41,6 +50,7 @@ public static class JsonWriter
 		{
 			if (value.IsNull())
 			{
+				this.document_.Append("null");
 				return;
 			}
 			// Containers are recognised by the runtime type JsonValue reports. Lists become [a,b]

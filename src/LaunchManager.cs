@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using BaseCommon;
 using ExitGames.UtilityScripts;
 using IO.Operations;
-using IO.PacketBase;
 using Photon;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using IO;
 using IO.Operations;
 
 /// <summary>
@@ -92,7 +91,7 @@ public class McDebug : MonoBehaviour
              
                 for (int i = 0; i < BaseRefDataSingleton<RefSkillList>.Instance.refList.Count; i++)
                 {
-                    if (BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillIsReady && BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillType == (int)ItemType.Skill)
+                    if (BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillIsReady && BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillType == MySkillType.ACTIVE)
                     {
                         _strAdd += BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillId + ":" + BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillExchangeCost + ";";
                     }

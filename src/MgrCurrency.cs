@@ -1,4 +1,3 @@
-using IO;
 using IO.Operations;
 using System.Collections.Generic;
 

@@ -38,7 +38,7 @@ public class MgrMail : BaseMgrSingleton<MgrMail>
         string tempReward = string.Empty;
         for (int i = 0; i < BaseRefDataSingleton<RefSkillList>.Instance.refList.Count; i++)
         {
-            if (BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillIsReady && BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillType == SkillType.LittleSkill)
+            if (BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillIsReady && BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillType == MySkillType.ACTIVE)
             {
                 tempReward += BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillId + ":" + BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillExchangeCost + ";";
             }

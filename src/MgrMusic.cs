@@ -237,7 +237,7 @@ public class MgrMusic : MonoBehaviour
     /// 播放背景音乐
     /// </summary>
     /// <param name="id"></param>
-    public void BGMPlay(long id, float volume = 1f)
+    public void BGMPlay(long id = 0, float volume = 1f)
     {
         this.BGMStop();
 

@@ -71,6 +71,8 @@ public class MgrTimeDelegate : BaseMgrSingleton<MgrTimeDelegate>
 		return this.commonTimeType;
 	}
 
+	public void OnUnReginTimeDelegate(TimeDelegateType _type) { OnUnReginTimeDelegate((int)_type); }
+
 	public void OnUnReginTimeDelegate(int _type)
 	{
 		for (int i = this.list.Count - 1; i >= 0; i--)

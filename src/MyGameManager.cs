@@ -558,7 +558,7 @@ public class MyGameManager : Photon.MonoBehaviour
                     beanObj.transform.localScale = Vector3.one * 0.3f;
                     Vector3 beanPos222 = new Vector3(addBeansArray[i].x, 0.6f, addBeansArray[i].y);
 
-                    beanObj.GetComponent<BeanSystem>().UpdatePosition(beanPos222, deathPos: deathPos, isDeath: isDeath);
+                    beanObj.GetComponent<BeanSystem>().UpdatePosition(beanPos222, deathPos, isDeath);
                     beanObj.GetComponent<BeanSystem>().beanID = beansIdArray[i];
                     beanObj.GetComponent<BeanSystem>().beanType = beanType;
 

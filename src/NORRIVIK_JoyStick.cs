@@ -49,7 +49,6 @@ public class NORRIVIK_JoyStick : MonoBehaviour, IPointerDownHandler, IPointerUpH
 	Vector3 draggingDir;
 	Vector2 unityAxisV2 = Vector2.zero;
 	int frameCounter2 = 0;
-	public bool _isUnityAxis;
 
 	public bool isSlient = false;
 
@@ -244,7 +243,7 @@ public class NORRIVIK_JoyStick : MonoBehaviour, IPointerDownHandler, IPointerUpH
 		PlayerButtonEventReg.instance.skillCancel_T.gameObject.SetActive (false);
 		thumbTransform.localPosition = Vector3.zero;
 		//UnityAxis Open need
-		if (!_isUnityAxis) {
+		if (!UseUnityAxis) {
 			thumbTransform.gameObject.SetActive (false);
 		}
 		isReturnning = false;

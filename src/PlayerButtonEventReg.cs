@@ -70,7 +70,7 @@ public class PlayerButtonEventReg : MonoBehaviour
         playerMoveJS.onMoveStart = myPlayerCtrl.JoyStickMoveStart;
         playerMoveJS.onTouchEnd = myPlayerCtrl.JoyStickMoveEnd;
         playerMoveJS.onMove = myPlayerCtrl.JoyStickControlMove;
-        playerMoveJS._isUnityAxis = true;
+        playerMoveJS.UseUnityAxis = true;
         
 
         InitSkillButton(customSkillList);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SimpleJSON;
 using System;
 using ExitGames.Client.Photon;
 using System.Text;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SimpleJSON;
 using System;
 
 public class RefSkillBuffList : BaseRefDataSingleton<RefSkillBuffList>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GMHelper;
 
 public class SubRankPointWnd : BaseSubWndItem<SubRankPointMono>
 {

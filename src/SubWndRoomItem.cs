@@ -1,4 +1,3 @@
-using Hotfire;
 using IO.Operations;
 using UnityEngine;
 using UnityEngine.UI;

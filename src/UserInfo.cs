@@ -1,5 +1,4 @@
 using IO.Operations;
-using ServerMessagePacking;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -36,10 +36,9 @@ public class WndCommon : BaseWndSingleton<WndCommon, WndCommonMono> {
     #region 生命周期
     public override void OnInit(GameObject _wnd)
     {
-        // The stack flag is set before base.OnInit runs. Each toggle passes its own GameObject, so
-        // OnValueChanged can switch on the object name.
-        isAddUiStack = false;
+        // Each toggle passes its own GameObject, so OnValueChanged can switch on the object name.
         base.OnInit(_wnd);
+        mono.isALLWnd = false;
         foreach (var tog in mono.toggleList)
         {
             tog.onValueChanged.AddListener((bool isOn) =>{

@@ -12,9 +12,8 @@ public class WndHero : BaseWndSingleton<WndHero, WndHeroMono>
 
     public override void OnInit(GameObject _wnd)
     {
-        isAddUiStack = false;
-
         base.OnInit(_wnd);
+        mono.isALLWnd = false;
 
         list = new List<SubWndHeroItem>();
 

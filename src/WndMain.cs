@@ -9,8 +9,8 @@ public class WndMain :BaseWndSingleton<WndMain,WndMainMono>
 
 	public override void OnInit (GameObject _wnd)
 	{
-		isAddUiStack = false;
 		base.OnInit (_wnd);
+		mono.isALLWnd = false;
 		CommonFunction.SetButtonClick (mono.Btn_Chat, OnChatClick);
 		CommonFunction.SetButtonClick (mono.Btn_Mail, OnMailClick);
 		CommonFunction.SetButtonClick (mono.Btn_Relation, OnRelationClick);

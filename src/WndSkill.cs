@@ -12,8 +12,8 @@ public class WndSkill : BaseWndSingleton<WndSkill, WndSkillMono>
 
     public override void OnInit(GameObject _wnd)
     {
-        isAddUiStack = false;
         base.OnInit(_wnd);
+        mono.isALLWnd = false;
         foreach (skillToggleInfo _toggle in mono.toggleList)
         {
             if (_toggle == null || _toggle.skillObj == null)

@@ -18,8 +18,8 @@ public class WndSummon : BaseWndSingleton<WndSummon, WndSummonMono>
     #region 生命周期
     public override void OnInit(GameObject _wnd)
     {
-        isAddUiStack = false;
         base.OnInit(_wnd);
+        mono.isALLWnd = false;
         CommonFunction.SetButtonClick(mono.Btn_GoldSummon, OnGoldClick);
         // Both gold buttons share the gold summon handler.
         CommonFunction.SetButtonClick(mono.Btn__GoldSummon1, OnGoldClick);

@@ -31,8 +31,10 @@ namespace ExitGames.Client.Photon
         /// <summary>Whatever the server keeps for this connection (e.g. the logged-in account).</summary>
         public object State;
         internal readonly Queue<object> Outbox = new Queue<object>();
+        /// <summary>Set once the peer disconnected (or never reached the server): what is sent then goes nowhere.</summary>
+        internal bool Closed;
 
-        public void SendResponse(OperationResponse response) { Outbox.Enqueue(response); }
-        public void SendEvent(EventData eventData) { Outbox.Enqueue(eventData); }
+        public void SendResponse(OperationResponse response) { if (!Closed) Outbox.Enqueue(response); }
+        public void SendEvent(EventData eventData) { if (!Closed) Outbox.Enqueue(eventData); }
     }
 }

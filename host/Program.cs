@@ -1,0 +1,167 @@
+// The start: settings, the lobby server stand-in, the scenes, then frames in step with the wall clock and the
+// player's commands from standard input (show, click, down, up, drag, type, toggle, wait, quit).
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using ExitGames.Client.Photon;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+static class Program
+{
+    const float Frame = 1f / 30f;
+
+    static int Main(string[] args)
+    {
+        string server = null, device = null, data = null;
+        bool guide = false;
+        for (int i = 0; i < args.Length; i++)
+        {
+            string a = args[i], v = i + 1 < args.Length ? args[i + 1] : null;
+            if (a == "--guide") { guide = true; continue; }
+            if (v == null || (a != "--server" && a != "--device" && a != "--data"))
+            {
+                Console.Error.WriteLine("usage: Host [--server HOST:PORT] [--device ID] [--data DIR] [--guide]");
+                return 2;
+            }
+            if (a == "--server") server = v; else if (a == "--device") device = v; else data = v;
+            i++;
+        }
+        string home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+        Application.persistentDataPath = data ?? Path.Combine(home.Length > 0 ? home : Path.GetTempPath(), ".game-host");
+
+        // The address McDebugCheat keeps ("localSetIpPort") is where MyIOPhotonListener connects; an option replaces it.
+        server ??= PlayerPrefs.GetString("localSetIpPort");
+        if (server.Length == 0) server = "127.0.0.1:5055";
+        McDebugCheat.IpAndPort = server;
+        McDebugCheat.IsOpenGuideAndCG = guide;
+        device ??= PlayerPrefs.GetString("HostDeviceId", null);
+        if (device != null) PlayerPrefs.SetString("HostDeviceId", device);
+        LocalServers.Register(server, new LobbyServer.Server());
+
+        Placeholders.Register();
+        Scenes.Register();
+        SceneManager.LoadScene(0);
+        Run();
+        return 0;
+    }
+
+    // Frames run at the wall clock's pace; a command is taken between two frames. End of input quits.
+    static void Run()
+    {
+        var input = new BlockingCollection<string>();
+        new Thread(() => { for (string l; (l = Console.ReadLine()) != null;) input.Add(l); input.CompleteAdding(); }) { IsBackground = true }.Start();
+        Stopwatch clock = Stopwatch.StartNew();
+        double simulated = 0;
+        while (true)
+        {
+            int due = (int)Math.Max(0, (simulated - clock.Elapsed.TotalSeconds) * 1000);
+            if (input.TryTake(out string line, due))
+            {
+                Console.WriteLine("> " + line);
+                string[] w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+                if (w.Length == 0) continue;
+                if (w[0] == "quit") return;
+                if (w[0] == "wait" && w.Length == 2 && float.TryParse(w[1], out float s)) EngineLoop.RunFor(s, Frame);
+                else Command(w[0], w.Length > 1 ? w[1] : "");
+                simulated = clock.Elapsed.TotalSeconds;
+                continue;
+            }
+            if (input.IsCompleted) return;
+            EngineLoop.Step(Frame);
+            simulated += Frame;
+        }
+    }
+
+    static void Command(string verb, string rest)
+    {
+        if (verb == "show") { Show(); return; }
+        string[] a = rest.Split(' ');
+        GameObject go = Resolve(verb == "click" || verb == "down" || verb == "up" || verb == "toggle" ? rest : a[0]);
+        if (go == null) { Console.WriteLine(rest.Length == 0 ? "unknown command: " + verb : "no such active object: " + (verb == "type" || verb == "drag" ? a[0] : rest)); return; }
+        var e = new PointerEventData(EventSystem.current) { pointerPress = go, pointerEnter = go };
+        switch (verb)
+        {
+            case "click":
+            case "toggle":
+                if (verb == "toggle" && go.GetComponent<Toggle>() == null) { Console.WriteLine("not a toggle: " + rest); return; }
+                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
+                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler);
+                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerClickHandler);
+                break;
+            case "down": ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler); break;
+            case "up": ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler); break;
+            case "drag":
+                if (a.Length < 3 || !float.TryParse(a[1], out float dx) || !float.TryParse(a[2], out float dy)) { Console.WriteLine("drag PATH DX DY"); return; }
+                e.pressPosition = e.position = go.transform.position;
+                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
+                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.beginDragHandler);
+                e.delta = new Vector2(dx, dy);
+                e.position += e.delta;
+                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.dragHandler);
+                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.endDragHandler);
+                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler);
+                break;
+            case "type":
+                InputField field = go.GetComponent<InputField>();
+                if (field == null) { Console.WriteLine("not an input field: " + a[0]); return; }
+                field.text = a.Length > 1 ? rest.Substring(a[0].Length + 1) : "";
+                break;
+            default: Console.WriteLine("unknown command: " + verb); break;
+        }
+    }
+
+    // Root objects in the order made: the loaded scene's and those kept across scenes.
+    static IEnumerable<GameObject> Roots() =>
+        UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject);
+
+    // Children of one parent that share a name are told apart as NAME#1, NAME#2... (the first keeps the bare name).
+    static string Step(Transform t)
+    {
+        if (t.parent == null) return t.name;
+        int n = 0;
+        for (int i = 0; i < t.parent.childCount && t.parent.GetChild(i) != t; i++) if (t.parent.GetChild(i).name == t.name) n++;
+        return n == 0 ? t.name : t.name + "#" + n;
+    }
+
+    static GameObject Resolve(string path)
+    {
+        string[] parts = path.Split('/');
+        foreach (GameObject root in Roots())
+        {
+            Transform t = root.transform;
+            if (Step(t) != parts[0]) continue;
+            for (int i = 1; i < parts.Length && t != null; i++)
+            {
+                Transform next = null;
+                for (int c = 0; c < t.childCount && next == null; c++) if (Step(t.GetChild(c)) == parts[i]) next = t.GetChild(c);
+                t = next;
+            }
+            if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+        }
+        return null;
+    }
+
+    // Every visible text, toggle, input field and image (with a sprite) of the active objects, one line each.
+    static void Show()
+    {
+        foreach (GameObject root in Roots()) Show(root.transform, Step(root.transform));
+    }
+
+    static void Show(Transform t, string path)
+    {
+        CanvasGroup g = t.GetComponent<CanvasGroup>();
+        if (!t.gameObject.activeInHierarchy || g != null && g.alpha <= 0f) return;
+        if (t.GetComponent<Text>() is Text x && x.enabled && x.text.Length > 0) Console.WriteLine(path + ": " + x.text);
+        if (t.GetComponent<Toggle>() is Toggle o) Console.WriteLine(path + ": [" + (o.isOn ? "on" : "off") + "]");
+        if (t.GetComponent<InputField>() is InputField f) Console.WriteLine(path + ": \"" + f.text + "\"");
+        if (t.GetComponent<Image>() is Image i && i.enabled && i.sprite != null) Console.WriteLine(path + ": <" + i.sprite.name + ">");
+        for (int c = 0; c < t.childCount; c++) Show(t.GetChild(c), path + "/" + Step(t.GetChild(c)));
+    }
+}

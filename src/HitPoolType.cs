@@ -1,0 +1,43 @@
+/// <summary>
+/// 受击特效池类型，按 WeaponPool.hitGoList 的顺序；MAX 为个数
+/// </summary>
+public enum HitPoolType
+{
+    HIT_EFFECT_01,
+    SKILL_ID_2001,
+    SKILL_ID_1001,
+    SKILL_ID_1005,
+    SKILL_ID_3001,
+    SKILL_ID_3001_2,
+    SKILL_ID_4002,
+    SKILL_ID_4003,
+    SKILL_ID_1002,
+    SKILL_ID_1006,
+    SKILL_ID_4006,
+    SKILL_ID_4005,
+    SKILL_ID_1017,
+    SKILL_ID_3002,
+    SKILL_ID_4003_1,
+    SKILL_ID_4003_2,
+    SKILL_ID_4003_3,
+    SKILL_ID_3005,
+    SKILL_ID_2002_1,
+    SKILL_ID_2002_2,
+    SKILL_ID_1003,
+    SKILL_ID_6010,
+    SKILL_ID_1015,
+    SKILL_ID_6004,
+    SKILL_ID_6009,
+    SKILL_ID_6008,
+    DEATH_EFFECT,
+    SKILL_ID_6001,
+    SKILL_ID_4001,
+    SKILL_ID_1004,
+    SKILL_ID_2008,
+    SKILL_ID_4008,
+    DECELERATION_EFFECT,
+    SILENT_EFFECT,
+    MAX,
+    /// <summary>无特效槽，仅作比较</summary>
+    SKILL_ID_4004,
+}

@@ -1,0 +1,12 @@
+namespace IO.Operations
+{
+    /// <summary>
+    /// 聊天频道
+    /// </summary>
+    public enum SendType
+    {
+        World,
+        Room,
+        Invite,
+    }
+}

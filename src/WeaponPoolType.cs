@@ -1,0 +1,33 @@
+/// <summary>
+/// 子弹池类型，按 WeaponPool.weaponGoList 的顺序；MAX 为个数
+/// </summary>
+public enum WeaponPoolType
+{
+    SKILL_ID_2001,
+    SKILL_ID_1001,
+    SKILL_ID_1005,
+    SKILL_ID_3001,
+    SKILL_ID_4002,
+    SKILL_ID_4003,
+    SKILL_ID_1002,
+    SKILL_ID_1006,
+    SKILL_ID_4006,
+    SKILL_ID_4005,
+    SKILL_ID_1017,
+    SKILL_ID_3002,
+    SKILL_ID_4003_2,
+    SKILL_ID_3005,
+    SKILL_ID_2002,
+    SKILL_ID_1003,
+    SKILL_ID_4007,
+    SKILL_ID_6010,
+    SKILL_ID_6004,
+    SKILL_ID_6008,
+    SKILL_ID_6009,
+    SKILL_ID_6001,
+    SKILL_ID_1004,
+    SKILL_ID_2008,
+    SKILL_ID_4008,
+    SKILL_ID_1007,
+    MAX,
+}

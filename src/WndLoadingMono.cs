@@ -1,0 +1,6 @@
+/// <summary>
+/// Loading 界面
+/// </summary>
+public class WndLoadingMono : BaseMono
+{
+}

@@ -1,0 +1,28 @@
+// Engine stand-in: Debug, logging to the console (errors and exceptions to stderr) and to Application.logMessageReceived.
+using System;
+
+namespace UnityEngine
+{
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Write(LogType.Log, message, null);
+        public static void LogWarning(object message) => Write(LogType.Warning, message, null);
+        public static void LogError(object message) => Write(LogType.Error, message, null);
+        public static void LogException(Exception exception) => Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
+
+        // Lines drawn for the editor's scene view: there is no view here.
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+
+        static void Write(LogType type, object message, string stackTrace)
+        {
+            string text = message?.ToString() ?? "Null";
+            if (type == LogType.Log) Console.WriteLine(text);
+            else if (type == LogType.Warning) Console.WriteLine("Warning: " + text);
+            else Console.Error.WriteLine((type == LogType.Error ? "Error: " : "") + text + (stackTrace is null ? "" : "\n" + stackTrace));
+            Application.Report(text, stackTrace ?? "", type);
+        }
+    }
+}
