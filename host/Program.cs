@@ -4,6 +4,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -68,7 +69,7 @@ static class Program
                 string[] w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
                 if (w.Length == 0) continue;
                 if (w[0] == "quit") return;
-                if (w[0] == "wait" && w.Length == 2 && float.TryParse(w[1], out float s)) EngineLoop.RunFor(s, Frame);
+                if (w[0] == "wait" && w.Length == 2 && Num(w[1], out float s)) EngineLoop.RunFor(s, Frame);
                 else Command(w[0], w.Length > 1 ? w[1] : "");
                 simulated = clock.Elapsed.TotalSeconds;
                 continue;
@@ -79,42 +80,40 @@ static class Program
         }
     }
 
+    static bool Num(string s, out float f) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f);
+
+    // A pointer's events on the object (or the nearest parent that handles each), as a player's touch reaches it.
     static void Command(string verb, string rest)
     {
         if (verb == "show") { Show(); return; }
+        if (!new[] { "click", "down", "up", "drag", "type", "toggle" }.Contains(verb)) { Console.WriteLine("unknown command: " + verb); return; }
         string[] a = rest.Split(' ');
-        GameObject go = Resolve(verb == "click" || verb == "down" || verb == "up" || verb == "toggle" ? rest : a[0]);
-        if (go == null) { Console.WriteLine(rest.Length == 0 ? "unknown command: " + verb : "no such active object: " + (verb == "type" || verb == "drag" ? a[0] : rest)); return; }
-        var e = new PointerEventData(EventSystem.current) { pointerPress = go, pointerEnter = go };
-        switch (verb)
+        string path = verb == "drag" || verb == "type" ? a[0] : rest;
+        GameObject go = Resolve(path);
+        if (go == null) { Console.WriteLine("no such active object: " + path); return; }
+        var e = new PointerEventData(EventSystem.current) { pointerPress = go, pointerEnter = go, position = go.transform.position };
+        e.pressPosition = e.position;
+        if (verb == "type")
         {
-            case "click":
-            case "toggle":
-                if (verb == "toggle" && go.GetComponent<Toggle>() == null) { Console.WriteLine("not a toggle: " + rest); return; }
-                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
-                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler);
-                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerClickHandler);
-                break;
-            case "down": ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler); break;
-            case "up": ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler); break;
-            case "drag":
-                if (a.Length < 3 || !float.TryParse(a[1], out float dx) || !float.TryParse(a[2], out float dy)) { Console.WriteLine("drag PATH DX DY"); return; }
-                e.pressPosition = e.position = go.transform.position;
-                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
-                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.beginDragHandler);
-                e.delta = new Vector2(dx, dy);
-                e.position += e.delta;
-                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.dragHandler);
-                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.endDragHandler);
-                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler);
-                break;
-            case "type":
-                InputField field = go.GetComponent<InputField>();
-                if (field == null) { Console.WriteLine("not an input field: " + a[0]); return; }
-                field.text = a.Length > 1 ? rest.Substring(a[0].Length + 1) : "";
-                break;
-            default: Console.WriteLine("unknown command: " + verb); break;
+            InputField field = go.GetComponent<InputField>();
+            if (field == null) Console.WriteLine("not an input field: " + path);
+            else field.text = rest.Length > path.Length ? rest.Substring(path.Length + 1) : "";
+            return;
         }
+        if (verb == "toggle" && go.GetComponent<Toggle>() == null) { Console.WriteLine("not a toggle: " + path); return; }
+        float dx = 0f, dy = 0f;
+        if (verb == "drag" && (a.Length < 3 || !Num(a[1], out dx) || !Num(a[2], out dy))) { Console.WriteLine("drag PATH DX DY"); return; }
+        if (verb != "up") ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
+        if (verb == "drag")
+        {
+            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.beginDragHandler);
+            e.delta = new Vector2(dx, dy);
+            e.position += e.delta;
+            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.dragHandler);
+            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.endDragHandler);
+        }
+        if (verb != "down") ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler);
+        if (verb == "click" || verb == "toggle") ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerClickHandler);
     }
 
     // Root objects in the order made: the loaded scene's and those kept across scenes.
@@ -148,20 +147,25 @@ static class Program
         return null;
     }
 
-    // Every visible text, toggle, input field and image (with a sprite) of the active objects, one line each.
+    // Every visible text, toggle, input field, image (with a sprite) and button of the active objects, one line each, under a
+    // "== PATH" line for each window: a canvas's panel or an object whose view script (BaseMono) is outermost.
     static void Show()
     {
-        foreach (GameObject root in Roots()) Show(root.transform, Step(root.transform));
+        foreach (GameObject root in Roots()) Show(root.transform, Step(root.transform), false);
     }
 
-    static void Show(Transform t, string path)
+    static void Show(Transform t, string path, bool inWindow)
     {
         CanvasGroup g = t.GetComponent<CanvasGroup>();
         if (!t.gameObject.activeInHierarchy || g != null && g.alpha <= 0f) return;
+        bool panel = t.parent != null && t.parent.parent == null && t.parent is RectTransform;
+        if (panel || !inWindow && t.GetComponent<BaseMono>() != null) Console.WriteLine("== " + path);
+        inWindow |= t.GetComponent<BaseMono>() != null;
         if (t.GetComponent<Text>() is Text x && x.enabled && x.text.Length > 0) Console.WriteLine(path + ": " + x.text);
         if (t.GetComponent<Toggle>() is Toggle o) Console.WriteLine(path + ": [" + (o.isOn ? "on" : "off") + "]");
         if (t.GetComponent<InputField>() is InputField f) Console.WriteLine(path + ": \"" + f.text + "\"");
         if (t.GetComponent<Image>() is Image i && i.enabled && i.sprite != null) Console.WriteLine(path + ": <" + i.sprite.name + ">");
-        for (int c = 0; c < t.childCount; c++) Show(t.GetChild(c), path + "/" + Step(t.GetChild(c)));
+        else if (t.GetComponent<Toggle>() == null && t.GetComponents<IPointerClickHandler>().Length > 0) Console.WriteLine(path + ": (button)");
+        for (int c = 0; c < t.childCount; c++) Show(t.GetChild(c), path + "/" + Step(t.GetChild(c)), inWindow);
     }
 }

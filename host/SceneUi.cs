@@ -150,8 +150,8 @@ static class SceneUi
         w.wndRewardMono.OBJ_Model.SetActive(false);
 
         WndFpsMono fps = w.wndFpsMono;
-        fps.Col_FpsBetween4560 = fps.Col_PingBelow100 = Color.green;
-        fps.Col_FpsBetween3045 = fps.Col_PingBetween100200 = Color.yellow;
+        fps.Col_FpsBetween4560 = fps.Col_PingBelow100 = new Color(0f, 1f, 0f);
+        fps.Col_FpsBetween3045 = fps.Col_PingBetween100200 = new Color(1f, 0.92f, 0.016f);
         fps.Col_FpsBelow30 = fps.Col_PingUp200 = Color.red;
 
         Templates(w.gameObject);

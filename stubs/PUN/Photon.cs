@@ -1,5 +1,5 @@
-// PUN classic replacement: Photon.MonoBehaviour, Photon.PunBehaviour, SceneManagerHelper, and the PUN 2
-// namespaces that RoomDataExtensions.cs imports without using them.
+// PUN classic replacement: Photon.MonoBehaviour, Photon.PunBehaviour, SceneManagerHelper, and namespaces
+// the project imports without using anything from them (ExitGames.UtilityScripts; PUN 2's Photon.Pun, Photon.Realtime).
 using UnityEngine.SceneManagement;
 
 namespace Photon
@@ -31,10 +31,9 @@ namespace Photon
 namespace Photon.Pun { }
 namespace Photon.Realtime { }
 
-namespace ExitGames.UtilityScripts
+namespace ExitGames.UtilityScripts { }
+
+public static class SceneManagerHelper
 {
-    public static class SceneManagerHelper
-    {
-        public static string ActiveSceneName => SceneManager.GetActiveScene().name;
-    }
+    public static string ActiveSceneName => SceneManager.GetActiveScene().name;
 }

@@ -23,7 +23,7 @@ internal class PhotonHandler : MonoBehaviour
 
     private void Update()
     {
-        while (queue.Count > 0 && queue[0].Key < Time.frameCount)
+        while (queue.Count > 0 && queue[0].Key != Time.frameCount)
         {
             Action action = queue[0].Value;
             queue.RemoveAt(0);

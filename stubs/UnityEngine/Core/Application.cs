@@ -30,8 +30,8 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        // Stable for this machine and user.
-        public static string deviceUniqueIdentifier { get; } =
+        // Stable for this machine and user; settable by the start (a setting).
+        public static string deviceUniqueIdentifier { get; set; } =
             Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName))).ToLowerInvariant();
     }
 
