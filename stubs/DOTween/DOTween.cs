@@ -1,5 +1,4 @@
-// DOTween replacement: tweens of transforms, stepped every frame in simulated time by a behaviour on the
-// kept object "[DOTween]"; each starts from its target's value at its first step and completes with its callbacks.
+// DOTween replacement: tweens of transforms, stepped each frame in simulated time by a behaviour on the kept object "[DOTween]".
 using System;
 using System.Collections.Generic;
 using UnityEngine;

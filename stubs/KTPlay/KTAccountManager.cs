@@ -1,5 +1,4 @@
-// Community SDK stand-in (KTsdk): no community service is reachable here, so every sign-in and profile
-// request answers at once that the user is not logged in.
+// Community SDK stand-in (KTsdk): no community service is reachable, so sign-in and profile requests answer "not logged in".
 using System;
 
 namespace KTsdk

@@ -1,5 +1,4 @@
-// PUN classic replacement: Photon.MonoBehaviour, Photon.PunBehaviour, SceneManagerHelper, and namespaces
-// the project imports without using anything from them (ExitGames.UtilityScripts; PUN 2's Photon.Pun, Photon.Realtime).
+// PUN classic replacement: Photon.MonoBehaviour, Photon.PunBehaviour, SceneManagerHelper and namespaces imported but unused.
 using UnityEngine.SceneManagement;
 
 namespace Photon
@@ -28,6 +27,7 @@ namespace Photon
     }
 }
 
+// Imported by LaunchManager.cs and RoomDataExtensions.cs; nothing in them is used.
 namespace Photon.Pun { }
 namespace Photon.Realtime { }
 

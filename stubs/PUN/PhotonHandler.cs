@@ -1,5 +1,4 @@
-// PUN classic replacement: the hidden "PhotonMono" behaviour that runs what the room server answers one
-// frame after the call, and the by-name calls PUN makes on MonoBehaviours (callbacks and RPCs).
+// PUN classic replacement: the "PhotonMono" behaviour that answers requests a frame later and calls callbacks and RPCs by name.
 using System;
 using System.Collections.Generic;
 using System.Reflection;

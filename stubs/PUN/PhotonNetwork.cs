@@ -1,5 +1,4 @@
 // PUN classic replacement: PhotonNetwork for one local client, with the room server kept in memory here.
-// Requests are answered one frame later through PUN's callbacks, called by name on every active MonoBehaviour.
 using System.Collections;
 using System.Collections.Generic;
 using Hashtable = ExitGames.Client.Photon.Hashtable;

@@ -1,5 +1,4 @@
-// PUN classic replacement: PhotonView, RPCs and the serialization types. With one client in the room,
-// an RPC whose targets include this client runs here at once (as PUN runs local targets); others reach no one.
+// PUN classic replacement: PhotonView and its RPCs (targets that include this client run here at once; others reach no one).
 using UnityEngine;
 
 public enum PhotonTargets { All, MasterClient }

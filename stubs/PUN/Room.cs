@@ -53,4 +53,4 @@ public class TypedLobby
     public static readonly TypedLobby Default = new TypedLobby();
 }
 
-public enum MatchmakingMode : byte { FillRoom, SerialMatching, RandomMatching }
+public enum MatchmakingMode : byte { FillRoom }

@@ -1,5 +1,4 @@
-// Photon client replacement: Photon's Hashtable, a dictionary whose indexer gives null for a missing
-// key and whose foreach yields DictionaryEntry items.
+// Photon client replacement: Photon's Hashtable (null for a missing key; foreach yields DictionaryEntry).
 using System.Collections;
 using System.Collections.Generic;
 

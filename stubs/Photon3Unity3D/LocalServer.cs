@@ -1,5 +1,4 @@
-// Stand-in plumbing of the Photon client replacement: servers that live in the same process and
-// that PhotonPeer.Connect reaches by the address it is given (e.g. "127.0.0.1:5055").
+// Photon client replacement: the in-process servers that PhotonPeer.Connect reaches by address (e.g. "127.0.0.1:5055").
 using System.Collections.Generic;
 
 namespace ExitGames.Client.Photon

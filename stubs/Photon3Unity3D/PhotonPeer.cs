@@ -1,5 +1,4 @@
-// Photon client replacement: the peer, connected to a server of this process (see LocalServer.cs).
-// What the server sends is queued and handed to the listener by Service(), in order.
+// Photon client replacement: PhotonPeer, connected to a server of this process; Service() hands its answers to the listener in order.
 using System.Collections.Generic;
 
 namespace ExitGames.Client.Photon

@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         Material own;
 
-        public bool enabled { get; set; } = true;
-
         // Each renderer gets its own copy of its material the first time it asks for it (a copied renderer too), as in Unity.
         public Material material
         {
@@ -57,7 +55,6 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text { get; set; }
-        public Color color { get; set; } = Color.white;
         public int fontSize { get; set; }
         public FontStyle fontStyle { get; set; }
     }

@@ -249,7 +249,7 @@ namespace UnityEngine
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string name)
         {
             if (routine is null) return null;
-            if (owner.go is null || owner.go.asset || !owner.go.activeInHierarchy)
+            if (owner.dead || owner.go is null || owner.go.asset || !owner.go.activeInHierarchy)
             {
                 Debug.LogError($"Coroutine couldn't be started because the game object '{owner.name}' is inactive!");
                 return null;

@@ -1,5 +1,4 @@
-// Engine stand-in: Resources, loading assets the start registered (by path or path prefix), else Resources/<path>.json|.txt
-// next to the program as a TextAsset, else null; and TextAsset.
+// Engine stand-in: Resources (assets the start registered by path or prefix, else Resources/<path>.json|.txt as TextAsset) and TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,7 +20,8 @@ namespace UnityEngine
         // An asset made by the start; a GameObject becomes a prefab (out of the scene, no lifecycle).
         public static void Register(string path, Object asset)
         {
-            if (asset is GameObject g) EngineLoop.MarkAsset(g);
+            GameObject g = asset as GameObject ?? (asset as Component)?.gameObject;
+            if (g is not null) EngineLoop.MarkAsset(g);
             Register(path, () => asset);
         }
 

@@ -1,5 +1,4 @@
-// Engine stand-in: what Unity's serialization does for the project: inspector fields filled when a component is
-// added, and the member-wise copy that Instantiate makes of a whole hierarchy, references inside it remapped.
+// Engine stand-in: Unity's serialization as the project needs it: inspector fields filled on AddComponent, and Instantiate's remapped copy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,23 +14,24 @@ namespace UnityEngine
 
         static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
         static Type Element(Type t) => t.IsArray ? t.GetElementType() : IsList(t) ? t.GetGenericArguments()[0] : null;
+        static bool Marked(Type t) => t.IsDefined(typeof(SerializableAttribute), false);
         static bool IsCore(Type t) => t == typeof(object) || t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour);
 
         // A [Serializable] class of the project, or a plain class of the engine (e.g. UnityEvent).
         static bool IsDataClass(Type t) => t.IsClass && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
-            && (t.Assembly == engine || t.IsSerializable && t.Assembly != typeof(object).Assembly);
+            && (t.Assembly == engine || Marked(t) && t.Assembly != typeof(object).Assembly);
 
         static bool IsSerializableType(Type t)
         {
             Type e = Element(t);
             if (e is not null) return (!t.IsArray || t.GetArrayRank() == 1) && Element(e) is null && IsSerializableType(e);
             return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
-                || t.IsValueType && t.Assembly == engine || IsDataClass(t) || t.IsValueType && t.IsSerializable && t.Assembly != typeof(object).Assembly;
+                || t.IsValueType && t.Assembly == engine || IsDataClass(t) || t.IsValueType && Marked(t) && t.Assembly != typeof(object).Assembly;
         }
 
         // Unity's rule: public or [SerializeField], not static, readonly or [NonSerialized], of a type it can store.
         static bool IsSerialized(FieldInfo f) =>
-            !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && IsSerializableType(f.FieldType);
+            !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && IsSerializableType(f.FieldType);
 
         static bool IsDelegates(Type t) => typeof(Delegate).IsAssignableFrom(t) || Element(t) is Type e && typeof(Delegate).IsAssignableFrom(e);
 
@@ -82,6 +82,7 @@ namespace UnityEngine
             var g = new GameObject(name);
             if (owner.transform is RectTransform) g.transform.ReplaceWith(new RectTransform());
             g.transform.SetParent(owner.transform, false);
+            if (owner.asset) EngineLoop.MarkAsset(g);
             return g;
         }
 
