@@ -8,7 +8,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using ExitGames.Client.Photon;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -42,9 +41,10 @@ static class Program
         if (server.Length == 0) server = "127.0.0.1:5055";
         McDebugCheat.IpAndPort = server;
         McDebugCheat.IsOpenGuideAndCG = guide;
+        // MgrLogin logs in with the device id: an option (kept in PlayerPrefs for later starts) replaces the machine's.
         device ??= PlayerPrefs.GetString("HostDeviceId", null);
-        if (device != null) PlayerPrefs.SetString("HostDeviceId", device);
-        LocalServers.Register(server, new LobbyServer.Server());
+        if (device != null) { PlayerPrefs.SetString("HostDeviceId", device); SystemInfo.deviceUniqueIdentifier = device; }
+        Lobby.LobbyServer.Start(server);
 
         Placeholders.Register();
         Scenes.Register();
@@ -69,8 +69,9 @@ static class Program
                 string[] w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
                 if (w.Length == 0) continue;
                 if (w[0] == "quit") return;
-                if (w[0] == "wait" && w.Length == 2 && Num(w[1], out float s)) EngineLoop.RunFor(s, Frame);
-                else Command(w[0], w.Length > 1 ? w[1] : "");
+                if (w[0] != "wait") Command(w[0], w.Length > 1 ? w[1] : "");
+                else if (w.Length == 2 && Num(w[1], out float s)) EngineLoop.RunFor(s, Frame);
+                else Console.WriteLine("wait SECONDS");
                 simulated = clock.Elapsed.TotalSeconds;
                 continue;
             }
@@ -158,7 +159,7 @@ static class Program
     {
         CanvasGroup g = t.GetComponent<CanvasGroup>();
         if (!t.gameObject.activeInHierarchy || g != null && g.alpha <= 0f) return;
-        bool panel = t.parent != null && t.parent.parent == null && t.parent is RectTransform;
+        bool panel = t.parent != null && t.parent.parent == null && t.parent is RectTransform && t.GetComponentsInChildren<BaseMono>().Length == 0;
         if (panel || !inWindow && t.GetComponent<BaseMono>() != null) Console.WriteLine("== " + path);
         inWindow |= t.GetComponent<BaseMono>() != null;
         if (t.GetComponent<Text>() is Text x && x.enabled && x.text.Length > 0) Console.WriteLine(path + ": " + x.text);

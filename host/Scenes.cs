@@ -13,6 +13,6 @@ static class Scenes
             SceneManager.RegisterScene(maps.Get(i).Get("MapName").GetString(), i + 1, Battle);
     }
 
-    // A map: what the battle code looks up is not built yet.
+    // A map or the guide map: not built yet (see the report: MyGameManager, RoomDataGuiShow, pools, controls, hero prefabs).
     static void Battle() { }
 }
