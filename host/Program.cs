@@ -13,7 +13,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-static class Program
+public static class Program
 {
     const float Frame = 1f / 30f;
 
@@ -33,6 +33,14 @@ static class Program
             if (a == "--server") server = v; else if (a == "--device") device = v; else data = v;
             i++;
         }
+        Start(server, device, data, guide);
+        Run();
+        return 0;
+    }
+
+    // Settings, the lobby server stand-in at the address, placeholders and scenes, then the load of "Scene_Ui".
+    public static void Start(string server, string device, string data, bool guide)
+    {
         string home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
         Application.persistentDataPath = data ?? Path.Combine(home.Length > 0 ? home : Path.GetTempPath(), ".game-host");
 
@@ -44,13 +52,14 @@ static class Program
         // MgrLogin logs in with the device id: an option (kept in PlayerPrefs for later starts) replaces the machine's.
         device ??= PlayerPrefs.GetString("HostDeviceId", null);
         if (device != null) { PlayerPrefs.SetString("HostDeviceId", device); SystemInfo.deviceUniqueIdentifier = device; }
+        // The server's clock follows the simulated one, so countdowns agree on both sides.
+        int born = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        Lobby.Rows.Clock = () => born + (int)Time.realtimeSinceStartup;
         Lobby.LobbyServer.Start(server);
 
         Placeholders.Register();
         Scenes.Register();
         SceneManager.LoadScene(0);
-        Run();
-        return 0;
     }
 
     // Frames run at the wall clock's pace; a command is taken between two frames. End of input quits.
@@ -69,9 +78,7 @@ static class Program
                 string[] w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
                 if (w.Length == 0) continue;
                 if (w[0] == "quit") return;
-                if (w[0] != "wait") Command(w[0], w.Length > 1 ? w[1] : "");
-                else if (w.Length == 2 && Num(w[1], out float s)) EngineLoop.RunFor(s, Frame);
-                else Console.WriteLine("wait SECONDS");
+                Execute(w[0], w.Length > 1 ? w[1] : "");
                 simulated = clock.Elapsed.TotalSeconds;
                 continue;
             }
@@ -79,6 +86,14 @@ static class Program
             EngineLoop.Step(Frame);
             simulated += Frame;
         }
+    }
+
+    // One command other than quit, as typed: wait runs that much simulated time at once.
+    public static void Execute(string verb, string rest)
+    {
+        if (verb != "wait") Command(verb, rest);
+        else if (Num(rest, out float s)) EngineLoop.RunFor(s, Frame);
+        else Console.WriteLine("wait SECONDS");
     }
 
     static bool Num(string s, out float f) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f);

@@ -1,4 +1,4 @@
-using UnityEngine;
+using IO.Operations;
 using Xunit;
 
 public class RefDataTests
@@ -6,10 +6,13 @@ public class RefDataTests
     [Fact]
     public void AllTablesLoadThroughMgrMainStart()
     {
-        EngineLoop.Reset();
-        EngineLoop.Build(() => new GameObject("Main").AddComponent<MgrMain>());
-        EngineLoop.RunFrames(3);
+        Game.Start();
 
-        Assert.Equal("Warrior", BaseRefDataSingleton<RefHeroList>.Instance.GetRefHeroByHeroId(30001) == null ? null : "Warrior");
+        Assert.Equal(30001, BaseRefDataSingleton<RefHeroList>.Instance.GetRefHeroByHeroId(30001).heroId);
+        Assert.Equal(MySkillType.ACTIVE, BaseRefDataSingleton<RefSkillList>.Instance.GetRefSkillBySkillId(1001).skillType);
+        Assert.Equal(30003, BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(30003).itemId);
+        Assert.NotEqual("SingleFight", BaseRefDataSingleton<RefLanguageList>.Instance.GetLanguage("SingleFight"));
+        Assert.Equal(0, BaseRefDataSingleton<RefRankList>.Instance.GetCurRank(0).rank);
+        Assert.True(BaseRefDataSingleton<RefTaskRewardList>.Instance.IsLoaded);
     }
 }

@@ -75,7 +75,7 @@ namespace Lobby
 
         private static int Int(JsonNode node)
         {
-            if (!(node is JsonValue v)) return 0;
+            if (!(node is System.Text.Json.Nodes.JsonValue v)) return 0;
             if (v.TryGetValue(out int i)) return i;
             if (v.TryGetValue(out long l)) return (int)l;
             if (v.TryGetValue(out double d)) return (int)d;
@@ -85,7 +85,7 @@ namespace Lobby
 
         public static string S(JsonNode row, string key)
         {
-            if (!(row?[key] is JsonValue v)) return "";
+            if (!(row?[key] is System.Text.Json.Nodes.JsonValue v)) return "";
             return v.TryGetValue(out string s) ? s : v.ToJsonString();
         }
 

@@ -39,7 +39,7 @@ namespace UnityEngine
         // [Serializable] class a new instance. While a scene or prefab is built (EngineLoop.Build, a Resources
         // factory) references are filled too: a GameObject field gets a new child named after the field, a component
         // field the component of that type on the object or its parents (project types) or a new child carrying one.
-        // [HideInInspector] fields are left alone: nothing could have set them in the inspector.
+        // [HideInInspector] fields still get their empty values, but no reference: nothing could have set one in the inspector.
         internal static void Fill(Component c)
         {
             if (c.GetType().Assembly != engine) Fill(c, c.GetType(), c.go, EngineLoop.buildDepth > 0 || EngineLoop.assetDepth > 0, 0);
@@ -50,8 +50,9 @@ namespace UnityEngine
             for (Type k = type; k is not null && k.Assembly != engine; k = k.BaseType)
                 foreach (FieldInfo f in k.GetFields(Fields))
                 {
-                    if (!IsSerialized(f) || f.IsDefined(typeof(HideInInspector), false) || f.GetValue(o) is not null) continue;
+                    if (!IsSerialized(f) || f.GetValue(o) is not null) continue;
                     Type ft = f.FieldType;
+                    if (f.IsDefined(typeof(HideInInspector), false) && typeof(Object).IsAssignableFrom(ft)) continue;
                     object v = null;
                     if (ft == typeof(string)) v = "";
                     else if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);

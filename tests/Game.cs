@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>Starts the program as the start (host/) does, on a fresh engine, a fresh lobby server and a fresh
+/// device, and drives it with the start's own commands.</summary>
+static class Game
+{
+    static int port = 7000;
+
+    public static void Start(string device = null, Action beforeLogin = null)
+    {
+        EngineLoop.Reset();
+        port++;
+        string data = Path.Combine(Path.GetTempPath(), "game-tests", Environment.ProcessId + "-" + port);
+        Program.Start("127.0.0.1:" + port, device ?? "device-" + port, data, false);
+        EngineLoop.Step(1f / 30f);
+        beforeLogin?.Invoke();
+        EngineLoop.RunFor(3f);
+    }
+
+    public static void Do(string command)
+    {
+        string[] w = command.Split(' ', 2);
+        Program.Execute(w[0], w.Length > 1 ? w[1] : "");
+        EngineLoop.RunFor(1f);
+    }
+
+    /// <summary>What the start's show command prints.</summary>
+    public static string Show()
+    {
+        TextWriter console = Console.Out;
+        StringWriter text = new StringWriter();
+        Console.SetOut(text);
+        try { Program.Execute("show", ""); }
+        finally { Console.SetOut(console); }
+        return text.ToString();
+    }
+}
