@@ -155,6 +155,20 @@ static class SceneUi
         fps.Col_FpsBelow30 = fps.Col_PingUp200 = Color.red;
 
         Templates(w.gameObject);
+        Dots(w.gameObject);
+    }
+
+    // Red dots (fields named ...Dot..., ...RedTog...) are images that start hidden; the code shows them as the data says.
+    static void Dots(GameObject root)
+    {
+        foreach (BaseMono b in root.GetComponentsInChildren<BaseMono>(true))
+            foreach (FieldInfo f in b.GetType().GetFields())
+                if ((f.Name.Contains("Dot") || f.Name.Contains("RedTog")) && f.GetValue(b) is GameObject g)
+                {
+                    g.AddComponent<Image>().sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
+                    g.GetComponent<Image>().sprite.name = "RedDot";
+                    g.SetActive(false);
+                }
     }
 
     // Item prefabs (fields named ...prefab(s), Obj_Item, Obj_MailItem) are inactive copies that the lists instantiate.

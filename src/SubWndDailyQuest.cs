@@ -58,7 +58,7 @@ public class SubWndDailyQuest : BaseSubWndItem<WndDailyQuestItemMono>
         {
             CommonFunction.SetIcon(mono.Img_ItemIcon, "Icon_Skill_Piece");
         }
-        else if (_info.refTasks.RewardItemList[0].itemId > 10000)
+        else if (_info.refTasks.RewardItemList[0].refItem.itemId > 10000)
         {
             CommonFunction.SetIcon(mono.Img_ItemIcon, "Icon_Hero_Piece");
         }
