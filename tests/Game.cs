@@ -11,6 +11,8 @@ static class Game
     public static void Start(string device = null, Action beforeLogin = null)
     {
         EngineLoop.Reset();
+        BaseProtocolRequest.protocolList.Clear();
+        BaseProtocolRequest.netWattingList.Clear();
         port++;
         string data = Path.Combine(Path.GetTempPath(), "game-tests", Environment.ProcessId + "-" + port);
         Program.Start("127.0.0.1:" + port, device ?? "device-" + port, data, false);
