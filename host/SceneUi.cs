@@ -87,7 +87,10 @@ static class SceneUi
         chat.Obj_RightPrefab.AddComponent<WndChatItemMono>();
 
         Tabs(w.wndRelationMono, "toggleList", w.wndRelationMono.toggleList, "Tab_Follow", "Tab_Follower", "Tab_Blacklist", "Tab_Search");
-        w.wndRelationMono.Obj_PanelSearch.SetActive(false);
+        WndRelationMono rel = w.wndRelationMono;
+        Under(rel.Obj_PanelSearch.transform, rel.Ipt_Content, rel.Txt_Traslate, rel.Btn_Search.transform);
+        Under(rel.Obj_PanelScrollview.transform, rel.Grid_Parent);
+        rel.Obj_PanelSearch.SetActive(false);
 
         WndPlayerMono player = w.wndPlayerMono;
         Tabs(player, "Toggle_List", player.Toggle_List, "Tab_Main", "Tab_Rank", "Tab_History");
@@ -110,7 +113,9 @@ static class SceneUi
         Tabs(set, "Tog_Tab", set.Tog_Tab, "Tab_Rank", "Tab_Point");
         Objs(set, "Obj_List", set.Obj_List, 2);
         set.Obj_List[1].SetActive(false);
-        for (int i = 0; i < 6; i++) set.Tog_List.Add(Child(set.gameObject, "Tog_List" + i).AddComponent<Toggle>());
+        for (int i = 0; i < 6; i++) set.Tog_List.Add(Child(set.Obj_List[1], "Tog_List" + i).AddComponent<Toggle>());
+        Under(set.Obj_List[0].transform, set.Tog_Music, set.Tog_MusicBg, set.Tog_OperationFix, set.Tog_OperationMove, set.Tog_Fps, set.Tog_Ping);
+        Under(set.Obj_List[1].transform, set.Ipt_Other, set.Btn_Report.transform);
         Group(set.gameObject, set.Tog_OperationFix, set.Tog_OperationMove);
         Group(w.wndInfoMono.gameObject, w.wndInfoMono.Tog_Man, w.wndInfoMono.Tog_Women);
 
@@ -137,6 +142,13 @@ static class SceneUi
         Objs(hero, "initApList", hero.initApList, 5);
         Objs(hero, "initSpList", hero.initSpList, 5);
         hero.modelScale = w.wndHeroEditMono.ModelScale = w.wndRobotMatchMono.ModelScale = 1f;
+        // Chip counts sit on their progress bars, hidden with them once the hero or skill is owned.
+        WndHeroItemMono heroItem = w.wndHeroMono.prefab;
+        WndSkillItemMono skillItem = w.wndSkillMono.prefab;
+        Under(heroItem.heroSlider, heroItem.heroCurCount, heroItem.heroMaxCount);
+        Under(skillItem.skillSlider, skillItem.skillCurCount, skillItem.skillMaxCount);
+        Under(hero.fragSlider, hero.currentFrag, hero.maxFrag);
+        Under(w.wndSkillDetailMono.fragSlider, w.wndSkillDetailMono.currentFrag, w.wndSkillDetailMono.maxFrag);
 
         WndDailyQuestMono quest = w.wndDailyQuestMono;
         quest.Obj_GiftTips.gameObject.SetActive(false);
@@ -155,18 +167,20 @@ static class SceneUi
         fps.Col_FpsBelow30 = fps.Col_PingUp200 = Color.red;
 
         Templates(w.gameObject);
-        Dots(w.gameObject);
+        Marks(w.gameObject);
     }
 
-    // Red dots (fields named ...Dot..., ...RedTog...) are images that start hidden; the code shows them as the data says.
-    static void Dots(GameObject root)
+    // Marks the code only shows or hides (red dots, the selected hero or skill, a skill in use, masks) are images named after
+    // their field, hidden until the code shows them.
+    static void Marks(GameObject root)
     {
+        string[] marks = { "Dot", "RedTog", "Tog_Select", "Obj_Tog", "Obj_HadWorking", "Obj_Mask", "Obj_NewMail", "Obj_HadReadMail", "Obj_Male", "Obj_Female" };
         foreach (BaseMono b in root.GetComponentsInChildren<BaseMono>(true))
             foreach (FieldInfo f in b.GetType().GetFields())
-                if ((f.Name.Contains("Dot") || f.Name.Contains("RedTog")) && f.GetValue(b) is GameObject g)
+                if (marks.Any(f.Name.Contains) && f.GetValue(b) is GameObject g && g.GetComponent<Image>() == null)
                 {
                     g.AddComponent<Image>().sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
-                    g.GetComponent<Image>().sprite.name = "RedDot";
+                    g.GetComponent<Image>().sprite.name = f.Name;
                     g.SetActive(false);
                 }
     }
@@ -210,6 +224,11 @@ static class SceneUi
     {
         ToggleGroup group = holder.AddComponent<ToggleGroup>();
         foreach (Toggle t in toggles) t.group = group;
+    }
+
+    static void Under(Component parent, params Component[] children)
+    {
+        foreach (Component c in children) c.transform.SetParent(parent.transform, false);
     }
 
     static void Objs(Component owner, string list, List<GameObject> objs, int count)

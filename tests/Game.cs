@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>Starts the program as the start (host/) does, on a fresh engine, a fresh lobby server and a fresh
@@ -11,6 +12,7 @@ static class Game
     public static void Start(string device = null, Action beforeLogin = null)
     {
         EngineLoop.Reset();
+        FreshSingletons();
         BaseProtocolRequest.protocolList.Clear();
         BaseProtocolRequest.netWattingList.Clear();
         port++;
@@ -19,6 +21,17 @@ static class Game
         EngineLoop.Step(1f / 30f);
         beforeLogin?.Invoke();
         EngineLoop.RunFor(3f);
+    }
+
+    // The managers, windows and tables start empty, as in a new process.
+    static void FreshSingletons()
+    {
+        foreach (Type t in typeof(MgrMain).Assembly.GetTypes())
+            for (Type b = t.BaseType; b != null; b = b.BaseType)
+                if (b.IsGenericType && !b.ContainsGenericParameters && (b.GetGenericTypeDefinition() == typeof(BaseMgrSingleton<>)
+                    || b.GetGenericTypeDefinition() == typeof(BaseRefDataSingleton<>) || b.GetGenericTypeDefinition() == typeof(BaseWndSingleton<,>)))
+                    b.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        MgrBroadCast.broadCastItemList.Clear();
     }
 
     public static void Do(string command)

@@ -213,6 +213,9 @@ namespace Lobby
 
         private IEnumerable<JsonObject> Players() => Db.Table("Users").Where(r => I(r, "Id") != 0);
 
+        // Relations between players; the template's rows (user 0) are only copied for new accounts.
+        private IEnumerable<JsonObject> Links() => Db.Table("Relations").Where(r => !Zero(r, "UserId") && !Zero(r, "OtherUserId"));
+
         private JsonObject Player(int id) => id == 0 ? null : Db.User(id);
 
         private JsonObject Loadout(int me) => Db.Of("Combat", me).FirstOrDefault() ?? Db.Add("Combat", new JsonObject { ["UserId"] = me });
@@ -342,7 +345,7 @@ namespace Lobby
             }
             int user = I(q, "UserId");
             JsonArray rows = One(new JsonObject { ["IsCurPlayer"] = I(q, "IsCurPlayer") });
-            foreach (JsonObject r in Db.Table("Relations").Where(r => I(r, "UserId") == user || I(r, "OtherUserId") == user))
+            foreach (JsonObject r in Links().Where(r => I(r, "UserId") == user || I(r, "OtherUserId") == user))
             {
                 JsonObject a = Db.User(I(r, "UserId")), b = Db.User(I(r, "OtherUserId"));
                 JsonObject row = Pick(r, "UserId", "Relation", "OtherUserId", "CreatTime", "IsRead");
@@ -368,7 +371,7 @@ namespace Lobby
                     IEnumerable<JsonObject> fights = Db.Of("FightRecords", id).Where(r => I(r, "FightTime") >= since[p]);
                     row[period[p] + "Scores"] = fights.Sum(r => I(r, "FightScore"));
                     row[period[p] + "Firsts"] = fights.Count(r => I(r, "FightRanking") == 1);
-                    row[period[p] + "Follower"] = Db.Table("Relations").Count(r => I(r, "OtherUserId") == id && I(r, "Relation") == (int)RelationType.Follow && I(r, "CreatTime") >= since[p]);
+                    row[period[p] + "Follower"] = Links().Count(r => I(r, "OtherUserId") == id && I(r, "Relation") == (int)RelationType.Follow && I(r, "CreatTime") >= since[p]);
                     row[period[p] + "Like"] = Db.Table("Likes").Count(r => I(r, "OtherUserId") == id && I(r, "CreatTime") >= since[p]);
                 }
                 return row;
