@@ -15,6 +15,7 @@ public abstract class BaseWndSingleton<T1, T2> : BaseWnd where T2 : BaseMono
 	private static T1 instance;
 	public T2 mono;
 	public bool isOpen;
+	public bool isAddUiStack = true;
 
 	protected BaseWndSingleton()
 	{

@@ -49,6 +49,7 @@ public class NORRIVIK_JoyStick : MonoBehaviour, IPointerDownHandler, IPointerUpH
 	Vector3 draggingDir;
 	Vector2 unityAxisV2 = Vector2.zero;
 	int frameCounter2 = 0;
+	public bool _isUnityAxis;
 
 	public bool isSlient = false;
 
