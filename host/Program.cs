@@ -119,16 +119,17 @@ public static class Program
         if (verb == "toggle" && go.GetComponent<Toggle>() == null) { Console.WriteLine("not a toggle: " + path); return; }
         float dx = 0f, dy = 0f;
         if (verb == "drag" && (a.Length < 3 || !Num(a[1], out dx) || !Num(a[2], out dy))) { Console.WriteLine("drag PATH DX DY"); return; }
-        if (verb != "up") ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
+        // A drag moves a finger already down (down PATH, drag..., up PATH) in two steps, as a moving touch reports it.
+        if (verb != "up" && verb != "drag") ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
         if (verb == "drag")
         {
             ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.beginDragHandler);
-            e.delta = new Vector2(dx, dy);
-            e.position += e.delta;
-            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.dragHandler);
-            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.endDragHandler);
+            e.delta = new Vector2(dx, dy) * 0.5f;
+            for (int i = 0; i < 2; i++) { e.position += e.delta; ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.dragHandler); }
+            return;
         }
         if (verb != "down") ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler);
+        if (verb == "up") ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.endDragHandler);
         if (verb == "click" || verb == "toggle") ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerClickHandler);
     }
 

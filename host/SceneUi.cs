@@ -33,19 +33,26 @@ static class SceneUi
         new GameObject("EventSystem").AddComponent<EventSystem>();
         GameObject canvas = new GameObject("Canvas", typeof(RectTransform));
         WndMono w = Child(canvas, "Ui_Main").AddComponent<WndMono>();
-        // Made under the canvas so that its wndMono is found through the parents, then moved to the root.
-        GameObject main = new GameObject("MgrMain");
-        main.transform.SetParent(w.transform, false);
-        MgrMain m = main.AddComponent<MgrMain>();
-        main.transform.SetParent(null, false);
-        m.Version = 1;
-        m.Btn_Duration = 0.1f;
-        m.Btn_Strength = 0.2f;
-        m.Obj_UpdateWnd.transform.SetParent(canvas.transform, false);
-        m.Obj_UpdateWnd.SetActive(false);
+        // Made under the canvas so that its wndMono is found through the parents, then moved to the root. It is kept
+        // across scenes (its timers run the battle's too; back in the lobby its ReInit finds the new canvas).
+        if (MgrMain.instance == null)
+        {
+            GameObject main = new GameObject("MgrMain");
+            main.transform.SetParent(w.transform, false);
+            MgrMain m = main.AddComponent<MgrMain>();
+            main.transform.SetParent(null, false);
+            UnityEngine.Object.DontDestroyOnLoad(main);
+            m.Version = 1;
+            m.Btn_Duration = 0.1f;
+            m.Btn_Strength = 0.2f;
+            m.Obj_UpdateWnd.transform.SetParent(canvas.transform, false);
+            m.Obj_UpdateWnd.SetActive(false);
+        }
         Windows(w);
         new GameObject("MyIOPhotonListener").AddComponent<MyIOPhotonListener>();
         new GameObject("LaunchManager").AddComponent<LaunchManager>();
+        // The lobby preloads the skill effects; once loaded, WeaponPool starts the guide's match for a new player.
+        new GameObject("WeaponPool").AddComponent<WeaponPool>();
     }
 
     static void Windows(WndMono w)
@@ -79,6 +86,12 @@ static class SceneUi
         for (int i = 0; i < 3; i++) w.wndTeamMono.teamList.Add(Child(w.wndTeamMono.gameObject, "teamList" + i).AddComponent<WndTeamItemMono>());
         for (int i = 0; i < 9; i++)
             w.wndRoomMono.itemList.Add(new RoomItemInfo { teamId = i / 3 + 1, itemId = i % 3 + 1, itemMono = Child(w.wndRoomMono.gameObject, "itemList" + i).AddComponent<WndRoomItemMono>() });
+        // The ready buttons are told apart by name; a seat's player parts, and the invite countdowns, hide with what holds them.
+        foreach (WndTeamItemMono item in w.wndTeamMono.teamList) { item.isReadyObj.name = "Button_ready"; item.isReadyCancelObj.name = "Button_ready_cancel"; }
+        foreach (WndRoomItemMono seat in w.wndRoomMono.itemList.Select(r => r.itemMono))
+            Under(seat.playerItem.transform, seat.playerIcon, seat.playerSkill_1, seat.playerSkill_2, seat.playerSkill_3, seat.playerSkill_tf, seat.playerName);
+        Under(w.wndTeamMono.Btn_InviteDisable.transform, w.wndTeamMono.Txt_Invite);
+        foreach (WndTeamFriendItemMono friend in new[] { w.wndTeamMono.friendPrefab, w.wndRoomMono.friendPrefab }) Under(friend.Obj_Invited.transform, friend.Txt_Invited);
 
         WndChatMono chat = w.wndChatMono;
         Tabs(chat, "Tog_List", chat.Tog_List, "Tab_World", "Tab_Team");
@@ -174,7 +187,7 @@ static class SceneUi
     // their field, hidden until the code shows them.
     static void Marks(GameObject root)
     {
-        string[] marks = { "Dot", "RedTog", "Tog_Select", "Obj_Tog", "Obj_HadWorking", "Obj_Mask", "Obj_NewMail", "Obj_HadReadMail", "Obj_Male", "Obj_Female" };
+        string[] marks = { "Dot", "RedTog", "Tog_Select", "Obj_Tog", "Obj_HadWorking", "Obj_Mask", "Obj_NewMail", "Obj_HadReadMail", "Obj_Male", "Obj_Female", "Obj_Ready", "Obj_RoomMaster" };
         foreach (BaseMono b in root.GetComponentsInChildren<BaseMono>(true))
             foreach (FieldInfo f in b.GetType().GetFields())
                 if (marks.Any(f.Name.Contains) && f.GetValue(b) is GameObject g && g.GetComponent<Image>() == null)

@@ -10,9 +10,6 @@ static class Scenes
         SceneManager.RegisterScene("Scene_Ui", 0, SceneUi.Build);
         JsonValue maps = JsonUtility.ToObjectFromJS(Resources.Load<TextAsset>("RefData/refMapList").text).Get("root");
         for (int i = 0; i < maps.GetLength(); i++)
-            SceneManager.RegisterScene(maps.Get(i).Get("MapName").GetString(), i + 1, Battle);
+            SceneManager.RegisterScene(maps.Get(i).Get("MapName").GetString(), i + 1, SceneBattle.Build);
     }
-
-    // A map or the guide map: not built yet (see the report: MyGameManager, RoomDataGuiShow, pools, controls, hero prefabs).
-    static void Battle() { }
 }

@@ -447,7 +447,7 @@ public class LaunchManager : PunBehaviour {
 			maxPlayerCount = maxPlayersPerRoom;
 		}
 
-		List<RefRandomRobotNameInfo> refrrni = BaseRefDataSingleton<RefRandomRobotName>.Instance.refList;
+		List<RefRandomRobotNameInfo> refrrni = new List<RefRandomRobotNameInfo>(BaseRefDataSingleton<RefRandomRobotName>.Instance.refList);
 		if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == 2)
 		{
 			foreach (TeamItemInfo tii in BaseMgrSingleton<MgrTeam>.Instance.teamList)

@@ -434,6 +434,16 @@ public class PlayerCtrl : Photon.MonoBehaviour
         ppData.playerMaxAp = _row != null ? _row.levelAp : _hero != null ? _hero.InitAp : 0;
         moveSpeed = _row != null ? _row.levelSpeed : _hero != null ? _hero.InitSp : 0;
         ppData.playerScaleRate = _row != null && _row.levelScaleRate > 0 ? _row.levelScaleRate : 1f;
+        ppData.playerCoolCDRate = 0f;
+        foreach (int _id in ppData.passiveSkillIdList)
+        {
+            RefSkillInfo _p = RefInfo(_id);
+            if (_p == null) continue;
+            if (_id == 5001) maxHealth += _p.skillValue;
+            else if (_id == 5002) ppData.playerMaxAp += _p.skillValue;
+            else if (_id == 5003) moveSpeed *= 1f + _p.skillValueRate;
+            else if (_id == 5004) ppData.playerCoolCDRate += _p.skillValueRate;
+        }
         transform.localScale = Vector3.one * ppData.playerScaleRate;
         playerUI.playerLevelText.text = level.ToString();
         if (!_levelUp)
@@ -443,7 +453,7 @@ public class PlayerCtrl : Photon.MonoBehaviour
             PlayerButtonEventReg.instance.CreateRandomSkill(this);
     }
 
-    /// <summary>选中一个被动：5012 生命回复比例，5015 结算额外金币</summary>
+    /// <summary>选中一个被动：5001 生命上限、5002 攻击、5003 速度、5004 冷却（见 ApplyLevel），5012 生命回复比例，5015 结算额外金币</summary>
     public void SetPassiveSkill(RefSkill _skill)
     {
         ppData.passiveSkillIdList.Add(_skill.skillId);
@@ -452,8 +462,9 @@ public class PlayerCtrl : Photon.MonoBehaviour
             ppData.player_5012_Rate += _rsi.skillValueRate;
         else if (_skill.skillId == 5015 && _rsi != null)
             ppData.player_5015_Value += _rsi.skillValue;
-        else
-            Debug.LogWarning("被动技能 " + _skill.skillId + " 没有定义效果");
+        int _max = maxHealth;
+        ApplyLevel(false);
+        SetHealth(Health + maxHealth - _max);
         if (this == LocalPlayerInstance)
             PlayerButtonEventReg.instance.UpdateMyPassiveSkillList(this, ppData.passiveSkillIdList);
     }

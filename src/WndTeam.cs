@@ -289,7 +289,7 @@ public class WndTeam : BaseWndSingleton<WndTeam, WndTeamMono>
         else
         {
             SubWndChatItem _item = MyChatList[0];
-            itemWnd = CommonFunction.GetItemWnd(mono.chatGrid.gameObject, mono.chatPrefab.gameObject);
+            itemWnd = CommonFunction.ResetItemWnd(mono.chatGrid.gameObject, _item.baseWnd);
             MyChatList.Remove(_item);
             MyChatList.Add(_item);
             _item.SetData(info);

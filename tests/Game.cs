@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -23,7 +24,7 @@ static class Game
         EngineLoop.RunFor(3f);
     }
 
-    // The managers, windows and tables start empty, as in a new process.
+    // The managers, windows, tables and the PUN client start empty, as in a new process.
     static void FreshSingletons()
     {
         foreach (Type t in typeof(MgrMain).Assembly.GetTypes())
@@ -32,6 +33,12 @@ static class Game
                     || b.GetGenericTypeDefinition() == typeof(BaseRefDataSingleton<>) || b.GetGenericTypeDefinition() == typeof(BaseWndSingleton<,>)))
                     b.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         MgrBroadCast.broadCastItemList.Clear();
+        // The PUN client starts disconnected and with no rooms.
+        foreach (Type t in new[] { typeof(PhotonNetwork), typeof(PhotonNetwork).Assembly.GetType("PhotonHandler") })
+            foreach (FieldInfo f in t.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+                if (f.IsInitOnly) (f.GetValue(null) as IList)?.Clear();
+                else f.SetValue(null, null);
+        PlayerCtrl.LocalPlayerInstance = null;
     }
 
     public static void Do(string command)

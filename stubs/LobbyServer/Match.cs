@@ -73,18 +73,19 @@ namespace Lobby
                     foreach (int id in to.Where(id => id != me && RoomOf(id) != room).ToList()) Push(id, op, MySubOperationCode.AddItem, invite.DeepClone());
                     break;
                 case (MyOperationCode.MyTeamInvite, MySubOperationCode.UpdateItem):
+                    // The client reads Result at the top of the reply and of the event (MgrTeam.ResTeamInviteResult).
                     if (I(q, "Result") == 0)
                     {
-                        Push(I(q, "InviteUserId"), op, sub, One(new JsonObject { ["Result"] = 0 }));
-                        return One(new JsonObject { ["Result"] = 1 });
+                        Push(I(q, "InviteUserId"), op, sub, new JsonObject { ["Result"] = 0 });
+                        return new JsonObject { ["Result"] = 1 };
                     }
                     rooms.TryGetValue(I(q, "RoomId"), out Room target);
                     JsonObject free = target == null || target == room ? null : Free(target, 0);
-                    if (free == null) return One(new JsonObject { ["Result"] = 100 });
+                    if (free == null) return new JsonObject { ["Result"] = 100 };
                     LeaveTeam(me);
                     Seat(target, me, I(free, "TeamId"), I(free, "ItemId"), 0, false);
                     Changed(target, 0);
-                    return One(new JsonObject { ["Result"] = 1 });
+                    return new JsonObject { ["Result"] = 1 };
                 case (MyOperationCode.MyTeamExtend, _):
                     JsonObject ready = room?.Seats.FirstOrDefault(x => I(x, "Id") == me && I(x, "IsRobot") == 0);
                     if (ready != null) { ready["IsReady"] = I(q, "IsReady") == 1; Changed(room, 0); }

@@ -1,0 +1,209 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+// Battle jobs 21-30 driven through the start's commands: the robot match from the lobby.
+public class BattleTests
+{
+    const string Js = "Canvas/Controls/playerMoveJS";
+
+    // The lobby's robot match, its fight button, then the seconds until the eight robots are in.
+    static void Fight()
+    {
+        Game.Start();
+        Game.Do("click Canvas/Ui_Main/wndMainMono/Btn_battleRobot");
+        Game.Do("click Canvas/Ui_Main/wndRobotMatchMono/btnFight");
+        Assert.Contains("wndWaitMono/Txt_Value: ", Game.Show());
+        for (int i = 0; i < 20 && Object.FindObjectsOfType<PlayerCtrl>().Length < 9; i++) EngineLoop.RunFor(1f);
+    }
+
+    static PlayerCtrl Me => PlayerCtrl.LocalPlayerInstance;
+
+    [Fact]
+    public void MatchStartsWithTheHeroAndRobotsInThreeTeamsAndTheTimerRuns()
+    {
+        Fight();
+        string shown = Game.Show();
+        Assert.Contains("Canvas/Ui_Battle/timeText: 00:", shown);
+        Assert.Contains("Canvas/rankItemSelf/playerNameTxt: " + BaseMgrSingleton<MgrLogin>.Instance.UserInfo.RoleName, shown);
+        Assert.Contains("Canvas/Scoreboard/Rank8/playerNameTxt: ", shown);
+        PlayerCtrl[] all = Object.FindObjectsOfType<PlayerCtrl>();
+        Assert.Equal(9, all.Length);
+        Assert.Equal(8, all.Count(p => p.isRobot));
+        Assert.Equal(new[] { 0, 1, 2 }, all.Select(p => p.SideID).Distinct().OrderBy(t => t));
+        Assert.All(all.GroupBy(p => p.SideID), g => Assert.Equal(3, g.Count()));
+        int left = Seconds();
+        EngineLoop.RunFor(5f);
+        Assert.InRange(left - Seconds(), 4, 6);
+    }
+
+    static int Seconds() => int.Parse(MyGameManager.Instance.timeText.text.Split(':')[1]);
+
+    [Fact]
+    public void JoystickMovesTheHeroWhileHeld()
+    {
+        Fight();
+        Vector3 start = Me.transform.position;
+        Game.Do("down " + Js);
+        Game.Do("drag " + Js + " 80 0");
+        Vector3 moved = Me.transform.position;
+        Assert.True(moved.x - start.x > 1f && Mathf.Abs(moved.z - start.z) < 0.1f, start + " -> " + moved);
+        Game.Do("up " + Js);
+        moved = Me.transform.position;
+        Game.Do("wait 1");
+        Assert.Equal(moved, Me.transform.position);
+    }
+
+    [Fact]
+    public void SkillsCastStartTheirCooldownAndTheCancelZoneStopsOne()
+    {
+        const string Aim = "Canvas/Controls/DirectionSkill(Clone)#1/", Shield = "Canvas/Controls/ClickSkill(Clone)/";
+        Fight();
+        Game.Do("down " + Aim + "Js");
+        ExecuteEvents.Execute(PlayerButtonEventReg.instance.skillCancel_T.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler);
+        Game.Do("up " + Aim + "Js");
+        Assert.DoesNotContain(Aim + "skillClock/showNum_Text", Game.Show());
+
+        Game.Do("down " + Aim + "Js");
+        Game.Do("drag " + Aim + "Js 60 0");
+        Game.Do("up " + Aim + "Js");
+        Game.Do("click " + Shield + "Js");
+        string shown = Game.Show();
+        Assert.Contains(Aim + "skillClock/showNum_Text: ", shown);
+        Assert.Contains(Shield + "skillClock/showNum_Text: 14", shown);
+        Assert.True(Me.GetPlayerState()[1] > 0);
+        Game.Do("click " + Shield + "Js");
+        Assert.Contains(Shield + "skillClock/showNum_Text: 13", Game.Show());
+    }
+
+    [Fact]
+    public void SettingsPanelSwitchesSoundAndTheJoystickMode()
+    {
+        const string Panel = "Canvas/Ui_Battle/Obj_SettingPanel/";
+        Fight();
+        Game.Do("click Canvas/Ui_Battle/Btn_Setting");
+        Assert.Contains(Panel + "Tog_OperationFix: [on]", Game.Show());
+        Game.Do("toggle " + Panel + "Tog_OperationMove");
+        Game.Do("toggle " + Panel + "Tog_Music");
+        string shown = Game.Show();
+        Assert.Contains(Panel + "Tog_OperationFix: [off]", shown);
+        Assert.Contains(Panel + "Tog_OperationMove: [on]", shown);
+        Assert.Contains(Panel + "Tog_Music: [off]", shown);
+        Assert.True(MgrMusic.Instance.BattleOpType);
+        Assert.False(MgrMusic.Instance.isPlayClip);
+        Game.Do("click " + Panel + "Btn_Close");
+        Assert.DoesNotContain(Panel, Game.Show());
+    }
+
+    [Fact]
+    public void ABeanReachedGivesExperienceAndALevelOffersThreePassivesToPickOne()
+    {
+        const string Choice = "Canvas/Controls/UI_randomPassiveObj/_randomPassiveObj/";
+        Fight();
+        BeanSystem bean = null;
+        for (int i = 0; i < 12 && bean == null; i++, EngineLoop.RunFor(1f)) bean = Object.FindObjectsOfType<BeanSystem>().FirstOrDefault(b => b.beanID > 0);
+        Me.transform.position = bean.transform.position;
+        Game.Do("wait 1");
+        Assert.InRange(Me.ppData.PlayerScore, 1, 50);
+        Assert.DoesNotContain(Choice, Game.Show());
+
+        Me.EatBean(0, 100, 3);
+        string shown = Game.Show();
+        Assert.Contains(Choice + "Passive2/skillName: ", shown);
+        int chosen = PlayerButtonEventReg.instance._randomPassiveSkillList[0].GetRefSkill().skillId;
+        Game.Do("click " + Choice + "Passive0");
+        shown = Game.Show();
+        Assert.DoesNotContain(Choice, shown);
+        Assert.Contains("Canvas/Controls/UI_randomPassiveObj/MyPassive0/skillImage: <Icon_Skill_" + chosen + ">", shown);
+        Assert.Equal(new[] { chosen }, Me.ppData.passiveSkillIdList);
+    }
+
+    // The passives' table rows: 5001 adds SkillValue to max health (and to health), 5002 to attack, 5004 shortens
+    // cooldowns by SkillValueRate.
+    [Fact]
+    public void PassivesRaiseTheirStatFromTheirTableRow()
+    {
+        Fight();
+        int max = Me.maxHealth, health = Me.Health, ap = Me.ppData.playerMaxAp;
+        foreach (int id in new[] { 5001, 5002, 5004 }) Me.SetPassiveSkill(BaseRefDataSingleton<RefSkillList>.Instance.GetRefSkillBySkillId(id));
+        Assert.Equal((max + 50, health + 50, ap + 5, 0.1f), (Me.maxHealth, Me.Health, Me.ppData.playerMaxAp, Me.ppData.playerCoolCDRate));
+        Game.Do("click Canvas/Controls/ClickSkill(Clone)/Js");
+        Assert.Contains("ClickSkill(Clone)/skillClock/showNum_Text: 13", Game.Show());
+    }
+
+    [Fact]
+    public void KilledByARobotShowsTheDeathPanelScoresTheKillAndRebornsAfterTheCountdown()
+    {
+        Fight();
+        PlayerCtrl robot = Object.FindObjectsOfType<PlayerCtrl>().First(p => p.isRobot && p.SideID != Me.SideID);
+        Me.OnDamage(Me.Health, robot.PlayerID, null, robot.transform);
+        EngineLoop.RunFor(0.2f);
+        string shown = Game.Show();
+        Assert.True(Me.HasDead);
+        Assert.Contains("DeathPanel(Clone)/_beSkillName: " + robot.ppData.NickName, shown);
+        Assert.Contains("DeathPanel(Clone)/_txtRebornTime: ", shown);
+        Assert.Contains("Canvas/Ui_Battle/beSkillNum: 1", shown);
+        Assert.Contains("Canvas/wndComboMono/Obj_FourPanel/Txt_FourKiller: " + robot.ppData.NickName, shown);
+        Assert.Contains("Canvas/wndComboMono/Obj_FourPanel/Txt_FourKilled: " + Me.ppData.NickName, shown);
+        Assert.Equal(1, robot.ppData.ScoreArray[0]);
+        Assert.DoesNotContain("DeathPanel(Clone)/btnReborn", shown);
+        Game.Do("wait 4");
+        Game.Do("click Canvas/DeathPanel(Clone)/btnReborn");
+        Assert.False(Me.HasDead);
+        Assert.Equal(Me.maxHealth, Me.Health);
+        Assert.DoesNotContain("DeathPanel(Clone)", Game.Show());
+    }
+
+    [Fact]
+    public void GrassAndInvisibilityHideEnemiesFromTheHero()
+    {
+        Fight();
+        PlayerCtrl robot = Object.FindObjectsOfType<PlayerCtrl>().First(p => p.isRobot && p.SideID != Me.SideID);
+        Vector3 grass = GameObject.Find("Grass1").transform.position;
+        robot.transform.position = grass;
+        EngineLoop.RunFor(0.1f);
+        Assert.Equal(1, robot.AreaNumber);
+        Assert.False(robot.playerUI.gameObject.activeSelf);
+        Me.transform.position = grass + Vector3.right;
+        EngineLoop.RunFor(0.1f);
+        Assert.Equal(1, Me.AreaNumber);
+        Assert.True(robot.playerUI.gameObject.activeSelf);
+
+        robot.Skill_21_Invisible();
+        EngineLoop.RunFor(0.1f);
+        Assert.False(robot.playerUI.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void MatchEndGoesBackToTheLobbyWithTheRankScreenThenTheResultTableAndItsGold()
+    {
+        const string End = "Canvas/Ui_Main/wndBattleEndMono/", Result = "Canvas/Ui_Main/wndBattleResultMono/";
+        Fight();
+        int gold = BaseMgrSingleton<MgrLogin>.Instance.UserInfo.GoldCoin;
+        EngineLoop.RunFor(30f);
+        Assert.Contains(End + "Txt_Rank: ", Game.Show());
+        Game.Do("click " + End + "Btn_Close");
+        string shown = Game.Show();
+        Assert.Contains(Result + "selfItem/playerName: " + BaseMgrSingleton<MgrLogin>.Instance.UserInfo.RoleName, shown);
+        Assert.Contains(Result + "itemGrid/itemPrefab(Clone)#8/playerName: ", shown);
+        Assert.True(BaseMgrSingleton<MgrLogin>.Instance.UserInfo.GoldCoin > gold);
+    }
+
+    [Fact]
+    public void GuideLevelOneAsksToReachTheRingThenLevelTwoBringsItsRobot()
+    {
+        Game.Start(beforeLogin: () => McDebugCheat.IsOpenGuideAndCG = true);
+        for (int i = 0; i < 20 && Me == null; i++) EngineLoop.RunFor(1f);
+        EngineLoop.RunFor(2f);
+        Assert.Contains("Canvas/Ui_Battle/guidText: ", Game.Show());
+        Assert.Equal(1, BaseMgrSingleton<MgrLogin>.Instance.UserInfo.InGuidLargeLevel);
+        Game.Do("down " + Js);
+        Game.Do("drag " + Js + " 0 -80");
+        Game.Do("wait 2");
+        Game.Do("up " + Js);
+        Assert.Equal(2, BaseMgrSingleton<MgrLogin>.Instance.UserInfo.InGuidLargeLevel);
+        Assert.Equal(2, Object.FindObjectsOfType<PlayerCtrl>().Length);
+        Assert.Equal(new[] { 1001 }, PlayerButtonEventReg.instance.allSkillButtonJoystick.Where(b => b.gameObject.activeSelf).Select(b => b.skillEventComponent.skillInfo.skillId));
+    }
+}
