@@ -104,9 +104,11 @@ public class MyIOPhotonListener : MonoBehaviour, IPhotonPeerListener
 
     void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        if (scene.name != "Scene_Ui" || !IsBattleResultData)
+        if (scene.name != "Scene_Ui")
             return;
         MgrMain.instance.ReInit();
+        if (!IsBattleResultData)
+            return;
         BaseWndSingleton<WndBattleEnd, WndBattleEndMono>.Instance.OnOpen();
         BaseWndSingleton<WndBattleEnd, WndBattleEndMono>.Instance.SetAfterBattleInfo(allPlayerDataList);
         IsBattleResultData = false;

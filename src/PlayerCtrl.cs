@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -11,6 +12,7 @@ public class PlayerCtrl : Photon.MonoBehaviour
 {
     /// <summary>本地玩家（非机器人）</summary>
     public static PlayerCtrl LocalPlayerInstance;
+    static bool InGuide => MyIOPhotonListener.instance.IsOpenGuid && BaseMgrSingleton<MgrLogin>.Instance.UserInfo.IsOpenGuid == 1;
 
     [HideInInspector] public PlayPrivateData ppData;
     [HideInInspector] public int PlayerID;
@@ -259,7 +261,10 @@ public class PlayerCtrl : Photon.MonoBehaviour
         if (isRobot)
         {
             RoomDataGuiShow.instance.OnRobotDeath(PlayerID);
-            StartCoroutine(RobotReborn());
+            if (!InGuide)
+                StartCoroutine(RobotReborn());
+            else if (FindObjectsOfType<PlayerCtrl>().All(p => !p.isRobot || p.HasDead))
+                BaseMgrSingleton<MgrGuid>.Instance.ReqGuidForNext();
         }
         else
         {
@@ -449,7 +454,7 @@ public class PlayerCtrl : Photon.MonoBehaviour
         if (!_levelUp)
             return;
         SetHealth(maxHealth);
-        if (this == LocalPlayerInstance && !(MyIOPhotonListener.instance.IsOpenGuid && BaseMgrSingleton<MgrLogin>.Instance.UserInfo.IsOpenGuid == 1))
+        if (this == LocalPlayerInstance && !InGuide)
             PlayerButtonEventReg.instance.CreateRandomSkill(this);
     }
 

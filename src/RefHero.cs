@@ -159,9 +159,7 @@ public class RefHeroList : BaseRefDataSingleton<RefHeroList>
     }
 
     public RefHero GetRandomHero() {
-        // The seed is the clock as HHmmssfff, so 14:03:27.045 gives 140327045; the largest value,
-        // 235959999, still fits an int. Calls within the same millisecond pick the same hero.
-        Random rd = new Random(int.Parse(DateTime.Now.ToString("HHmmssfff")));
+        Random rd = new Random();
         // Random.Next(0) returns 0, so an empty refList makes this index throw
         // ArgumentOutOfRangeException.
         RefHero _hero = refList[rd.Next(refList.Count)];

@@ -176,7 +176,7 @@ public class RefSkillList : BaseRefDataSingleton<RefSkillList>
 
         for (int i = 0; i < _selectNum; i++)
         {
-            System.Random dm = new System.Random(int.Parse(DateTime.Now.ToString("HHmmssfff")));
+            System.Random dm = new System.Random();
             RefSkill skill = _skillList[dm.Next(_skillList.Count)];
             _returnList.Add(skill);
             _skillList.Remove(skill);

@@ -6,7 +6,7 @@ using Xunit;
 // Battle jobs 21-30 driven through the start's commands: the robot match from the lobby.
 public class BattleTests
 {
-    const string Js = "Canvas/Controls/playerMoveJS";
+    const string Js = "Canvas/Controls/playerMoveJS", Bolt = "Canvas/Controls/DirectionSkill(Clone)/Js";
 
     // The lobby's robot match, its fight button, then the seconds until the eight robots are in.
     static void Fight()
@@ -102,7 +102,9 @@ public class BattleTests
         const string Choice = "Canvas/Controls/UI_randomPassiveObj/_randomPassiveObj/";
         Fight();
         BeanSystem bean = null;
-        for (int i = 0; i < 12 && bean == null; i++, EngineLoop.RunFor(1f)) bean = Object.FindObjectsOfType<BeanSystem>().FirstOrDefault(b => b.beanID > 0);
+        // The bean farthest from the robots, so that none takes it first.
+        for (int i = 0; i < 12 && bean == null; i++, EngineLoop.RunFor(1f))
+            bean = Object.FindObjectsOfType<BeanSystem>().Where(b => b.beanID > 0).OrderByDescending(b => Object.FindObjectsOfType<PlayerCtrl>().Where(p => p.isRobot).Min(p => Vector3.Distance(p.transform.position, b.transform.position))).FirstOrDefault();
         Me.transform.position = bean.transform.position;
         Game.Do("wait 1");
         Assert.InRange(Me.ppData.PlayerScore, 1, 50);
@@ -148,6 +150,10 @@ public class BattleTests
         Assert.Contains("Canvas/wndComboMono/Obj_FourPanel/Txt_FourKilled: " + Me.ppData.NickName, shown);
         Assert.Equal(1, robot.ppData.ScoreArray[0]);
         Assert.DoesNotContain("DeathPanel(Clone)/btnReborn", shown);
+        EngineLoop.RunFor(1.6f);
+        Assert.Contains("Canvas/wndComboMono/Obj_FourPanel/Txt_FourKiller: ", Game.Show());
+        EngineLoop.RunFor(0.3f);
+        Assert.DoesNotContain("Canvas/wndComboMono/Obj_FourPanel/", Game.Show());
         Game.Do("wait 4");
         Game.Do("click Canvas/DeathPanel(Clone)/btnReborn");
         Assert.False(Me.HasDead);
@@ -181,17 +187,20 @@ public class BattleTests
         const string End = "Canvas/Ui_Main/wndBattleEndMono/", Result = "Canvas/Ui_Main/wndBattleResultMono/";
         Fight();
         int gold = BaseMgrSingleton<MgrLogin>.Instance.UserInfo.GoldCoin;
+        PlayerCtrl[] all = Object.FindObjectsOfType<PlayerCtrl>();
+        Assert.True(all.Where(p => p.isRobot).Select(p => p.ppData.HeroID + ":" + string.Join(",", p.ppData.SkillIDList)).Distinct().Count() > 1);
         EngineLoop.RunFor(30f);
         Assert.Contains(End + "Txt_Rank: ", Game.Show());
         Game.Do("click " + End + "Btn_Close");
         string shown = Game.Show();
         Assert.Contains(Result + "selfItem/playerName: " + BaseMgrSingleton<MgrLogin>.Instance.UserInfo.RoleName, shown);
         Assert.Contains(Result + "itemGrid/itemPrefab(Clone)#8/playerName: ", shown);
+        Assert.Equal(all.Select(p => "<Icon_Hero_" + p.ppData.HeroID + ">").OrderBy(h => h), shown.Split('\n').Where(l => l.StartsWith(Result + "itemGrid/") && l.Contains("/playerIcon: ")).Select(l => l.Split(": ")[1].Trim()).OrderBy(h => h));
         Assert.True(BaseMgrSingleton<MgrLogin>.Instance.UserInfo.GoldCoin > gold);
     }
 
     [Fact]
-    public void GuideLevelOneAsksToReachTheRingThenLevelTwoBringsItsRobot()
+    public void GuideGoesFromTheRingToOneRobotToThreeThenBackToTheLobbyWithTheRewards()
     {
         Game.Start(beforeLogin: () => McDebugCheat.IsOpenGuideAndCG = true);
         for (int i = 0; i < 20 && Me == null; i++) EngineLoop.RunFor(1f);
@@ -205,5 +214,36 @@ public class BattleTests
         Assert.Equal(2, BaseMgrSingleton<MgrLogin>.Instance.UserInfo.InGuidLargeLevel);
         Assert.Equal(2, Object.FindObjectsOfType<PlayerCtrl>().Length);
         Assert.Equal(new[] { 1001 }, PlayerButtonEventReg.instance.allSkillButtonJoystick.Where(b => b.gameObject.activeSelf).Select(b => b.skillEventComponent.skillInfo.skillId));
+        // Level 2: walk to the guide's robot, then the fire bolt until it falls.
+        PlayerCtrl robot = Object.FindObjectsOfType<PlayerCtrl>().First(p => p.isRobot);
+        Game.Do("down " + Js);
+        for (int i = 0; i < 50 && Vector3.Distance(robot.transform.position, Me.transform.position) > 5f; i++)
+            Game.Do("drag " + Js + " " + Toward(robot, 80f));
+        Game.Do("up " + Js);
+        for (int i = 0; i < 30 && !robot.HasDead; i++)
+        {
+            Game.Do("down " + Bolt);
+            Game.Do("drag " + Bolt + " " + Toward(robot, 60f));
+            Game.Do("up " + Bolt);
+            Game.Do("wait 2");
+        }
+        Game.Do("wait 2");
+        Assert.Equal(3, BaseMgrSingleton<MgrLogin>.Instance.UserInfo.InGuidLargeLevel);
+        Assert.Equal(3, Object.FindObjectsOfType<PlayerCtrl>().Count(p => p.isRobot && !p.HasDead));
+        Assert.Equal(4, PlayerButtonEventReg.instance.allSkillButtonJoystick.Count(b => b.gameObject.activeSelf));
+        foreach (PlayerCtrl r in Object.FindObjectsOfType<PlayerCtrl>().Where(p => p.isRobot && !p.HasDead)) r.OnDamage(r.Health, Me.PlayerID, null, Me.transform);
+        Game.Do("wait 5");
+        Assert.Equal(0, BaseMgrSingleton<MgrLogin>.Instance.UserInfo.IsOpenGuid);
+        Assert.Contains("Canvas/Ui_Main/wndRewardMono/Grid_Parents/Obj_Item(Clone)#2/Txt_Name: ", Game.Show());
+        Game.Do("click Canvas/Ui_Main/wndRewardMono/Btn_Close");
+        string shown = Game.Show();
+        Assert.DoesNotContain("wndRewardMono", shown);
+        Assert.Contains("Canvas/Ui_Main/wndMainMono/Btn_battleRobot: (button)", shown);
+    }
+
+    static string Toward(PlayerCtrl p, float len)
+    {
+        Vector3 to = (p.transform.position - Me.transform.position).normalized * len;
+        return (int)to.x + " " + (int)to.z;
     }
 }
