@@ -197,6 +197,15 @@ public class BattleTests
         Assert.Contains(Result + "itemGrid/itemPrefab(Clone)#8/playerName: ", shown);
         Assert.Equal(all.Select(p => "<Icon_Hero_" + p.ppData.HeroID + ">").OrderBy(h => h), shown.Split('\n').Where(l => l.StartsWith(Result + "itemGrid/") && l.Contains("/playerIcon: ")).Select(l => l.Split(": ")[1].Trim()).OrderBy(h => h));
         Assert.True(BaseMgrSingleton<MgrLogin>.Instance.UserInfo.GoldCoin > gold);
+
+        // A like from the table, then the match in the profile's history (the template account has 3).
+        Assert.Contains(Result + "itemGrid/itemPrefab(Clone)/niceBtn", shown);
+        Game.Do("click " + Result + "itemGrid/itemPrefab(Clone)/niceBtn");
+        Assert.DoesNotContain(Result + "itemGrid/itemPrefab(Clone)/niceBtn", Game.Show());
+        Game.Do("click " + Result + "returnBtn");
+        Game.Do("click Canvas/Ui_Main/wndCommonMono/Btn_Player");
+        Game.Do("toggle Canvas/Ui_Main/wndPlayerMono/Toggle_List/Tab_History");
+        Assert.Contains("Canvas/Ui_Main/wndPlayerMono/Obj_History/historyMono/Txt_AllCount: 4", Game.Show());
     }
 
     [Fact]
