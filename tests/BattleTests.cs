@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-// Battle jobs 21-30 driven through the start's commands: the robot match from the lobby.
+// The battle driven through the start's commands: the robot match from the lobby, and the tutorial.
 public class BattleTests
 {
     const string Js = "Canvas/Controls/playerMoveJS", Bolt = "Canvas/Controls/DirectionSkill(Clone)/Js";

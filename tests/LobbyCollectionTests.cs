@@ -4,7 +4,7 @@ using System.Reflection;
 using IO.Operations;
 using Xunit;
 
-/// <summary>Jobs 9-13 (heroes, skills, loadout, summon, daily quests) through the start, then the rules they rest on.</summary>
+/// <summary>Heroes, skills, the loadout, summons and daily quests through the start, then the rules they rest on.</summary>
 public class LobbyCollectionTests
 {
     const string Common = "Canvas/Ui_Main/wndCommonMono/", Quest = "Canvas/Ui_Main/wndDailyQuestMono/";

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static Lobby.Rows;
 
-// Lobby jobs 2-8, 14 and 15 driven through the start's commands, then the rules they rest on.
+// Chat, mail, relations, profiles, ranks, settings and the overlay driven through the start's commands, then the rules they rest on.
 public class LobbySocialTests
 {
     const string Ui = "Canvas/Ui_Main/";
@@ -177,13 +177,16 @@ public class LobbySocialTests
         Game.Start();
         string list = Set + "Obj_List0/";
         Game.Do("click " + Ui + "wndMainMono/Btn_Setting");
-        foreach (string tog in new[] { "Tog_Fps", "Tog_Ping", "Tog_Fps", "Tog_Ping" })
-        {
-            Game.Do("toggle " + list + tog);
-            string shown = Game.Show();
-            Assert.Equal(shown.Contains(list + "Tog_Fps: [on]"), shown.Contains("wndFpsMono/Txt_FpsValue"));
-            Assert.Equal(shown.Contains(list + "Tog_Ping: [on]"), shown.Contains("wndFpsMono/Txt_PingValue"));
-        }
+        Do("toggle " + list + "Tog_Fps", "toggle " + list + "Tog_Ping");
+        string shown = Game.Show();
+        Assert.Contains(list + "Tog_Fps: [off]", shown);
+        Assert.DoesNotContain("wndFpsMono/Txt_FpsValue", shown);
+        Assert.DoesNotContain("wndFpsMono/Txt_PingValue", shown);
+        Do("toggle " + list + "Tog_Fps", "toggle " + list + "Tog_Ping");
+        shown = Game.Show();
+        Assert.Contains(list + "Tog_Fps: [on]", shown);
+        Assert.Contains("wndFpsMono/Txt_FpsValue", shown);
+        Assert.Contains("wndFpsMono/Txt_PingValue", shown);
     }
 
     // Unread mails come first; the red dot stays while one is unread; reading grants currency and items.

@@ -30,6 +30,8 @@ public class LoginTests
         Assert.False(BaseMgrSingleton<MgrFunctionClose>.Instance.IsVersionPass);
         Assert.Contains("Canvas/Obj_UpdateWnd", Game.Show());
         Assert.DoesNotContain("Txt_Name", Game.Show());
+        Lobby.Rows db = ((Lobby.LobbyServer)ExitGames.Client.Photon.LocalServers.Find(McDebugCheat.IpAndPort)).Db;
+        Assert.DoesNotContain(db.Table("Users"), u => Lobby.Rows.S(u, "UserName") == UnityEngine.SystemInfo.deviceUniqueIdentifier);
     }
 
     [Fact]

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Matchmaking jobs 16-20 through the start, with a second player's client beside it, then the rules they rest on.</summary>
+/// <summary>The ranked team, the custom room, the robot match window, invitations and the reconnect offer through the start, with a second player's client beside it, then the rules they rest on.</summary>
 public class MatchmakingTests
 {
     const string Ui = "Canvas/Ui_Main/", Main = Ui + "wndMainMono/", Team = Ui + "wndTeamMono/", Room = Ui + "wndRoomMono/";
@@ -261,13 +261,17 @@ public class MatchmakingTests
     }
 
     [Fact]
-    public void AnInviteFromABlacklistedPlayerOpensNothing()
+    public void AnInviteOpensTheInviteWindowUnlessItsSenderIsBlacklisted()
     {
         Game.Start();
-        Mate elin = new Mate("device-5");
-        elin.Send(MyOperationCode.MyTeam, MySubOperationCode.AddItem, new JsonObject { ["RoomType"] = 1 });
-        elin.Send(MyOperationCode.MyTeamInvite, MySubOperationCode.AddItem, new JsonObject { ["InviteUserId"] = Me.ToString(), ["InviteType"] = 1, ["RoomType"] = 1 });
-        Do("wait 0");
-        Assert.DoesNotContain("wndInviteMono", Game.Show());
+        foreach (string device in new[] { "device-5", "device-1" })
+        {
+            Assert.DoesNotContain("wndInviteMono", Game.Show());
+            Mate mate = new Mate(device);
+            mate.Send(MyOperationCode.MyTeam, MySubOperationCode.AddItem, new JsonObject { ["RoomType"] = 1 });
+            mate.Send(MyOperationCode.MyTeamInvite, MySubOperationCode.AddItem, new JsonObject { ["InviteUserId"] = Me.ToString(), ["InviteType"] = 1, ["RoomType"] = 1 });
+            Do("wait 0");
+        }
+        Assert.Contains(Invite + "reqUserName: Aria", Game.Show());
     }
 }
