@@ -1,4 +1,4 @@
-// PUN classic replacement: Photon.MonoBehaviour, Photon.PunBehaviour, SceneManagerHelper and namespaces imported but unused.
+// PUN classic replacement: Photon.MonoBehaviour, Photon.PunBehaviour, SceneManagerHelper and the namespace ExitGames.UtilityScripts that LaunchManager.cs imports.
 using UnityEngine.SceneManagement;
 
 namespace Photon
@@ -26,10 +26,6 @@ namespace Photon
         public virtual void OnDisconnectedFromPhoton() { }
     }
 }
-
-// Imported by LaunchManager.cs and RoomDataExtensions.cs; nothing in them is used.
-namespace Photon.Pun { }
-namespace Photon.Realtime { }
 
 namespace ExitGames.UtilityScripts { }
 

@@ -7,7 +7,6 @@ namespace ExitGames.Client.Photon
     {
         void OnConnect(LocalConnection connection);
         void OnOperation(LocalConnection connection, byte operationCode, Dictionary<byte, object> parameters);
-        void OnDisconnect(LocalConnection connection);
     }
 
     public static class LocalServers
@@ -30,7 +29,7 @@ namespace ExitGames.Client.Photon
         /// <summary>Whatever the server keeps for this connection (e.g. the logged-in account).</summary>
         public object State;
         internal readonly Queue<object> Outbox = new Queue<object>();
-        /// <summary>Set once the peer disconnected (or never reached the server): what is sent then goes nowhere.</summary>
+        /// <summary>Set when the peer never reached the server: what is sent then goes nowhere.</summary>
         internal bool Closed;
 
         public void SendResponse(OperationResponse response) { if (!Closed) Outbox.Enqueue(response); }

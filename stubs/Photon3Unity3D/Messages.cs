@@ -7,7 +7,6 @@ namespace ExitGames.Client.Photon
     {
         public byte OperationCode;
         public short ReturnCode;
-        public string DebugMessage;
         public Dictionary<byte, object> Parameters = new Dictionary<byte, object>();
 
         public object this[byte parameterCode]

@@ -20,8 +20,6 @@ namespace ExitGames.Client.Photon
         public PhotonPeer(IPhotonPeerListener listener, ConnectionProtocol protocolType) { this.listener = listener; }
 
         public PeerStateValue PeerState { get; private set; }
-        /// <summary>Milliseconds; the server runs in this process, so no network adds to it.</summary>
-        public int RoundTripTime => 0;
 
         public bool Connect(string serverAddress, string applicationName)
         {
@@ -38,15 +36,6 @@ namespace ExitGames.Client.Photon
             connection.Outbox.Enqueue(StatusCode.Connect);
             server.OnConnect(connection);
             return true;
-        }
-
-        public void Disconnect()
-        {
-            if (PeerState == PeerStateValue.Disconnected || connection.Closed) return;
-            connection.Closed = true;
-            connection.Outbox.Clear();
-            connection.Outbox.Enqueue(StatusCode.Disconnect);
-            server.OnDisconnect(connection);
         }
 
         public virtual bool OpCustom(byte customOpCode, Dictionary<byte, object> customOpParameters, bool sendReliable, byte channelId = 0)

@@ -16,10 +16,6 @@ namespace UnityEngine
             get { Directory.CreateDirectory(dataFolder); return dataFolder; }
             set { dataFolder = value; PlayerPrefs.Reset(); }
         }
-
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
-        public static event LogCallback logMessageReceived;
-        internal static void Report(string condition, string stackTrace, LogType type) => logMessageReceived?.Invoke(condition, stackTrace, type);
     }
 
     public static class Screen

@@ -1,4 +1,4 @@
-// Engine stand-in: Debug, logging to the console (errors and exceptions to stderr) and to Application.logMessageReceived.
+// Engine stand-in: Debug, logging to the console (errors and exceptions to stderr).
 using System;
 using System.Linq;
 
@@ -25,7 +25,6 @@ namespace UnityEngine
             if (type == LogType.Log) Console.WriteLine(text);
             else if (type == LogType.Warning) Console.WriteLine("Warning: " + text);
             else Console.Error.WriteLine((type == LogType.Error ? "Error: " : "") + text + (stackTrace is null ? "" : "\n" + stackTrace));
-            Application.Report(text, stackTrace ?? "", type);
         }
     }
 }

@@ -48,8 +48,6 @@ namespace UnityEngine
             RunDestroys();
         }
 
-        public static void RunFrames(int n, float dt = 1f / 30f) { for (int i = 0; i < n; i++) Step(dt); }
-
         // Runs frames of dt until the simulated clock has advanced by seconds (the last frame may be shorter).
         public static void RunFor(float seconds, float dt = 1f / 30f)
         {

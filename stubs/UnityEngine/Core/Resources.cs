@@ -17,14 +17,6 @@ namespace UnityEngine
         static readonly List<(string prefix, Func<string, Object> make)> prefixes = new List<(string, Func<string, Object>)>();
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-        // An asset made by the start; a GameObject becomes a prefab (out of the scene, no lifecycle).
-        public static void Register(string path, Object asset)
-        {
-            GameObject g = asset as GameObject ?? (asset as Component)?.gameObject;
-            if (g is not null) EngineLoop.MarkAsset(g);
-            Register(path, () => asset);
-        }
-
         // Made on first load, as a prefab: objects made meanwhile are assets; later loads give the same object.
         public static void Register(string path, Func<Object> make) { makers[path] = make; cache.Remove(path); }
 

@@ -10,7 +10,6 @@ namespace UnityEngine
         // Inside FixedUpdate, as in Unity, time is the fixed clock and deltaTime the fixed step.
         public static float deltaTime => inFixed ? fixedDeltaTime : delta;
         public static float time => (float)(inFixed ? fixedNow : now);
-        public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup => (float)real;
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -19,7 +18,6 @@ namespace UnityEngine
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             delta = dt * timeScale;
             now += delta;
             real += dt;
@@ -31,7 +29,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             now = fixedNow = real = 0;
-            delta = unscaledDeltaTime = 0f;
+            delta = 0f;
             timeScale = 1f;
             frameCount = 0;
             inFixed = false;

@@ -12,7 +12,6 @@ namespace UnityEngine.EventSystems
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
-        public int pointerId;
         public Vector2 position, delta, pressPosition;
         public InputButton button;
         public GameObject pointerEnter, pointerPress;

@@ -14,7 +14,6 @@ namespace UnityEngine.Events
 
         List<TAction> Calls => calls ??= new List<TAction>();
         public void AddListener(TAction call) => Calls.Add(call);
-        public void RemoveListener(TAction call) => Calls.Remove(call);
         public void RemoveAllListeners() => Calls.Clear();
         protected TAction[] Snapshot() => Calls.ToArray();
     }
