@@ -5,6 +5,6 @@ public enum SummonType
 {
     HERO_SUMMON = 1,
     SKILL_SUMMON = 2,
-    ONE_CLICK = 11,
-    TEN_CLICK = 12,
+    ONE_CLICK = 3,
+    TEN_CLICK = 4,
 }

@@ -61,6 +61,16 @@ public class LobbySocialTests
     }
 
     [Fact]
+    public void AMailsCurrencyRewardShowsItsCount()
+    {
+        Game.Start();
+        Do("click " + Ui + "wndMainMono/Btn_Mail", "click " + Mail + "Grid_Parent/Obj_MailItem(Clone)#2", "click " + Detail + "Btn_Read");
+        string shown = Game.Show();
+        Assert.Contains("wndRewardMono/Grid_Parents/Obj_Item(Clone)/Txt_Count: 500", shown);
+        Assert.Contains("wndRewardMono/Grid_Parents/Obj_Item(Clone)#1/Txt_Count: 50", shown);
+    }
+
+    [Fact]
     public void RelationTabsSearchAndFollow()
     {
         Game.Start();
