@@ -55,7 +55,8 @@ public static class Program
         // The server's clock follows the simulated one, so countdowns agree on both sides.
         int born = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         Lobby.Rows.Clock = () => born + (int)Time.realtimeSinceStartup;
-        Lobby.LobbyServer.Start(server);
+        // The lobby server keeps its accounts in the data folder between starts.
+        Lobby.LobbyServer.Start(server, Path.Combine(Application.persistentDataPath, "lobby.json"));
 
         Placeholders.Register();
         Scenes.Register();

@@ -5,19 +5,19 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>Starts the program as the start (host/) does, on a fresh engine, a fresh lobby server and a fresh
-/// device, and drives it with the start's own commands.</summary>
+/// device and data folder (unless given), and drives it with the start's own commands.</summary>
 static class Game
 {
     static int port = 7000;
 
-    public static void Start(string device = null, Action beforeLogin = null)
+    public static void Start(string device = null, Action beforeLogin = null, string data = null)
     {
         EngineLoop.Reset();
         FreshSingletons();
         BaseProtocolRequest.protocolList.Clear();
         BaseProtocolRequest.netWattingList.Clear();
         port++;
-        string data = Path.Combine(Path.GetTempPath(), "game-tests", Environment.ProcessId + "-" + port);
+        data ??= Path.Combine(Path.GetTempPath(), "game-tests", Environment.ProcessId + "-" + port);
         Program.Start("127.0.0.1:" + port, device ?? "device-" + port, data, false);
         EngineLoop.Step(1f / 30f);
         beforeLogin?.Invoke();

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using IO.Operations;
 using Xunit;
 
@@ -20,6 +22,20 @@ public class LoginTests
 
         Game.Do("click Canvas/Ui_Main/wndMainMono/Btn_Mail");
         Assert.Contains("== Canvas/Ui_Main/wndMailMono", Game.Show());
+    }
+
+    [Fact]
+    public void ASecondStartWithTheSameDataFolderGetsTheSameAccountBack()
+    {
+        string data = Path.Combine(Path.GetTempPath(), "game-tests", Environment.ProcessId + "-again");
+        Game.Start("device-again", data: data);
+        Game.Do("click Canvas/Ui_Main/wndCommonMono/Btn_Player");
+        Game.Do("click Canvas/Ui_Main/wndPlayerMono/Obj_Main/Btn_Edit");
+        Game.Do("type Canvas/Ui_Main/wndInfoMono/Ipt_Name Kept");
+        Game.Do("click Canvas/Ui_Main/wndInfoMono/Btn_Save");
+
+        Game.Start("device-again", data: data);
+        Assert.Contains("wndCommonMono/Txt_Name: Kept", Game.Show());
     }
 
     [Fact]

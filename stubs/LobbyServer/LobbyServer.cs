@@ -24,14 +24,14 @@ namespace Lobby
 
         private class Session { public JsonObject User; public int Me => I(User, "Id"); }
 
-        public LobbyServer(string seedPath, string refDataDir) { Db = new Rows(seedPath, refDataDir); }
+        public LobbyServer(string seedPath, string refDataDir, string savePath) { Db = new Rows(seedPath, refDataDir, savePath); }
 
-        /// <summary>Loads the seed (default: seed.json next to this assembly) and the data tables (default:
-        /// Resources/RefData next to the program) and registers the server at the address PhotonPeer connects to.</summary>
-        public static LobbyServer Start(string address, string seedPath = null, string refDataDir = null)
+        /// <summary>Loads the seed (default: seed.json next to this assembly), the rows an earlier start saved in savePath and the
+        /// data tables (default: Resources/RefData next to the program) and registers the server at the address PhotonPeer connects to.</summary>
+        public static LobbyServer Start(string address, string savePath, string seedPath = null, string refDataDir = null)
         {
             string here = Path.GetDirectoryName(typeof(LobbyServer).Assembly.Location);
-            LobbyServer server = new LobbyServer(seedPath ?? Path.Combine(here, "seed.json"), refDataDir ?? Path.Combine(AppContext.BaseDirectory, "Resources", "RefData"));
+            LobbyServer server = new LobbyServer(seedPath ?? Path.Combine(here, "seed.json"), refDataDir ?? Path.Combine(AppContext.BaseDirectory, "Resources", "RefData"), savePath);
             LocalServers.Register(address, server);
             return server;
         }
@@ -60,6 +60,7 @@ namespace Lobby
             response.Parameters[255] = parameters.GetValueOrDefault((byte)255);
             connection.SendResponse(response);
             Flush();
+            Db.Save();
         }
 
         private JsonNode Handle(LocalConnection c, Session s, MyOperationCode op, MySubOperationCode sub, JsonObject q)
@@ -91,7 +92,7 @@ namespace Lobby
                     return One(Pick(u, "Crystals", "GoldCoin"));
                 case (MyOperationCode.MyUsers, MySubOperationCode.UpdateEightDaySign):
                     JsonObject day = Db.RefRow("refEventEightDayList", "Id", I(u, "EventEightDaySign"));
-                    if (day != null && Now / 86400 > I(u, "LastEightDaySignTime") / 86400)
+                    if (day != null && Day(Now) > Day(I(u, "LastEightDaySignTime")))
                     {
                         Reward(me, Grant(u, S(day, "RewardList")));
                         if (q.ContainsKey("EventEightDaySign")) u["EventEightDaySign"] = I(q, "EventEightDaySign");
@@ -205,7 +206,7 @@ namespace Lobby
             JsonObject u = Db.User(id);
             u["UserName"] = device;
             u["RoleName"] = S(u, "RoleName") + id;
-            u["Day"] = Now / 86400;
+            u["Day"] = Day(Now);
             return u;
         }
 
@@ -360,7 +361,7 @@ namespace Lobby
         private JsonNode Ranks(MySubOperationCode sub, int rankType)
         {
             int now = Now;
-            int[] since = { now - now % 86400, now - 7 * 86400, int.MinValue };
+            int[] since = { now - (now + 8 * 3600) % 86400, now - 7 * 86400, int.MinValue };
             string[] period = { "MaxDay", "MaxWeek", "Max" };
             List<JsonObject> rows = Players().Select(u =>
             {
@@ -396,8 +397,12 @@ namespace Lobby
             line["SendType"] = (int)type;
             line["SendMsg"] = text;
             line["sendTime"] = Now;
-            line["RoomId"] = RoomOf(I(u, "Id"))?.Id ?? 0;
-            line["RoomType"] = RoomOf(I(u, "Id"))?.Type ?? 0;
+            // Only an invitation carries the sender's room; the client shows a line with a room id as one.
+            if (type == SendType.Invite)
+            {
+                line["RoomId"] = RoomOf(I(u, "Id"))?.Id ?? 0;
+                line["RoomType"] = RoomOf(I(u, "Id"))?.Type ?? 0;
+            }
             IEnumerable<int> to = type == SendType.Room ? RoomOf(I(u, "Id"))?.Humans() ?? new[] { I(u, "Id") }
                 : toName != "" ? Players().Where(r => S(r, "RoleName") == toName).Select(r => I(r, "Id")).Append(I(u, "Id"))
                 : online.Keys;
@@ -407,7 +412,7 @@ namespace Lobby
         /// <summary>Once a day: tasks back to 0, the day tasks and the reward box start over, activity points and refreshes reset.</summary>
         private void Daily(JsonObject u)
         {
-            int today = Now / 86400;
+            int today = Day(Now);
             if (I(u, "Day") == today) return;
             u["Day"] = today;
             u["ActivityScore"] = 0;

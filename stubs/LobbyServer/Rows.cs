@@ -1,8 +1,9 @@
-// Lobby server stand-in: the rows it keeps in memory (seeded from seed.json) and the game's data tables it reads.
+// Lobby server stand-in: the rows it keeps (seeded from seed.json, saved in the start's data folder) and the game's data tables it reads.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 
 namespace Lobby
@@ -11,18 +12,23 @@ namespace Lobby
     {
         private readonly Dictionary<string, List<JsonObject>> tables = new Dictionary<string, List<JsonObject>>();
         private readonly Dictionary<string, List<JsonObject>> refs = new Dictionary<string, List<JsonObject>>();
-        private readonly string refDir;
+        private readonly string refDir, savePath;
         public readonly JsonObject Settings;
         public static readonly Random Dice = new Random();
         /// <summary>The server's clock in unix seconds; the start may point it at simulated time.</summary>
         public static Func<int> Clock = () => (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         public static int Now => Clock();
+        /// <summary>The day a time falls on: days turn at 00:00 UTC+8, where the client counts down to.</summary>
+        public static int Day(int time) => (time + 8 * 3600) / 86400;
 
-        public Rows(string seedPath, string refDataDir)
+        public Rows(string seedPath, string refDataDir, string savePath)
         {
             refDir = refDataDir;
+            this.savePath = savePath;
             JsonObject seed = JsonNode.Parse(File.ReadAllText(seedPath)).AsObject();
             Settings = seed["Settings"] as JsonObject ?? new JsonObject();
+            // The rows an earlier start saved, else the seed's.
+            if (File.Exists(savePath)) seed = JsonNode.Parse(File.ReadAllText(savePath)).AsObject();
             foreach (KeyValuePair<string, JsonNode> table in seed)
                 if (table.Value is JsonArray rows)
                     tables[table.Key] = rows.Select(r => Stamp(r.DeepClone().AsObject())).ToList();
@@ -35,6 +41,8 @@ namespace Lobby
                 if ((key.EndsWith("Time") || key == "Created") && I(row, key) < 0) row[key] = Now + I(row, key);
             return row;
         }
+
+        public void Save() => File.WriteAllText(savePath, JsonSerializer.Serialize(tables));
 
         public IEnumerable<string> Names => tables.Keys.ToList();
 
