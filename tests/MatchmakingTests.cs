@@ -131,6 +131,21 @@ public class MatchmakingTests
     }
 
     [Fact]
+    public void AnInvitedPlayerSitsReadyInTheCustomRoomAndTheMatchStarts()
+    {
+        Game.Start();
+        Mate aria = new Mate("device-1");
+        Do("click " + Main + "Btn_BattleTeam", "click " + Room + Friend + "inviteBtn");
+        JsonNode invite = aria.Got(MyOperationCode.MyTeamInvite, MySubOperationCode.AddItem);
+        aria.Send(MyOperationCode.MyTeamInvite, MySubOperationCode.UpdateItem, new JsonObject { ["Result"] = 1, ["InviteUserId"] = Me, ["RoomId"] = (int)invite["RoomId"], ["RoomType"] = 2 });
+        Do("wait 0", "click " + Room + "fightBtn");
+        string shown = Game.Show();
+        Assert.Contains(Room + "itemList1/playerItem/playerName: Aria", shown);
+        Assert.DoesNotContain(Hint("CanNotAllReady"), shown);
+        Assert.Equal(PhotonNetwork.room.Name, (string)aria.Got(MyOperationCode.MyBattleRoom, MySubOperationCode.AddItem)["RoomName"]);
+    }
+
+    [Fact]
     public void RobotMatchTakesTheChosenHeroAndSkillsIntoTheMap()
     {
         Game.Start();

@@ -83,7 +83,8 @@ namespace Lobby
                     JsonObject free = target == null || target == room ? null : Free(target, 0);
                     if (free == null) return new JsonObject { ["Result"] = 100 };
                     LeaveTeam(me);
-                    Seat(target, me, I(free, "TeamId"), I(free, "ItemId"), 0, false);
+                    // The custom room has no ready button: it starts once every seat is ready, so its players sit ready.
+                    Seat(target, me, I(free, "TeamId"), I(free, "ItemId"), 0, target.Type == 2);
                     Changed(target, 0);
                     return new JsonObject { ["Result"] = 1 };
                 case (MyOperationCode.MyTeamExtend, _):
