@@ -171,6 +171,8 @@ static class SceneUi
         Objs(quest.Obj_GiftTips, "List_Obj", quest.Obj_GiftTips.List_Obj, 3);
 
         w.wndRewardMono.AnimTime = 1f;
+        // A payback's price sits on its trade mark, hidden with it.
+        Under(w.wndRewardMono.Obj_Item.Obj_Trade.transform, w.wndRewardMono.Obj_Item.Txt_currency);
         w.wndRewardMono.Obj_ModelParents.SetActive(false);
         w.wndRewardMono.OBJ_Model.SetActive(false);
 

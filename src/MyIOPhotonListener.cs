@@ -107,6 +107,7 @@ public class MyIOPhotonListener : MonoBehaviour, IPhotonPeerListener
         if (scene.name != "Scene_Ui")
             return;
         MgrMain.instance.ReInit();
+        MgrBroadCast.SendBroadCast(BroadCastType.UIRefreshPlayerInfo);
         if (!IsBattleResultData)
             return;
         BaseWndSingleton<WndBattleEnd, WndBattleEndMono>.Instance.OnOpen();
