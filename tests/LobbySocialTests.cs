@@ -47,8 +47,12 @@ public class LobbySocialTests
         Do("click " + Ui + "wndMainMono/Btn_Mail", "click " + welcome, "click " + Detail + "Btn_Delete");
         Assert.Contains(Hint("MailRewardNotReceived"), Game.Show());
 
-        Do("click " + Detail + "Btn_Read", "click " + Ui + "wndRewardMono/Btn_Close");
+        Do("click " + Detail + "Btn_Read");
         string shown = Game.Show();
+        Assert.Contains("wndRewardMono/Grid_Parents/Obj_Item(Clone)/Txt_Count: 500", shown);
+        Assert.Contains("wndRewardMono/Grid_Parents/Obj_Item(Clone)#1/Txt_Count: 50", shown);
+        Do("click " + Ui + "wndRewardMono/Btn_Close");
+        shown = Game.Show();
         Assert.Contains("wndCommonMono/Txt_Gold: 1500", shown);
         Assert.Contains("wndCommonMono/Txt_Crystal: 150", shown);
 
@@ -58,16 +62,6 @@ public class LobbySocialTests
         Do("click " + Mail + "Btn_DelectAll");
         Assert.DoesNotContain("Txt_Title: Patch notes", Game.Show());
         Assert.Contains("Txt_Title: Hunter chips", Game.Show());
-    }
-
-    [Fact]
-    public void AMailsCurrencyRewardShowsItsCount()
-    {
-        Game.Start();
-        Do("click " + Ui + "wndMainMono/Btn_Mail", "click " + Mail + "Grid_Parent/Obj_MailItem(Clone)#2", "click " + Detail + "Btn_Read");
-        string shown = Game.Show();
-        Assert.Contains("wndRewardMono/Grid_Parents/Obj_Item(Clone)/Txt_Count: 500", shown);
-        Assert.Contains("wndRewardMono/Grid_Parents/Obj_Item(Clone)#1/Txt_Count: 50", shown);
     }
 
     [Fact]
