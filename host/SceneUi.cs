@@ -50,7 +50,7 @@ static class SceneUi
         }
         Windows(w);
         new GameObject("MyIOPhotonListener").AddComponent<MyIOPhotonListener>();
-        new GameObject("LaunchManager").AddComponent<LaunchManager>();
+        new GameObject("LaunchManager").AddComponent<LaunchManager>().GameTimeSet = 300;
         // The lobby preloads the skill effects; once loaded, WeaponPool starts the guide's match for a new player.
         new GameObject("WeaponPool").AddComponent<WeaponPool>();
     }

@@ -25,7 +25,7 @@ public class BattleTests
     {
         Fight();
         string shown = Game.Show();
-        Assert.Contains("Canvas/Ui_Battle/timeText: 00:", shown);
+        Assert.Contains("Canvas/Ui_Battle/timeText: 04:", shown);
         Assert.Contains("Canvas/rankItemSelf/playerNameTxt: " + BaseMgrSingleton<MgrLogin>.Instance.UserInfo.RoleName, shown);
         Assert.Contains("Canvas/Scoreboard/Rank8/playerNameTxt: ", shown);
         PlayerCtrl[] all = Object.FindObjectsOfType<PlayerCtrl>();
@@ -96,21 +96,21 @@ public class BattleTests
         Assert.DoesNotContain(Panel, Game.Show());
     }
 
+    // In a match of the scene's length, beans gathered one by one bring the 100 exp of level 2 before the end.
     [Fact]
-    public void ABeanReachedGivesExperienceAndALevelOffersThreePassivesToPickOne()
+    public void BeansGiveExperienceAndLevelTwoOffersThreePassivesToPickOneBeforeTheMatchEnds()
     {
         const string Choice = "Canvas/Controls/UI_randomPassiveObj/_randomPassiveObj/";
         Fight();
-        BeanSystem bean = null;
-        // The bean farthest from the robots, so that none takes it first.
-        for (int i = 0; i < 12 && bean == null; i++, EngineLoop.RunFor(1f))
-            bean = Object.FindObjectsOfType<BeanSystem>().Where(b => b.beanID > 0).OrderByDescending(b => Object.FindObjectsOfType<PlayerCtrl>().Where(p => p.isRobot).Min(p => Vector3.Distance(p.transform.position, b.transform.position))).FirstOrDefault();
-        Me.transform.position = bean.transform.position;
-        Game.Do("wait 1");
-        Assert.InRange(Me.ppData.PlayerScore, 1, 50);
-        Assert.DoesNotContain(Choice, Game.Show());
-
-        Me.EatBean(0, 100, 3);
+        for (int n = 0; n < 120 && !Game.Show().Contains(Choice) && LaunchManager.instance.gameTime > 0; n++)
+        {
+            // The richest bean, the farthest from the robots of those, so that none takes it first.
+            BeanSystem bean = Object.FindObjectsOfType<BeanSystem>().Where(b => b.beanID > 0).OrderByDescending(b => b.beanType).ThenByDescending(b => Object.FindObjectsOfType<PlayerCtrl>().Where(p => p.isRobot).Min(p => Vector3.Distance(p.transform.position, b.transform.position))).FirstOrDefault();
+            if (bean != null) Me.transform.position = bean.transform.position;
+            Game.Do("wait 1");
+        }
+        Assert.InRange(Me.ppData.PlayerScore, 100, 199);
+        Assert.True(LaunchManager.instance.gameTime > 0);
         string shown = Game.Show();
         Assert.Contains(Choice + "Passive2/skillName: ", shown);
         int chosen = PlayerButtonEventReg.instance._randomPassiveSkillList[0].GetRefSkill().skillId;
@@ -189,7 +189,7 @@ public class BattleTests
         int gold = BaseMgrSingleton<MgrLogin>.Instance.UserInfo.GoldCoin;
         PlayerCtrl[] all = Object.FindObjectsOfType<PlayerCtrl>();
         Assert.True(all.Where(p => p.isRobot).Select(p => p.ppData.HeroID + ":" + string.Join(",", p.ppData.SkillIDList)).Distinct().Count() > 1);
-        EngineLoop.RunFor(30f);
+        EngineLoop.RunFor(300f);
         Assert.Contains(End + "Txt_Rank: ", Game.Show());
         Game.Do("click " + End + "Btn_Close");
         string shown = Game.Show();
