@@ -31,6 +31,8 @@ static class SceneBattle
         Child(m.Obj_SettingPanel, "Btn_Close").AddComponent<Button>().onClick.AddListener(m.CloseSettingWnd);
         Child(ui, "Btn_Setting").AddComponent<Button>().onClick.AddListener(m.OpenSettingWnd);
         foreach (BaseMono b in new BaseMono[] { m.wndFpsMono, m.wndComboMono, m.rankItemSelf }) b.transform.SetParent(canvas.transform, false);
+        // The team's rank at the match's end and the guide's end, shown by LaunchManager.
+        foreach (GameObject g in new[] { m.Obj_Rank1, m.Obj_Rank2, m.Obj_Rank3, m.Obj_GuideEnd }) SceneUi.Mark(g, g.name);
         // The guide's first goal: a glowing ring on the map, in front of the guide's spawn (Reborn0).
         GameObject ring = m.GuidLevel_1;
         ring.transform.SetParent(null, false);
@@ -79,13 +81,13 @@ static class SceneBattle
     // Three team corners on a circle around the centre.
     static Vector3 Spot(int team, float r) => Quaternion.Euler(0f, team * 120f, 0f) * new Vector3(0f, 0f, r);
 
-    // Ground, four walls round a 40x40 field, two grass patches.
+    // Ground, four walls round a 40x40 field (its bounds), two grass patches.
     static void Map()
     {
         int wall = LayerMask.NameToLayer("Wall");
         for (int i = 0; i < 4; i++)
         {
-            GameObject w = new GameObject("Wall" + i) { layer = wall };
+            GameObject w = new GameObject("Wall" + i) { layer = wall, tag = "BoundWall" };
             w.transform.position = Quaternion.Euler(0f, i * 90f, 0f) * new Vector3(0f, 1f, 20f);
             w.AddComponent<BoxCollider>().size = i % 2 == 0 ? new Vector3(40f, 2f, 1f) : new Vector3(1f, 2f, 40f);
         }

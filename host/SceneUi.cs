@@ -190,12 +190,15 @@ static class SceneUi
         string[] marks = { "Dot", "RedTog", "Tog_Select", "Obj_Tog", "Obj_HadWorking", "Obj_Mask", "Obj_NewMail", "Obj_HadReadMail", "Obj_Male", "Obj_Female", "Obj_Ready", "Obj_RoomMaster" };
         foreach (BaseMono b in root.GetComponentsInChildren<BaseMono>(true))
             foreach (FieldInfo f in b.GetType().GetFields())
-                if (marks.Any(f.Name.Contains) && f.GetValue(b) is GameObject g && g.GetComponent<Image>() == null)
-                {
-                    g.AddComponent<Image>().sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
-                    g.GetComponent<Image>().sprite.name = f.Name;
-                    g.SetActive(false);
-                }
+                if (marks.Any(f.Name.Contains) && f.GetValue(b) is GameObject g && g.GetComponent<Image>() == null) Mark(g, f.Name);
+    }
+
+    // A mark: a hidden image whose blank sprite is named NAME.
+    public static void Mark(GameObject g, string name)
+    {
+        g.AddComponent<Image>().sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
+        g.GetComponent<Image>().sprite.name = name;
+        g.SetActive(false);
     }
 
     // Item prefabs (fields named ...prefab(s), Obj_Item, Obj_MailItem) are inactive copies that the lists instantiate.
