@@ -16,6 +16,7 @@ using UnityEngine.UI;
 public static class Program
 {
     const float Frame = 1f / 30f;
+    static GameObject pressed;
 
     static int Main(string[] args)
     {
@@ -128,8 +129,14 @@ public static class Program
             for (int i = 0; i < 2; i++) { e.position += e.delta; ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.dragHandler); }
             return;
         }
+        // A finger lifted over another object than the one pressed: that object's enter, the pressed one's up and end of drag,
+        // then that object's exit.
+        GameObject over = verb == "up" && pressed != null && pressed != go ? go : null;
+        if (over != null) { ExecuteEvents.ExecuteHierarchy(over, e, ExecuteEvents.pointerEnterHandler); go = e.pointerPress = pressed; }
+        pressed = verb == "down" ? go : verb == "up" ? null : pressed;
         if (verb != "down") ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler);
         if (verb == "up") ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.endDragHandler);
+        if (over != null) ExecuteEvents.ExecuteHierarchy(over, e, ExecuteEvents.pointerExitHandler);
         if (verb == "click" || verb == "toggle") ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerClickHandler);
     }
 
@@ -164,8 +171,9 @@ public static class Program
         return null;
     }
 
-    // Every visible text, toggle, input field, image (with a sprite) and button of the active objects, one line each, under a
-    // "== PATH" line for each window: a canvas's panel or an object whose view script (BaseMono) is outermost.
+    // Every visible text, toggle, input field, image (with a sprite) and object a pointer reaches ("(button)") of the active
+    // objects, and in battle the local hero's and each bean's position, one line each, under a "== PATH" line for each window:
+    // a canvas's panel or an object whose view script (BaseMono) is outermost.
     static void Show()
     {
         foreach (GameObject root in Roots()) Show(root.transform, Step(root.transform), false);
@@ -182,7 +190,8 @@ public static class Program
         if (t.GetComponent<Toggle>() is Toggle o) Console.WriteLine(path + ": [" + (o.isOn ? "on" : "off") + "]");
         if (t.GetComponent<InputField>() is InputField f) Console.WriteLine(path + ": \"" + f.text + "\"");
         if (t.GetComponent<Image>() is Image i && i.enabled && i.sprite != null) Console.WriteLine(path + ": <" + i.sprite.name + ">");
-        else if (t.GetComponent<Toggle>() == null && t.GetComponents<IPointerClickHandler>().Length > 0) Console.WriteLine(path + ": (button)");
+        else if (t.GetComponent<Toggle>() == null && t.GetComponents<IEventSystemHandler>().Length > 0) Console.WriteLine(path + ": (button)");
+        if (t.GetComponent<PlayerCtrl>() is PlayerCtrl p && p == PlayerCtrl.LocalPlayerInstance || t.GetComponent<BeanSystem>() != null) Console.WriteLine(path + ": at " + t.position);
         for (int c = 0; c < t.childCount; c++) Show(t.GetChild(c), path + "/" + Step(t.GetChild(c)), inWindow);
     }
 }

@@ -1,12 +1,12 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 // Battle jobs 21-30 driven through the start's commands: the robot match from the lobby.
 public class BattleTests
 {
     const string Js = "Canvas/Controls/playerMoveJS", Bolt = "Canvas/Controls/DirectionSkill(Clone)/Js";
+    const string Aim = "Canvas/Controls/DirectionSkill(Clone)#1/";
 
     // The lobby's robot match, its fight button, then the seconds until the eight robots are in.
     static void Fight()
@@ -56,15 +56,10 @@ public class BattleTests
     }
 
     [Fact]
-    public void SkillsCastStartTheirCooldownAndTheCancelZoneStopsOne()
+    public void SkillsCastStartTheirCooldown()
     {
-        const string Aim = "Canvas/Controls/DirectionSkill(Clone)#1/", Shield = "Canvas/Controls/ClickSkill(Clone)/";
+        const string Shield = "Canvas/Controls/ClickSkill(Clone)/";
         Fight();
-        Game.Do("down " + Aim + "Js");
-        ExecuteEvents.Execute(PlayerButtonEventReg.instance.skillCancel_T.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler);
-        Game.Do("up " + Aim + "Js");
-        Assert.DoesNotContain(Aim + "skillClock/showNum_Text", Game.Show());
-
         Game.Do("down " + Aim + "Js");
         Game.Do("drag " + Aim + "Js 60 0");
         Game.Do("up " + Aim + "Js");
@@ -75,6 +70,35 @@ public class BattleTests
         Assert.True(Me.GetPlayerState()[1] > 0);
         Game.Do("click " + Shield + "Js");
         Assert.Contains(Shield + "skillClock/showNum_Text: 13", Game.Show());
+    }
+
+    [Fact]
+    public void ReleasingAHeldSkillOverTheCancelZoneLeavesItWithoutCooldown()
+    {
+        Fight();
+        Game.Do("down " + Aim + "Js");
+        Game.Do("up Canvas/Controls/skillCancel_T");
+        string shown = Game.Show();
+        Assert.DoesNotContain(Aim + "skillClock/showNum_Text", shown);
+        Assert.DoesNotContain("Canvas/Controls/skillCancel_T", shown);
+    }
+
+    // Ice Shard's row: Deceleration -0.3 for 2 s, so the hero it hits walks at 0.7 of its pace.
+    [Fact]
+    public void IceShardSlowsItsTarget()
+    {
+        Fight();
+        PlayerCtrl robot = Object.FindObjectsOfType<PlayerCtrl>().First(p => p.isRobot && p.SideID != Me.SideID);
+        Vector3 centre = -Me.transform.position.normalized * 80f;
+        Game.Do("down " + Js);
+        Game.Do("drag " + Js + " " + (int)centre.x + " " + (int)centre.z);
+        Vector3 at = Me.transform.position;
+        EngineLoop.RunFor(0.5f);
+        float free = Vector3.Distance(at, Me.transform.position);
+        Me.OnDamage(0, robot.PlayerID, Me.GetSelfSkillEffectList(2001), robot.transform);
+        at = Me.transform.position;
+        EngineLoop.RunFor(0.5f);
+        Assert.InRange(Vector3.Distance(at, Me.transform.position) / free, 0.65f, 0.75f);
     }
 
     [Fact]
