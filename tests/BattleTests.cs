@@ -1,12 +1,12 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 // The battle driven through the start's commands: the robot match from the lobby, and the tutorial.
 public class BattleTests
 {
     const string Js = "Canvas/Controls/playerMoveJS", Bolt = "Canvas/Controls/DirectionSkill(Clone)/Js";
+    const string Aim = "Canvas/Controls/DirectionSkill(Clone)#1/";
 
     // The lobby's robot match, its fight button, then the seconds until the eight robots are in.
     static void Fight()
@@ -25,7 +25,7 @@ public class BattleTests
     {
         Fight();
         string shown = Game.Show();
-        Assert.Contains("Canvas/Ui_Battle/timeText: 00:", shown);
+        Assert.Contains("Canvas/Ui_Battle/timeText: 04:", shown);
         Assert.Contains("Canvas/rankItemSelf/playerNameTxt: " + BaseMgrSingleton<MgrLogin>.Instance.UserInfo.RoleName, shown);
         Assert.Contains("Canvas/Scoreboard/Rank8/playerNameTxt: ", shown);
         PlayerCtrl[] all = Object.FindObjectsOfType<PlayerCtrl>();
@@ -56,15 +56,10 @@ public class BattleTests
     }
 
     [Fact]
-    public void SkillsCastStartTheirCooldownAndTheCancelZoneStopsOne()
+    public void SkillsCastStartTheirCooldown()
     {
-        const string Aim = "Canvas/Controls/DirectionSkill(Clone)#1/", Shield = "Canvas/Controls/ClickSkill(Clone)/";
+        const string Shield = "Canvas/Controls/ClickSkill(Clone)/";
         Fight();
-        Game.Do("down " + Aim + "Js");
-        ExecuteEvents.Execute(PlayerButtonEventReg.instance.skillCancel_T.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler);
-        Game.Do("up " + Aim + "Js");
-        Assert.DoesNotContain(Aim + "skillClock/showNum_Text", Game.Show());
-
         Game.Do("down " + Aim + "Js");
         Game.Do("drag " + Aim + "Js 60 0");
         Game.Do("up " + Aim + "Js");
@@ -75,6 +70,35 @@ public class BattleTests
         Assert.True(Me.GetPlayerState()[1] > 0);
         Game.Do("click " + Shield + "Js");
         Assert.Contains(Shield + "skillClock/showNum_Text: 13", Game.Show());
+    }
+
+    [Fact]
+    public void ReleasingAHeldSkillOverTheCancelZoneLeavesItWithoutCooldown()
+    {
+        Fight();
+        Game.Do("down " + Aim + "Js");
+        Game.Do("up Canvas/Controls/skillCancel_T");
+        string shown = Game.Show();
+        Assert.DoesNotContain(Aim + "skillClock/showNum_Text", shown);
+        Assert.DoesNotContain("Canvas/Controls/skillCancel_T", shown);
+    }
+
+    // Ice Shard's row: Deceleration -0.3 for 2 s, so the hero it hits walks at 0.7 of its pace.
+    [Fact]
+    public void IceShardSlowsItsTarget()
+    {
+        Fight();
+        PlayerCtrl robot = Object.FindObjectsOfType<PlayerCtrl>().First(p => p.isRobot && p.SideID != Me.SideID);
+        Vector3 centre = -Me.transform.position.normalized * 80f;
+        Game.Do("down " + Js);
+        Game.Do("drag " + Js + " " + (int)centre.x + " " + (int)centre.z);
+        Vector3 at = Me.transform.position;
+        EngineLoop.RunFor(0.5f);
+        float free = Vector3.Distance(at, Me.transform.position);
+        Me.OnDamage(0, robot.PlayerID, Me.GetSelfSkillEffectList(2001), robot.transform);
+        at = Me.transform.position;
+        EngineLoop.RunFor(0.5f);
+        Assert.InRange(Vector3.Distance(at, Me.transform.position) / free, 0.65f, 0.75f);
     }
 
     [Fact]
@@ -96,21 +120,21 @@ public class BattleTests
         Assert.DoesNotContain(Panel, Game.Show());
     }
 
+    // In a match of the scene's length, beans gathered one by one bring the 100 exp of level 2 before the end.
     [Fact]
-    public void ABeanReachedGivesExperienceAndALevelOffersThreePassivesToPickOne()
+    public void BeansGiveExperienceAndLevelTwoOffersThreePassivesToPickOneBeforeTheMatchEnds()
     {
         const string Choice = "Canvas/Controls/UI_randomPassiveObj/_randomPassiveObj/";
         Fight();
-        BeanSystem bean = null;
-        // The bean farthest from the robots, so that none takes it first.
-        for (int i = 0; i < 12 && bean == null; i++, EngineLoop.RunFor(1f))
-            bean = Object.FindObjectsOfType<BeanSystem>().Where(b => b.beanID > 0).OrderByDescending(b => Object.FindObjectsOfType<PlayerCtrl>().Where(p => p.isRobot).Min(p => Vector3.Distance(p.transform.position, b.transform.position))).FirstOrDefault();
-        Me.transform.position = bean.transform.position;
-        Game.Do("wait 1");
-        Assert.InRange(Me.ppData.PlayerScore, 1, 50);
-        Assert.DoesNotContain(Choice, Game.Show());
-
-        Me.EatBean(0, 100, 3);
+        for (int n = 0; n < 120 && !Game.Show().Contains(Choice) && LaunchManager.instance.gameTime > 0; n++)
+        {
+            // The richest bean, the farthest from the robots of those, so that none takes it first.
+            BeanSystem bean = Object.FindObjectsOfType<BeanSystem>().Where(b => b.beanID > 0).OrderByDescending(b => b.beanType).ThenByDescending(b => Object.FindObjectsOfType<PlayerCtrl>().Where(p => p.isRobot).Min(p => Vector3.Distance(p.transform.position, b.transform.position))).FirstOrDefault();
+            if (bean != null) Me.transform.position = bean.transform.position;
+            Game.Do("wait 1");
+        }
+        Assert.InRange(Me.ppData.PlayerScore, 100, 199);
+        Assert.True(LaunchManager.instance.gameTime > 0);
         string shown = Game.Show();
         Assert.Contains(Choice + "Passive2/skillName: ", shown);
         int chosen = PlayerButtonEventReg.instance._randomPassiveSkillList[0].GetRefSkill().skillId;
@@ -189,7 +213,7 @@ public class BattleTests
         int gold = BaseMgrSingleton<MgrLogin>.Instance.UserInfo.GoldCoin;
         PlayerCtrl[] all = Object.FindObjectsOfType<PlayerCtrl>();
         Assert.True(all.Where(p => p.isRobot).Select(p => p.ppData.HeroID + ":" + string.Join(",", p.ppData.SkillIDList)).Distinct().Count() > 1);
-        EngineLoop.RunFor(30f);
+        EngineLoop.RunFor(300f);
         Assert.Contains(End + "Txt_Rank: ", Game.Show());
         Game.Do("click " + End + "Btn_Close");
         string shown = Game.Show();
