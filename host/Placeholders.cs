@@ -1,7 +1,8 @@
 // The start: blank stand-ins for the art the code loads from Resources, registered by path prefix and shaped as each
 // caller uses them: "Sprite/<name>" an object whose SpriteRenderer holds a blank sprite named <name> (MgrSprite),
 // "ModelUi/<name>" a hero model for the windows (MgrModel), "Audio/<name>" a one-second clip (MgrMusic); for the
-// battle the hero prefabs "Hero_<id>", skill effects "ZX_Skill/..." (pooled bullets, areas, hits), beans and "+exp".
+// battle the hero prefabs "Hero_<id>", skill effects "ZX_Skill/..." (pooled bullets, areas, hits; the trace of 4001),
+// beans and "+exp".
 using UnityEngine;
 
 static class Placeholders
@@ -21,6 +22,7 @@ static class Placeholders
         Resources.RegisterPrefix("Hero_", Hero);
         Resources.RegisterPrefix("ZX_Skill/", Effect);
         Resources.Register("DoNotDeleteThisPrefab", () => Effect("DoNotDeleteThisPrefab"));
+        Resources.Register("ZX_Skill/Effect/Skill_4001_Projectile", Trace);
         for (int i = 1; i <= 3; i++)
         {
             string name = "Bean_Prefab_" + i;
@@ -57,13 +59,14 @@ static class Placeholders
         return g;
     }
 
-    // A skill effect, a one-shot particle: the weapon pool's bullets and areas ("_Projectile", "_Cast"; 1007 a smoke area)
-    // and the hits SkillSystem starts as areas (1001, 1003) carry a SkillSystem with its trigger; other hits only show.
+    // A skill effect, a one-shot particle: the weapon pool's bullets and areas ("_Projectile", "_Cast"; 1007 a smoke area
+    // with a FireSmokeSystem in its place) and the hits SkillSystem starts as areas (1001, 1003) carry a SkillSystem with
+    // its trigger; other hits and the attack pool's cast of 6007 only show.
     static Object Effect(string path)
     {
         GameObject g = new GameObject(Name(path));
-        bool weapon = path.EndsWith("_Projectile") && !path.Contains("30002") || path.Contains("_Cast") || path.EndsWith("1001_Hit") || path.EndsWith("1003_Hit");
-        if (weapon || path == "DoNotDeleteThisPrefab")
+        bool weapon = path.EndsWith("_Projectile") && !path.Contains("30002") || path.Contains("_Cast") && !path.Contains("6007") || path.EndsWith("1001_Hit") || path.EndsWith("1003_Hit");
+        if (weapon && !path.Contains("1007") || path == "DoNotDeleteThisPrefab")
         {
             SkillSystem s = g.AddComponent<SkillSystem>();
             if (s.fromPC != null) Object.DestroyImmediate(s.fromPC.gameObject);
@@ -74,6 +77,15 @@ static class Placeholders
         ParticleSystem.MainModule m = g.AddComponent<ParticleSystem>().main;
         m.loop = false;
         m.duration = 1f;
+        return g;
+    }
+
+    // The trace of 4001 (PhotonNetwork.Instantiate): a networked TraceSystem with its trigger, and the trigger of its
+    // TraceComponent, which grows to find the target.
+    static Object Trace()
+    {
+        GameObject g = Trigger(new GameObject("Skill_4001_Projectile", typeof(PhotonView)), 0.5f);
+        Trigger(g.AddComponent<TraceSystem>().traceCom.gameObject, 1f);
         return g;
     }
 

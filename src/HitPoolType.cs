@@ -1,5 +1,6 @@
 /// <summary>
-/// 受击特效池类型，按 WeaponPool.hitGoList 的顺序；MAX 为个数
+/// 受击特效池类型，按 WeaponPool.hitGoList 的顺序；MAX 为个数。
+/// 列表注释中的 1017 即技能 4004（AttackPoolType 第 8 格同为 4004 的 1017 特效），1006 为回旋镖 2003 所用（代码放出的技能中唯一没有自己槽位的）
 /// </summary>
 public enum HitPoolType
 {
@@ -12,10 +13,10 @@ public enum HitPoolType
     SKILL_ID_4002,
     SKILL_ID_4003,
     SKILL_ID_1002,
-    SKILL_ID_1006,
+    SKILL_ID_2003,
     SKILL_ID_4006,
     SKILL_ID_4005,
-    SKILL_ID_1017,
+    SKILL_ID_4004,
     SKILL_ID_3002,
     SKILL_ID_4003_1,
     SKILL_ID_4003_2,
@@ -38,6 +39,4 @@ public enum HitPoolType
     DECELERATION_EFFECT,
     SILENT_EFFECT,
     MAX,
-    /// <summary>无特效槽，仅作比较</summary>
-    SKILL_ID_4004,
 }

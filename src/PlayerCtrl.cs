@@ -534,10 +534,34 @@ public class PlayerCtrl : Photon.MonoBehaviour
         transform.position = new Vector3(_target.x, transform.position.y, _target.z);
     }
 
-    /// <summary>追踪技能（技能 4001）</summary>
-    public void Skill_12_TraceSkill(bool _isReflect) { throw new NotImplementedException("Skill_12_TraceSkill"); }
-    public void Skill_6007_Cast() { throw new NotImplementedException("Skill_6007_Cast"); }
-    public void Skill_6008_Cast() { throw new NotImplementedException("Skill_6008_Cast"); }
+    /// <summary>追踪技能（技能 4001，被反弹时由反弹者放出）：网络对象 TraceSystem 朝前飞，射程 SkillRange 在 SkillDestroyTimes 秒内飞完，
+    /// 其 TraceComponent 找到的第一个敌人被追踪并受伤</summary>
+    public void Skill_12_TraceSkill(bool _isReflect)
+    {
+        RefSkillInfo _rsi = RefInfo(4001);
+        GameObject _go = PhotonNetwork.Instantiate("ZX_Skill/Effect/Skill_4001_Projectile", bulletShotPoint_T.position, playerAni.transform.rotation, 0);
+        TraceSystem _trace = _go.GetComponent<TraceSystem>();
+        _trace.SkillStart(this, _rsi.skillRange / _rsi.skillDestroyTimes * Time.fixedDeltaTime, _rsi, SideID, TraceType.TargetTrace);
+        _trace.AutoDestroy(_rsi.skillDestroyTimes);
+    }
+
+    /// <summary>治疗（技能 6007）：回复 SkillValue + SkillValueRate × 攻击的生命，脚下放出施法特效（攻击特效池）</summary>
+    public void Skill_6007_Cast()
+    {
+        SetHealth(Health + Damage(RefInfo(6007)));
+        GameObject _cast = WeaponPool.instance.GetAttackGO(AttackPoolType.ATK_SKILL_ID_6007);
+        _cast.transform.position = transform.position;
+        _cast.transform.localScale = Vector3.one;
+        _cast.GetComponent<AttackPoolTick>().DestorySelf(1f);
+    }
+
+    /// <summary>雷击（技能 6008）：范围伤害落在 SkillRange 内最近的敌人处，没有则落在自己脚下</summary>
+    public void Skill_6008_Cast()
+    {
+        Transform _target = RoomDataGuiShow.instance.GetNearOtherTeamPlayerTrans(this);
+        bool _inRange = _target != null && Vector3.Distance(_target.position, transform.position) <= RefInfo(6008).skillRange;
+        photonView.RPC("RPC_CircleSkill_Attack", PhotonTargets.All, GetBulletID(), _inRange ? _target.position : transform.position, 6008);
+    }
 
     #endregion
 
@@ -564,10 +588,7 @@ public class PlayerCtrl : Photon.MonoBehaviour
     /// <summary>从子弹池取出技能对象（WeaponPoolType.SKILL_ID_技能号），登记到子弹表</summary>
     SkillSystem Spawn(long _bulletId, int _skillId, Vector3 _pos, Quaternion _rot)
     {
-        WeaponPoolType _type;
-        if (!Enum.TryParse("SKILL_ID_" + _skillId, out _type))
-            throw new NotImplementedException("no weapon pool entry for skill " + _skillId);
-        GameObject _go = WeaponPool.instance.GetGO(_type);
+        GameObject _go = WeaponPool.instance.GetGO((WeaponPoolType)Enum.Parse(typeof(WeaponPoolType), "SKILL_ID_" + _skillId));
         _go.transform.position = _pos;
         _go.transform.rotation = _rot;
         SkillSystem _bs = _go.GetComponent<SkillSystem>();
@@ -594,7 +615,8 @@ public class PlayerCtrl : Photon.MonoBehaviour
         Spawn(_bulletId, _skillId, _pos, _rot).StartMove(_speed, _life, SideID, Damage(_rsi), HitTypeOf(_skillId), true, _damageType);
     }
 
-    /// <summary>范围技能：SkillRange 为半径；有持续时间的按 RefreshRate 间隔连续伤害，否则一次。6001 为向 WalkingDir_T 方向飞出、每个目标只伤一次的波</summary>
+    /// <summary>范围技能：SkillRange 为半径；有持续时间的按 RefreshRate 间隔连续伤害，否则一次。6001 为向 WalkingDir_T 方向飞出、每个目标只伤一次的波；
+    /// 1003 为炸弹，碰到第一个敌人或到时即爆炸</summary>
     [PunRPC]
     void RPC_CircleSkill_Attack(long _bulletId, Vector3 _pos, int _skillId)
     {
@@ -615,7 +637,7 @@ public class PlayerCtrl : Photon.MonoBehaviour
         bool _continue = _rsi != null && _rsi.skillContinueTime > 0;
         _bs.transform.localScale = Vector3.one * (_rsi != null && _rsi.skillRange > 0 ? _rsi.skillRange : 1f);
         _bs.Start_CircleSkill(0f, _stayTime, SideID, Damage(_rsi), HitTypeOf(_bs.skillID),
-            _continue ? SkillDamageType.Skill_AreaContinueHit : SkillDamageType.Skill_Once,
+            _bs.skillID == 1003 ? SkillDamageType.Skill_Bullet : _continue ? SkillDamageType.Skill_AreaContinueHit : SkillDamageType.Skill_Once,
             _rsi != null && _rsi.skillRefreshRate > 0 ? _rsi.skillRefreshRate : 1f);
     }
 
@@ -655,16 +677,31 @@ public class PlayerCtrl : Photon.MonoBehaviour
         _smoke.Start_CircleSkill(_rsi != null ? _rsi.skillDestroyTimes : 1f, SideID, _rsi != null && _rsi.skillRefreshRate > 0 ? _rsi.skillRefreshRate : 1f);
     }
 
+    /// <summary>扇形连发（技能 1002）：_count 发子弹每隔 _interval 秒一发，方向从 _angle - _spread/2 到 _angle + _spread/2 依次均分</summary>
     [PunRPC]
-    void RPC_Skill14_Shot(long _bulletId, Vector3 _pos, int _a, float _b, int _angle, int _c, int _skillId, bool _isReflect)
+    void RPC_Skill14_Shot(long _bulletId, Vector3 _pos, int _count, float _interval, int _angle, int _spread, int _skillId, bool _isReflect)
     {
-        throw new NotImplementedException("RPC_Skill14_Shot");
+        StartCoroutine(FanShot(_bulletId, _pos, _count, _interval, _angle, _spread, _skillId));
     }
 
+    IEnumerator FanShot(long _bulletId, Vector3 _pos, int _count, float _interval, int _angle, int _spread, int _skillId)
+    {
+        for (int i = 0; i < _count; i++)
+        {
+            float _yaw = _angle - _spread / 2f + (_count > 1 ? _spread * i / (_count - 1f) : _spread / 2f);
+            // 每发子弹各有编号，放在之后子弹编号碰不到的高位
+            Fly(_bulletId + ((long)i << 24), _skillId, _pos, Quaternion.Euler(0, _yaw, 0), SkillDamageType.Skill_Bullet);
+            yield return new WaitForSeconds(_interval);
+        }
+    }
+
+    /// <summary>回旋镖（技能 2003）：从 _from 飞向 _target，飞过 SkillRange 后折返到自己身边消失，往返途中每次碰到敌人都造成伤害</summary>
     [PunRPC]
     void RPC_Skill15_Shot(long _bulletId, Vector3 _from, Vector3 _target, int _skillId, bool _isReflect)
     {
-        throw new NotImplementedException("RPC_Skill15_Shot");
+        RefSkillInfo _rsi = RefInfo(_skillId);
+        Spawn(_bulletId, _skillId, _from, Quaternion.identity).Start_CircleRoundSkill(_rsi.skillRange / _rsi.skillDestroyTimes * Time.fixedDeltaTime,
+            SideID, Damage(_rsi), HitTypeOf(_skillId), SkillDamageType.Skill_Once, _target);
     }
 
     /// <summary>子弹已被本地回收，移出子弹表</summary>

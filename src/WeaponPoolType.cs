@@ -1,5 +1,6 @@
 /// <summary>
-/// 子弹池类型，按 WeaponPool.weaponGoList 的顺序；MAX 为个数
+/// 子弹池类型，按 WeaponPool.weaponGoList 的顺序；MAX 为个数。
+/// 列表注释中的 1017 即技能 4004（AttackPoolType 第 8 格同为 4004 的 1017 特效），1006 为回旋镖 2003 所用（代码放出的技能中唯一没有自己槽位的）
 /// </summary>
 public enum WeaponPoolType
 {
@@ -10,10 +11,10 @@ public enum WeaponPoolType
     SKILL_ID_4002,
     SKILL_ID_4003,
     SKILL_ID_1002,
-    SKILL_ID_1006,
+    SKILL_ID_2003,
     SKILL_ID_4006,
     SKILL_ID_4005,
-    SKILL_ID_1017,
+    SKILL_ID_4004,
     SKILL_ID_3002,
     SKILL_ID_4003_2,
     SKILL_ID_3005,

@@ -8,17 +8,39 @@ public class BattleTests
 {
     const string Js = "Canvas/Controls/playerMoveJS", Bolt = "Canvas/Controls/DirectionSkill(Clone)/Js";
 
-    // The lobby's robot match, its fight button, then the seconds until the eight robots are in.
-    static void Fight()
+    // The lobby's robot match, its fight button, then the seconds until the eight robots are in. Skills given: device-5
+    // (who owns every active skill) puts them in the window's three slots, as a player picks them.
+    static void Fight(params int[] skills)
     {
-        Game.Start();
+        Game.Start(skills.Length > 0 ? "device-5" : null);
         Game.Do("click Canvas/Ui_Main/wndMainMono/Btn_battleRobot");
+        for (int i = 0; i < skills.Length; i++)
+        {
+            Game.Do("click Canvas/Ui_Main/wndRobotMatchMono/Btn_Skill" + (i + 1));
+            Game.Do("click " + Holder("/Img_Icon: <Icon_Skill_" + skills[i] + ">"));
+            Game.Do("click Canvas/Ui_Main/wndSkillListMono/Btn_Save");
+        }
         Game.Do("click Canvas/Ui_Main/wndRobotMatchMono/btnFight");
         Assert.Contains("wndWaitMono/Txt_Value: ", Game.Show());
         for (int i = 0; i < 20 && Object.FindObjectsOfType<PlayerCtrl>().Length < 9; i++) EngineLoop.RunFor(1f);
     }
 
     static PlayerCtrl Me => PlayerCtrl.LocalPlayerInstance;
+
+    // The path of the object under which show prints the given ending ("/CHILD: VALUE").
+    static string Holder(string child)
+    {
+        string line = Game.Show().Split('\n').Select(l => l.TrimEnd()).First(l => l.EndsWith(child));
+        return line.Substring(0, line.Length - child.Length);
+    }
+
+    // A skill's button cast as a player does: a tap, or a press dragged to the right and let go.
+    static void Cast(int skill)
+    {
+        string js = Holder("/skillImage: <Icon_Skill_" + skill + ">") + "/Js";
+        if (js.Contains("ClickSkill")) Game.Do("click " + js);
+        else foreach (string c in new[] { "down ", "drag ", "up " }) Game.Do(c + js + (c == "drag " ? " 60 0" : ""));
+    }
 
     [Fact]
     public void MatchStartsWithTheHeroAndRobotsInThreeTeamsAndTheTimerRuns()
@@ -179,6 +201,62 @@ public class BattleTests
         robot.Skill_21_Invisible();
         EngineLoop.RunFor(0.1f);
         Assert.False(robot.playerUI.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheSeekerOf4001HuntsDownARobot()
+    {
+        Fight(4001, 2001, 1001);
+        PlayerCtrl robot = Object.FindObjectsOfType<PlayerCtrl>().First(p => p.isRobot && p.SideID != Me.SideID);
+        // A robot standing 3 in front of the hero (its own wandering switched off).
+        robot.inductorMgr.enabled = false;
+        robot.transform.position = Me.transform.position + Me.playerAni.transform.forward * 3f;
+        Cast(4001);
+        Game.Do("wait 2");
+        // One hit of the Seeker's row: 40 and half the hero's attack; the bolt is gone.
+        Assert.Equal(40 + Mathf.CeilToInt(0.5f * Me.ppData.playerMaxAp), robot.ppData.DamageList[Me.PlayerID]);
+        Assert.Empty(Object.FindObjectsOfType<TraceSystem>());
+    }
+
+    [Fact]
+    public void TheIceBoomerangOf2003FliesItsRangeAndComesBack()
+    {
+        Fight(2003, 2001, 1001);
+        Cast(2003);
+        SkillSystem boomerang = Object.FindObjectsOfType<SkillSystem>().First(s => s.skillID == 2003);
+        float farthest = 0f;
+        for (int i = 0; i < 40 && boomerang.gameObject.activeSelf; i++, EngineLoop.RunFor(0.1f))
+            farthest = Mathf.Max(farthest, Vector3.Distance(boomerang.transform.position, Me.transform.position));
+        Assert.InRange(farthest, 6f, 8f);
+        Assert.False(boomerang.gameObject.activeSelf);
+    }
+
+    // Every skill that had no table rows, three at a time in the loadout, cast once in a robot match: its cooldown starts
+    // and nothing logs an error. 2008 silences the other buttons while it lasts, so it comes last of its three.
+    [Fact]
+    public void EachSkillOnceInARobotMatchCastsWithoutAnError()
+    {
+        int[] skills = { 1002, 1003, 1004, 1007, 2002, 2003, 2004, 3002, 2008, 3003, 4001, 4004, 4005, 4007, 4008, 6004, 6007, 6008, 6009, 6010 };
+        var errors = new System.Collections.Generic.List<string>();
+        Application.LogCallback log = (text, stack, type) => { if (type == LogType.Error || type == LogType.Exception) errors.Add(text + stack); };
+        Application.logMessageReceived += log;
+        try
+        {
+            for (int i = 0; i < skills.Length; i += 3)
+            {
+                int[] three = skills.Skip(i).Concat(new[] { 1001, 2001 }).Take(3).ToArray();
+                Fight(three);
+                foreach (int skill in three)
+                {
+                    string button = Holder("/skillImage: <Icon_Skill_" + skill + ">");
+                    Cast(skill);
+                    Assert.Contains(button + "/skillClock/showNum_Text: ", Game.Show());
+                }
+                Game.Do("wait 5");
+            }
+        }
+        finally { Application.logMessageReceived -= log; }
+        Assert.Empty(errors);
     }
 
     [Fact]

@@ -44,7 +44,7 @@ public class LobbyCollectionTests
         Game.Do("click Canvas/Ui_Main/wndSkillMono/Tab_MOVE");
         string list = Game.Show();
         Assert.Contains("grid/prefab(Clone)#1/skillName: <color=#4FC3F7>Vanish</color>", list);
-        Assert.DoesNotContain("grid/prefab(Clone)#2/skillName", list);
+        Assert.DoesNotContain("grid/prefab(Clone)#3/skillName", list);
         Assert.Contains(Common + "skillDotObj", list);
 
         Game.Do("click Canvas/Ui_Main/wndSkillMono/grid/prefab(Clone)#1");
