@@ -52,10 +52,9 @@ static class Placeholders
             }
             Trigger(aim.gameObject, 1f).SetActive(false);
         }
-        // The inductor turns with the model and senses walls with its own trigger; a blink lands 5 units ahead.
+        // The inductor senses walls with its own trigger; a blink lands 5 units ahead.
         Object.DestroyImmediate(pc.inductorMgr.AiCollider.gameObject);
         pc.inductorMgr.AiCollider = Trigger(pc.inductorMgr.gameObject, 0.5f).GetComponent<SphereCollider>();
-        pc.inductorMgr.transform.SetParent(pc.playerAni.transform, false);
         pc.inductorMgr.flashDistancePoint_T.localPosition = pc.inductorMgr.flashTargetPoint_T.localPosition = new Vector3(0f, 0f, 5f);
         pc.inductorMgr.AiPointRight_T.localPosition = new Vector3(1f, 0f, 1f);
         pc.inductorMgr.AiPointLeft_T.localPosition = new Vector3(-1f, 0f, 1f);

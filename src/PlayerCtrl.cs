@@ -126,6 +126,7 @@ public class PlayerCtrl : Photon.MonoBehaviour
 
     void Update()
     {
+        TurnInductor();
         for (int i = 0; i < stateTime.Length; i++)
         {
             if (stateTime[i] <= 0)
@@ -302,6 +303,12 @@ public class PlayerCtrl : Photon.MonoBehaviour
     {
         CommonFunction.SetObjActive(playerAni.gameObject, !_hide && !HasDead);
         CommonFunction.SetObjActive(playerUI.gameObject, !_hide && !HasDead);
+    }
+
+    /// <summary>感应器（闪现点、AI 避墙点）随模型转向；它不在模型下，模型隐藏时照常工作</summary>
+    void TurnInductor()
+    {
+        inductorMgr.transform.rotation = playerAni.transform.rotation;
     }
 
     /// <summary>隐身者的显示：对队友与自己可见，对敌人不可见</summary>
@@ -525,6 +532,7 @@ public class PlayerCtrl : Photon.MonoBehaviour
     /// <summary>闪现到前方可落脚处（技能 6002）</summary>
     public void Skill_16_Flash()
     {
+        TurnInductor();
         transform.position = inductorMgr.GetFlashPoint();
     }
 
