@@ -244,6 +244,20 @@ public class BattleTests
     }
 
     [Fact]
+    public void ArcShotOf4003HitsTheRobotInFront()
+    {
+        Fight(4003, 2001, 1001);
+        PlayerCtrl robot = Object.FindObjectsOfType<PlayerCtrl>().First(p => p.isRobot && p.SideID != Me.SideID);
+        // A robot standing 3 to the right of the hero, where the cast's drag aims (its own wandering switched off).
+        robot.inductorMgr.enabled = false;
+        robot.transform.position = Me.transform.position + Vector3.right * 3f;
+        Cast(4003);
+        Game.Do("wait 1");
+        // Arc Shot's row: 40 and 0.6 of the hero's attack.
+        Assert.Equal(40 + Mathf.CeilToInt(0.6f * Me.ppData.playerMaxAp), robot.ppData.DamageList[Me.PlayerID]);
+    }
+
+    [Fact]
     public void TheIceBoomerangOf2003FliesItsRangeAndComesBack()
     {
         Fight(2003, 2001, 1001);
