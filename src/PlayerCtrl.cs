@@ -593,10 +593,10 @@ public class PlayerCtrl : Photon.MonoBehaviour
         return Enum.TryParse("SKILL_ID_" + _skillId, out _type) && _type < HitPoolType.MAX ? _type : HitPoolType.HIT_EFFECT_01;
     }
 
-    /// <summary>从子弹池取出技能对象（WeaponPoolType.SKILL_ID_技能号；4003 取其特效 Skill_4003_Cast 的格子），登记到子弹表</summary>
+    /// <summary>从子弹池取出技能对象（WeaponPoolType.SKILL_ID_技能号），登记到子弹表</summary>
     SkillSystem Spawn(long _bulletId, int _skillId, Vector3 _pos, Quaternion _rot)
     {
-        GameObject _go = WeaponPool.instance.GetGO(_skillId == 4003 ? WeaponPoolType.SKILL_ID_4003_2 : (WeaponPoolType)Enum.Parse(typeof(WeaponPoolType), "SKILL_ID_" + _skillId));
+        GameObject _go = WeaponPool.instance.GetGO((WeaponPoolType)Enum.Parse(typeof(WeaponPoolType), "SKILL_ID_" + _skillId));
         _go.transform.position = _pos;
         _go.transform.rotation = _rot;
         SkillSystem _bs = _go.GetComponent<SkillSystem>();
