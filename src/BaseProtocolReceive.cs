@@ -51,6 +51,7 @@ public abstract class BaseProtocolReceive
                     if (protocolCheck.BaseOperationCode == operationCode && protocolCheck.subOperationCode == curSubOpCode)
                     {
                         list.Remove(protocolCheck);
+                        i--;
                     }
                 }
             }

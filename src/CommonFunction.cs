@@ -1,10 +1,10 @@
 /*
  * Static helpers shared across the UI. They place item prefabs under a parent and set text,
  * clicks, active state and sprites with null guards. They also look up rank names and icons,
- * convert Unix seconds and build countdown strings, and show localized hint popups. The time
- * helpers share one rule: a count of epoch seconds is added to 1970-01-01 converted to local time,
- * so every result is a local wall-clock value. GetNextDayCountTime also restarts the daily-task
- * manager just after midnight.
+ * convert Unix seconds and build countdown strings, and show localized hint popups. GetDateTime
+ * adds a count of epoch seconds to 1970-01-01 converted to local time, so it shows a local
+ * wall-clock value; the day count and the countdown read the seconds as UTC+8 wall time, where the
+ * server's days turn. GetNextDayCountTime also restarts the daily-task manager just after midnight.
  */
 using IO.Operations;
 using System;
@@ -208,8 +208,9 @@ public class CommonFunction
     /// <returns></returns>        
 	public static int GetDayBetweenTwoTime(int _nowTime,int _LastTime)
 	{
-		// Both timestamps become local dates the same way as in GetDateTime.
-		DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+		// Both timestamps become UTC+8 dates, as the server counts its days, whatever the device's
+		// time zone.
+		DateTime dt = new DateTime(1970, 1, 1).AddHours(8);
 		DateTime target = dt.AddSeconds(_nowTime);
 		DateTime LastTarget = dt.AddSeconds(_LastTime);
 		// Any change of year returns 1, whatever the real gap. Within one year the result is the
@@ -232,15 +233,15 @@ public class CommonFunction
         // Duration makes a negative count positive. Seconds are dropped once there is an hour: 75
         // gives "1分钟15秒" and 3725 gives "1小时2分钟".
         TimeSpan span = new TimeSpan(0, 0, _LastTime).Duration();        
-        if (span.Hours == 0 && span.Minutes == 0)
+        if ((int)span.TotalHours == 0 && span.Minutes == 0)
         {
             return span.Seconds + "秒";
         }
-        if (span.Hours == 0)
+        if ((int)span.TotalHours == 0)
         {
             return span.Minutes + "分钟" + span.Seconds + "秒";
         }
-        return span.Hours + "小时" + span.Minutes + "分钟"; 
+        return (int)span.TotalHours + "小时" + span.Minutes + "分钟"; 
 	}
 
     /// <summary>
@@ -252,20 +253,17 @@ public class CommonFunction
 	{             
         
 
-        // The server time is read as seconds and converted to local wall time, the same way as in
-        // GetDateTime.
-        DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+        // The server time is read as seconds and converted to UTC+8 wall time, where the server's
+        // days turn, whatever the device's time zone.
+        DateTime dt = new DateTime(1970, 1, 1).AddHours(8);
         DateTime target = dt.AddSeconds(BaseMgrSingleton<MgrLogin>.Instance.serverTime);
 
         int year = target.Year;
         int month = target.Month;
         int day = target.Day;
 
-        // ToLocalTime treats this unkinded midnight as UTC and adds the local offset; the
-        // AddHours(-8) then takes it back. Under UTC+8 the result is local midnight, and D3 is the
-        // next midnight.
-        DateTime targetTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(year, month, day, 0, 0, 0));
-        targetTime = targetTime.AddHours(-8);
+        // The midnight that began this UTC+8 day; D3 is the next midnight.
+        DateTime targetTime = new DateTime(year, month, day, 0, 0, 0);
         DateTime D3 = targetTime.AddDays(1);
 
         TimeSpan Tsp = new TimeSpan(D3.Ticks);
@@ -286,7 +284,7 @@ public class CommonFunction
         }
 
         // The last countdown string is also kept in the static dateDiff.
-        dateDiff = TspSs.Hours + "小时" + TspSs.Minutes + "分钟" + TspSs.Seconds + "秒";
+        dateDiff = (int)TspSs.TotalHours + "小时" + TspSs.Minutes + "分钟" + TspSs.Seconds + "秒";
         
         return dateDiff;
     }

@@ -16,12 +16,12 @@ public class MailInfo
 		this.reward = _reward;
 		// The reward text is a list of 'itemId:count' entries separated by ';'. For example,
 		// '1001:5;1002:2' yields two ItemInfo with counts 5 and 2. Every entry must hold two
-		// integers, or int.Parse or the index into array2 throws, and an empty string counts as
-		// one such entry.
+		// integers, or int.Parse or the index into array2 throws; empty entries are skipped, so an
+		// empty string gives a mail without rewards.
 		string[] array = _reward.Split(new char[]
 		{
 			';'
-		});
+		}, System.StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < array.Length; i++)
 		{
 			string[] array2 = array[i].Split(new char[]
@@ -51,7 +51,7 @@ public class MailInfo
 		string[] array = _reward.Split(new char[]
 		{
 			';'
-		});
+		}, System.StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < array.Length; i++)
 		{
 			string[] array2 = array[i].Split(new char[]
@@ -79,7 +79,7 @@ public class MailInfo
 		string[] array = this.reward.Split(new char[]
 		{
 			';'
-		});
+		}, System.StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < array.Length; i++)
 		{
 			string[] array2 = array[i].Split(new char[]

@@ -31,7 +31,7 @@ public class McDebug : MonoBehaviour
     {
         xOffset = Screen.width - yOffset;
 		isShow = true;
-        debugCheat = new McDebugCheat();
+        debugCheat = gameObject.AddComponent<McDebugCheat>();
     }
 
     void Update()
@@ -96,7 +96,7 @@ public class McDebug : MonoBehaviour
                         _strAdd += BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillId + ":" + BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillExchangeCost + ";";
                     }
                 }
-                _strAdd = _strAdd.Remove(_strAdd.Length - 1);
+                _strAdd = _strAdd.TrimEnd(';');
                 _jsonSend1.Add("MailRewardString", _strAdd);
                 _jsonSend1.Add("MailSenderName", "gm");
                 _jsonSend1.Add("MailSenderIcon", "Avatar_1");
@@ -137,7 +137,7 @@ public class McDebug : MonoBehaviour
 
     public IEnumerator dealCoroutine()
     {
-        string realURL = GetWriteToTxtPath();
+        string realURL = "file://" + GetWriteToTxtPath();
 
         WWW _m_wDownloadingObj = new WWW(realURL);
         if (_m_wDownloadingObj == null)

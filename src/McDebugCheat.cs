@@ -74,7 +74,7 @@ public class McDebugCheat : MonoBehaviour
 
 
 
-    public McDebugCheat()
+    void Awake()
     {
         info = PlayerPrefs.GetString("cheatSting");
     }

@@ -10,7 +10,7 @@ public class MgrBattleResult : BaseMgrSingleton<MgrBattleResult>
     /// </summary>
     public void RequestBattlerResult(int _battleRank)
     {
-        int _changeRank = 0;
+        int _changeRank = MgrLogin.Instance.UserInfo.PlayerRanking;
         int _playerRanking = MgrLogin.Instance.UserInfo.PlayerRanking;
         int _protectScore = MgrLogin.Instance.UserInfo.ProtectScore;
 

@@ -11,7 +11,7 @@ public class MgrEvent : BaseMgrSingleton<MgrEvent>
         {
             JsonValue _jsonSend1 = new JsonValue();
 
-            int _curId = 0;
+            int _curId = _index;
 
             if (_index != BaseRefDataSingleton<RefEventEightDayList>.Instance.refList.Count - 1)
             {

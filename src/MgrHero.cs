@@ -128,6 +128,6 @@ public class MgrHero : BaseMgrSingleton<MgrHero>
     /// <returns></returns>
     public int SortHerolList(HeroInfo info1,HeroInfo Info2)
     {
-        return info1.refHero.heroQuality < Info2.refHero.heroQuality ? 1 : -1;
+        return Info2.refHero.heroQuality.CompareTo(info1.refHero.heroQuality);
     }
 }

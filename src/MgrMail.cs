@@ -43,7 +43,7 @@ public class MgrMail : BaseMgrSingleton<MgrMail>
                 tempReward += BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillId + ":" + BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillExchangeCost + ";";
             }
         }
-        tempReward = tempReward.Remove(tempReward.Length - 1);
+        tempReward = tempReward.TrimEnd(';');
         _value.Add("MailRewardString", "2:100");
         _value.Add("MailSenderName", "gm");
         _value.Add("MailSenderIcon", "Avatar_1");

@@ -98,7 +98,8 @@ public class MgrMain : MonoBehaviour
     {
         if (nowTimes >= 1)
         {
-            nowTimes = 0;
+            // This tick's tenth counts too, and what ran past the second carries over.
+            nowTimes += 0.1f - 1;
             BaseMgrSingleton<MgrLogin>.Instance.serverTime++;
         }
         else 

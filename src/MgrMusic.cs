@@ -341,7 +341,7 @@ public class MgrMusic : MonoBehaviour
         AudioSource audioSource = obj.AddComponent<AudioSource>();//把音频添加给创建的物体
         audioSource.clip = audioClip;//音频源
         audioSource.volume = volume;
-        audioSource.loop = true;
+        audioSource.loop = isloop;
         audioSource.pitch = 1f;
         audioSource.Play();
         BGMAudioSource = audioSource;
@@ -395,6 +395,7 @@ public class MgrMusic : MonoBehaviour
         {
             obj = poolList[id];
             audioSource = poolList[id].GetComponent<AudioSource>();
+            audioSource.volume = volume;
         }
 
         audioSource.Play();

@@ -85,11 +85,7 @@ public class MgrSkill : BaseMgrSingleton<MgrSkill>
     /// <returns></returns>
     public int SortSkillList(SkillInfo info1, SkillInfo Info2)
     {
-        if (info1.refSkill.skillQuality >= Info2.refSkill.skillQuality)
-        {
-            return 1;
-        }
-        return -1;
+        return info1.refSkill.skillQuality.CompareTo(Info2.refSkill.skillQuality);
     }
 
     /// <summary>

@@ -12,7 +12,7 @@ public class MgrSummon : BaseMgrSingleton<MgrSummon>
         string _dataStr = string.Empty;
         for (int i = 0; i < BaseMgrSingleton<MgrSkill>.Instance.list.Count; i++)
         {
-            int skillId = BaseRefDataSingleton<RefItemList>.Instance.GetItemIdByCompoundId(BaseMgrSingleton<MgrSkill>.Instance.list[i].refSkill.skillId);
+            int skillId = BaseRefDataSingleton<RefItemList>.Instance.GetItemIdByCompoundId(BaseMgrSingleton<MgrSkill>.Instance.list[i].skillId);
             if (i <= BaseMgrSingleton<MgrSkill>.Instance.list.Count - 1 && skillId != -1)
             {
                 _dataStr = _dataStr + "'" + skillId + "',";
@@ -21,7 +21,7 @@ public class MgrSummon : BaseMgrSingleton<MgrSummon>
 
         for (int i = 0; i < BaseMgrSingleton<MgrHero>.Instance.list.Count; i++)
         {
-            int heroId = BaseRefDataSingleton<RefItemList>.Instance.GetItemIdByCompoundId(BaseMgrSingleton<MgrHero>.Instance.list[i].refHero.heroId);
+            int heroId = BaseRefDataSingleton<RefItemList>.Instance.GetItemIdByCompoundId(BaseMgrSingleton<MgrHero>.Instance.list[i].heroId);
             if (heroId != -1)
             {
                 _dataStr = _dataStr + "'" + heroId + "',";
@@ -54,7 +54,7 @@ public class MgrSummon : BaseMgrSingleton<MgrSummon>
 
         for (int i = 0; i < BaseMgrSingleton<MgrHero>.Instance.list.Count; i++)
         {
-            int heroId = BaseRefDataSingleton<RefItemList>.Instance.GetItemIdByCompoundId(BaseMgrSingleton<MgrHero>.Instance.list[i].refHero.heroId);
+            int heroId = BaseRefDataSingleton<RefItemList>.Instance.GetItemIdByCompoundId(BaseMgrSingleton<MgrHero>.Instance.list[i].heroId);
             if (heroId != -1)
             {
                 _dataStr = _dataStr + heroId + ",";

@@ -63,6 +63,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks >
     public void GetDayTaskList(JsonValue jsonData)
     {
         dayTaskInfoList = new Dictionary<int, DayTaskInfo>();
+        curDayTaskInfo = null;
         int dayTaskid = 0;
         int dayTasktime = 0;
         RefDayTask refDayTask = null;

@@ -38,7 +38,7 @@ public class MgrTimeDelegate : BaseMgrSingleton<MgrTimeDelegate>
 					// After a removal the scan restarts from the end. Items already fired this
 					// tick are by then either gone or due in the future, so with a positive delay
 					// none fires twice.
-					i = this.list.Count - 1;
+					i = this.list.Count;
 				}
 			}
 		}

@@ -89,7 +89,7 @@ public class RefSkillList : BaseRefDataSingleton<RefSkillList>
     {
         refList.Sort((RefSkill a, RefSkill b) =>
         {
-            return (a.skillQuality <= b.skillQuality) ? 1 : -1;
+            return b.skillQuality.CompareTo(a.skillQuality);
         });
     }
 
@@ -174,9 +174,9 @@ public class RefSkillList : BaseRefDataSingleton<RefSkillList>
             }
         }
 
+        System.Random dm = new System.Random();
         for (int i = 0; i < _selectNum; i++)
         {
-            System.Random dm = new System.Random();
             RefSkill skill = _skillList[dm.Next(_skillList.Count)];
             _returnList.Add(skill);
             _skillList.Remove(skill);
@@ -233,9 +233,9 @@ public class RefSkillList : BaseRefDataSingleton<RefSkillList>
             }
         }
 
+        System.Random dm = new System.Random(int.Parse(DateTime.Now.ToString("HHmmssfff")));
         for (int i = 0; i < _selectNum; i++)
         {
-            System.Random dm = new System.Random(int.Parse(DateTime.Now.ToString("HHmmssfff")));
             RefSkill skill = _skillList[dm.Next(_skillList.Count)];
             _returnList.Add(skill);
             _skillList.Remove(skill);

@@ -202,4 +202,46 @@ public class LobbyCollectionTests
         Game.Do("wait 1");
         Assert.Equal(slots, new[] { Combat.curSkill1.skillId, Combat.curSkill2.skillId, Combat.curSkill3.skillId });
     }
+
+    // The daily countdown runs to the server's next day, which turns at 00:00 UTC+8 whatever the device's zone,
+    // and the server clock keeps pace with the simulated one.
+    [Fact]
+    public void TheDailyCountdownRunsToTheServersNextDayAndTheClockKeepsPace()
+    {
+        Game.Start();
+        MgrLogin login = BaseMgrSingleton<MgrLogin>.Instance;
+        login.serverTime = 1766088000; // 2025-12-19 04:00 UTC+8
+        Assert.Equal("20小时0分钟0秒", CommonFunction.GetNextDayCountTime());
+        UnityEngine.EngineLoop.RunFor(60f);
+        Assert.InRange(login.serverTime - 1766088000, 59, 61);
+    }
+
+    // A new day's list makes its counting day task current, though yesterday's last one was still held.
+    [Fact]
+    public void ANewDaysListMakesItsCountingDayTaskCurrent()
+    {
+        Game.Start();
+        Tasks.GetDayTaskList(JsonUtility.ToObjectFromJS("[{\"DayTaskId\":1,\"DayTaskTime\":-1},{\"DayTaskId\":2,\"DayTaskTime\":-1},{\"DayTaskId\":3,\"DayTaskTime\":-1}]"));
+        Tasks.GetDayTaskList(JsonUtility.ToObjectFromJS("[{\"DayTaskId\":1,\"DayTaskTime\":600},{\"DayTaskId\":2,\"DayTaskTime\":1800},{\"DayTaskId\":3,\"DayTaskTime\":3600}]"));
+        Assert.Equal(1, Tasks.curDayTaskInfo.refDayTask.DayTaskId);
+        Game.Do("wait 9");
+        Assert.InRange(Tasks.curDayTaskInfo.dayTaskTime, 589, 591);
+    }
+
+    // A skill or hero whose table row is missing stays in the lists; a gold summon still goes out, and equal
+    // qualities compare as equal.
+    [Fact]
+    public void AnUnknownSkillLeavesTheGoldSummonAndTheSortsWorking()
+    {
+        Game.Start();
+        BaseMgrSingleton<MgrSkill>.Instance.GetSkillListResult(JsonUtility.ToObjectFromJS("[{\"SkillId\":9999}]"));
+        Game.Do("click Canvas/Ui_Main/wndMainMono/Btn_Summon");
+        Game.Do("click Canvas/Ui_Main/wndSummonMono/Btn_GoldSummon");
+        Assert.Contains("wndRewardMono/Grid_Parents/Obj_Item(Clone)/Txt_Name: ", Game.Show());
+
+        HeroInfo hero = BaseMgrSingleton<MgrHero>.Instance.list[0];
+        SkillInfo skill = BaseMgrSingleton<MgrSkill>.Instance.list[0];
+        Assert.Equal(0, BaseMgrSingleton<MgrHero>.Instance.SortHerolList(hero, hero));
+        Assert.Equal(0, BaseMgrSingleton<MgrSkill>.Instance.SortSkillList(skill, skill));
+    }
 }

@@ -237,4 +237,16 @@ public class LobbySocialTests
         Assert.Equal(new[] { 0, 2 }, boards[WndRankType.Like].Keys.OrderBy(k => k));
         Assert.Equal(new[] { WndRankType.Rank, WndRankType.Like }, boards.Keys.OrderBy(k => k));
     }
+
+    // A mail without rewards loads with the others.
+    [Fact]
+    public void AMailWithoutRewardsIsListed()
+    {
+        Game.Start();
+        Db.Add("Mails", new System.Text.Json.Nodes.JsonObject { ["UserId"] = Me, ["MailTitle"] = "Notice", ["MailRewardString"] = "", ["MailHasRead"] = "" });
+        BaseMgrSingleton<MgrMail>.Instance.Init();
+        Do("click " + Ui + "wndMainMono/Btn_Mail");
+        Assert.Contains("Txt_Title: Notice", Game.Show());
+        Assert.Empty(BaseMgrSingleton<MgrMail>.Instance.list.First(m => m.title == "Notice").rewardList);
+    }
 }

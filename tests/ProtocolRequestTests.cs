@@ -68,4 +68,22 @@ public class ProtocolRequestTests
         Assert.Single(server.Received);
         Assert.Equal("{}", (string)server.Received[0].parameters[(byte)MySubOperationCode.GetServerTime]);
     }
+
+    // Claiming the sign-in on day 3 sends day 3's rewards; the server's day turned at 00:00 UTC+8 since the last one.
+    [Fact]
+    public void TheSignInSendsTheClaimedDaysRewards()
+    {
+        Game.Start();
+        UserInfo user = BaseMgrSingleton<MgrLogin>.Instance.UserInfo;
+        user.EventEightDaySign = 2;
+        user.LastEightDaySignTime = 1766070000; // 2025-12-18 23:00 UTC+8
+        BaseMgrSingleton<MgrLogin>.Instance.serverTime = 1766077200; // 2025-12-19 01:00 UTC+8
+        RecordingServer server = Connect("127.0.0.1:6103");
+        BaseMgrSingleton<MgrEvent>.Instance.RequestEightDaySignReward(2);
+        BaseProtocolRequest.PushProtocolRequset();
+
+        JsonValue read = JsonUtility.ToObjectFromJS((string)server.Received[0].parameters[(byte)MySubOperationCode.UpdateEightDaySign]);
+        Assert.Equal("1001:5", read.Get("RewardList").GetString());
+        Assert.Equal(3, read.Get("EventEightDaySign").GetInt());
+    }
 }
