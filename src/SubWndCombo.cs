@@ -3,6 +3,8 @@ using UnityEngine.UI;
 
 public class SubWndCombo : BaseSubWndItem<WndComboItemMono>
 {
+    int timeType;
+
     public override void Init(GameObject _baseWnd)
     {
         base.Init(_baseWnd);
@@ -27,7 +29,8 @@ public class SubWndCombo : BaseSubWndItem<WndComboItemMono>
         {
             CommonFunction.SetObjActive(mono.Obj_Times[i], (time - 2) == i);
         }
-        BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginCommonTimeDelegate(
+        BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate(timeType);
+        timeType = BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginCommonTimeDelegate(
             () => { Hide(); }, 3, false);
     }
 }

@@ -83,7 +83,7 @@ public class SubWndDailyQuest : BaseSubWndItem<WndDailyQuestItemMono>
 
         bool isHadFinish = curCount >= _info.refTasks.levelList[0];
 
-        float f = (float)curCount / (float)_info.refTasks.levelList[0];
+        float f = (float)(curCount == -1 ? _info.refTasks.levelList[0] : curCount) / (float)_info.refTasks.levelList[0];
 
         mono.Sld_Slider.value = f;
         CommonFunction.SetObjActive(mono.Btn_Get,isHadFinish);

@@ -53,8 +53,10 @@ public class SubWndPlayerMain :BaseSubWndItem<SubPlayerMainMono>
 		CommonFunction.SetObjActive (mono.Obj_Female, _info.userSex == UserSexType.Women);
 
 		RefRank refrank = BaseRefDataSingleton<RefRankList>.Instance.GetCurRank (_info.PlayerRanking);
-		CommonFunction.SetText (mono.Txt_RankName, refrank.rankName);
-		CommonFunction.SetIcon (mono.Img_RankIcon, refrank.rankIconName);
+		if (refrank != null) {
+			CommonFunction.SetText (mono.Txt_RankName, refrank.rankName);
+			CommonFunction.SetIcon (mono.Img_RankIcon, refrank.rankIconName);
+		}
 		BaseMgrSingleton<MgrRelation>.Instance.RequestRelations (_info.Id, delegate {
 			CommonFunction.SetText (mono.Txt_FollowCount, BaseMgrSingleton<MgrRelation>.Instance.myRelationsList.Count.ToString ()); 
 			CommonFunction.SetText (mono.Txt_FollowerCount, BaseMgrSingleton<MgrRelation>.Instance.otherRelationsList.Count.ToString ());             

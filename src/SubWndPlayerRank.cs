@@ -94,11 +94,13 @@ public class SubWndPlayerRank : BaseSubWndItem<SubPlayerRankMono>
         Show();
 
         RefRank curRank = BaseRefDataSingleton<RefRankList>.Instance.GetCurRank(_curUser.PlayerRanking);
-        // When the ranking has no tier row, an error is logged and nothing is drawn, leaving
-        // userRank and isSelf from the previous call.
+        // When the ranking has no tier row, an error is logged, the arrows are hidden and nothing
+        // is drawn, leaving userRank and isSelf from the previous call.
         if (curRank == null)
         {
             DebugGame.LogError("RefRankList表格没有这个排行数据   " + _curUser.PlayerRanking);
+            CommonFunction.SetObjActive(mono.Btn_Left, false);
+            CommonFunction.SetObjActive(mono.Btn_Right, false);
             return;
         }
 

@@ -189,7 +189,7 @@ public class WndBattleEnd : BaseWndSingleton<WndBattleEnd, WndBattleEndMono>
         {
             curValue = Mathf.Lerp(curValue, slider, Time.deltaTime * 3);
             mono.Img_Circle_Silder.fillAmount = curValue;
-            if (mono.Img_Circle_Silder.fillAmount >= slider - 0.01f)
+            if (Mathf.Abs(mono.Img_Circle_Silder.fillAmount - slider) <= 0.01f)
             {
                 isStartLerp = false;
             }

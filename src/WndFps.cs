@@ -69,7 +69,7 @@ public class WndFps : BaseWndSingleton<WndFps, WndFpsMono>
             accum = 0.0f;
             frames = 0;
             CommonFunction.SetText(mono.Txt_FpsValue, fps.ToString());
-            if (fps > 45 && fps <= 60)
+            if (fps > 45)
             {
                 mono.Txt_FpsValue.color = mono.Col_FpsBetween4560;
                 mono.Txt_FpsUnit.color = mono.Col_FpsBetween4560;

@@ -121,10 +121,12 @@ public class WndPlayer : BaseWndSingleton<WndPlayer, WndPlayerMono>
             case "Tab_History":
 
 
-                // The history tab is shown only after the record list for this user arrives.
+                // The history tab is shown only after the record list for this user arrives, and
+                // only if it is still the chosen tab of the open window.
                 BaseMgrSingleton<MgrFightRecord>.Instance.RequestRecordList(curUserInfo.Id, () =>
                 {
-                    wndHistory.SetInfoAndShow(BaseMgrSingleton<MgrFightRecord>.Instance.list);
+                    if (IsShow && curTypeName == "Tab_History")
+                        wndHistory.SetInfoAndShow(BaseMgrSingleton<MgrFightRecord>.Instance.list);
                 });
 
                 break;
