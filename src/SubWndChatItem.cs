@@ -57,6 +57,7 @@ public class SubWndChatItem : BaseSubWndItem<WndChatItemMono> {
 
     private void _onClick(GameObject obj)
     {
+        if (info.sendType != IO.Operations.SendType.Invite) return;
         BaseMgrSingleton<MgrTeam>.Instance.ResTeamInviteTo(1, info.InviteUserId, info.InviteRoomId, info.InviteRoomType);
     }
 }

@@ -67,12 +67,12 @@ public class SubWndRankItem : BaseSubWndItem<WndRankItemMono>
                 break;
             case WndRankType.Point:
                 {
-                    CommonFunction.SetObjActive(mono.Txt_Increase.gameObject, true);
+                    CommonFunction.SetObjActive(mono.Txt_Increase.gameObject, _timeType != WndRankTimeType.All);
                     CommonFunction.SetObjActive(mono.Txt_All.gameObject, true);
                     CommonFunction.SetObjActive(mono.Txt_Rank.gameObject, false);
 
-                    // Txt_Increase shows the daily or weekly gain and Txt_All the total. For any
-                    // other period the gain text keeps its previous value.
+                    // Txt_Increase shows the daily or weekly gain and Txt_All the total. For all
+                    // time the gain column is hidden, as on the other boards.
                     if (_timeType == WndRankTimeType.Daily)
                     {
                         CommonFunction.SetText(mono.Txt_Increase, _info.MaxDayScores.ToString());

@@ -53,11 +53,13 @@ public class SubWndTeamFriendItem : BaseSubWndItem<WndTeamFriendItemMono>
                 CommonFunction.SetObjActive(mono.inviteBtn, false);
                 CommonFunction.SetObjActive(mono.Obj_Invited, false);
                 BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate(timeTimeDelegate);
+                curDelayInviteTime = 0;
                 break;
             case PlayerStatus.OnLine:
                 if (isNoChange)
                 {
                     BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate(timeTimeDelegate);
+                    curDelayInviteTime = 0;
                     CommonFunction.SetObjActive(mono.inviteBtn, true);
                     CommonFunction.SetObjActive(mono.Obj_Invited, false);
                 }

@@ -64,7 +64,7 @@ public class WndBattleResult : BaseWndSingleton<WndBattleResult, WndBattleResult
 				if (a.PlayerScore < b.PlayerScore) {
 					return 1;
 				} else if( a.PlayerScore == b.PlayerScore && a.ScoreArray[0] >= b.ScoreArray[0]){
-					return 1;
+					return a.ScoreArray[0] == b.ScoreArray[0] ? 0 : 1;
 				}
 				return - 1;
 			}

@@ -52,6 +52,11 @@ public class WndInfo : BaseWndSingleton<WndInfo,WndInfoMono>
         string roleName = mono.Ipt_Name.text;
         string roleSign = mono.Ipt_Sign.text;
 
+        if(roleName.Equals(string.Empty))
+        {
+            roleName = BaseMgrSingleton<MgrLogin>.Instance.UserInfo.RoleName;
+        }
+
         js.Add("RoleName", roleName);
 
         if(roleSign.Equals(string.Empty))

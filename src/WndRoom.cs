@@ -146,7 +146,7 @@ public class WndRoom : BaseWndSingleton<WndRoom, WndRoomMono>
         else
         {
             userStr = userStr.Substring(0, userStr.Length - 1);
-            string[] users = { userStr };
+            string[] users = userStr.Split(',');
             LaunchManager.instance.CreatedRoomWithMyOptions(matchName, "RankLevel", _curRank.levelRank, users);
         }
 

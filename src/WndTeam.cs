@@ -158,15 +158,15 @@ public class WndTeam : BaseWndSingleton<WndTeam, WndTeamMono>
             //如果非自己还有队友；则按照条件重新进入
             string roomName = string.Empty;
             // Teammate ids other than the local user are joined with commas and the last comma is
-            // stripped. For members 10 (self), 22 and 35 this yields "22,35", which is passed as a
-            // single-element expected-users array.
+            // stripped. For members 10 (self), 22 and 35 this yields "22,35", which is split into
+            // the expected users "22" and "35".
             foreach (TeamItemInfo _info in MgrTeam.Instance.teamList)
             {
                 if(_info.userId == BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id)continue;
                 roomName = roomName + _info.userId.ToString() + ",";
             }
             roomName = roomName.Substring(0,roomName.Length - 1);
-            string[] expectedUsers = { roomName };
+            string[] expectedUsers = roomName.Split(',');
             LaunchManager.instance.JoinRoomWithMyOptions("RankLevel", _rankInfo.levelRank, expectedUsers);
         }
     }
@@ -241,7 +241,7 @@ public class WndTeam : BaseWndSingleton<WndTeam, WndTeamMono>
                 roomName2 = roomName2 + _info.userId.ToString() + ",";
             }
             roomName2 = roomName2.Substring(0, roomName2.Length - 1);
-            string[] expectedUsers = { roomName2 };
+            string[] expectedUsers = roomName2.Split(',');
             LaunchManager.instance.CreatedRoomWithMyOptions(roomName, "RankLevel", _rankInfo.levelRank, expectedUsers);
         }
     }

@@ -37,6 +37,9 @@ public class LobbySocialTests
 
         Do("click " + Chat + "Btn_Back");
         Assert.Contains("wndMainMono/Txt_ChatContent: second line", Game.Show());
+        // A plain line's row answers no invite.
+        Do("click " + Ui + "wndMainMono/Btn_Chat", "click " + Chat + "Obj_ChatParents/Obj_RightPrefab(Clone)");
+        Assert.DoesNotContain(Hint("RoomDissolve"), Game.Show());
     }
 
     [Fact]
@@ -125,6 +128,10 @@ public class LobbySocialTests
         Assert.Contains("wndCommonMono/Img_Icon: <Icon_Head_3>", shown);
         Assert.Equal(UserSexType.Women, BaseMgrSingleton<MgrLogin>.Instance.UserInfo.userSex);
         Assert.Equal("Icon_Head_3", S(Db.User(Me), "RoleIcon"));
+        // An empty name field keeps the name.
+        Do("click " + Main + "Btn_Edit", "toggle " + Info + "Tog_Man", "click " + Info + "Btn_Save");
+        Assert.Contains("wndCommonMono/Txt_Name: Zed", Game.Show());
+        Assert.Equal(UserSexType.Man, BaseMgrSingleton<MgrLogin>.Instance.UserInfo.userSex);
     }
 
     [Fact]

@@ -101,6 +101,9 @@ public class MatchmakingTests
         Do("click " + Team + "backBtn");
         Assert.DoesNotContain("wndTeamMono", Game.Show());
         Assert.NotNull(aria.Got(MyOperationCode.MyTeam, MySubOperationCode.DeleteItem));
+        // Her invite countdown ended when she joined, so back online she can be invited again.
+        Do("click " + Main + "Btn_BattleSignle");
+        Assert.Contains(Team + Friend + "inviteBtn", Game.Show());
     }
 
     [Fact]
