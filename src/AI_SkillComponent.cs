@@ -80,9 +80,9 @@ public class AI_SkillComponent : MonoBehaviour
             // A Lerp factor of 0.4 covers roughly 40% of the remaining rotation each frame; for
             // example, a 100 degree gap shrinks to about 60, then 36.
             playerCtrl.playerAni.transform.rotation = Quaternion.Lerp(playerCtrl.playerAni.transform.rotation, targerQ, 0.4f);
-            // eulerAngles.y lies in [0,360), so this difference is always below 360 and the block
-            // below runs on every turning frame.
-            float vAngle = Mathf.Abs(playerCtrl.playerAni.transform.rotation.eulerAngles.y - targerQ.eulerAngles.y);
+            // The yaw difference the shorter way round (at most 180, so from 359 to 1 is 2) is
+            // always below 360, and the block below runs on every turning frame.
+            float vAngle = Mathf.Abs(Mathf.DeltaAngle(playerCtrl.playerAni.transform.rotation.eulerAngles.y, targerQ.eulerAngles.y));
             if (vAngle < 360)
             {
                 // The attack animation and its RPC fire once, on the first turning frame, not when

@@ -96,7 +96,10 @@ public class BeanSystem : MonoBehaviour {
 			exp = rd.Next (1, 5);
 			break;
 		}
-		pc.EatBean (beanID, exp, beanType);
+		// A player destroyed on the way gets nothing; the bean still goes back to the pool.
+		if (pc != null) {
+			pc.EatBean (beanID, exp, beanType);
+		}
 		GetComponent<BuildingPoolTick> ().DestorySelf ();
 	}
 

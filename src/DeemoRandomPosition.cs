@@ -19,6 +19,6 @@ public class DeemoRandomPosition : MonoBehaviour {
 	void Update () 
     {
         Vector3 pos = new Vector3(Time.deltaTime * Mathf.Sin(Time.time + rangeX) * x, Time.deltaTime * Mathf.Sin(Time.time + rangeY) * y, Time.deltaTime * Mathf.Sin(Time.time + rangeZ) * z);
-        transform.position += pos * Time.deltaTime;
+        transform.position += pos;
 	}
 }

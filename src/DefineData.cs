@@ -222,10 +222,13 @@ public class PoolTick : MonoBehaviour
 
     /// <summary>
     /// Must be called when the object is taken from the pool; without it Update never counts down.
+    /// It also restores the long default countdown, so a reused object does not keep the spent time
+    /// of its last use.
     /// </summary>
     public void Born()
     {
         isliving = true;
+        destroyTime = 360000f;
     }
 
 
@@ -806,12 +809,15 @@ public class RoomDataGuiShow : Photon.MonoBehaviour
                     }
                     else if (tmppc.AreaNumber > 0)
                     {
-                        // Enemy inside a different grass area: hidden from the local view. An
-                        // enemy outside grass while the local player is in grass matches neither
-                        // branch and is left unchanged.
+                        // Enemy inside a different grass area: hidden from the local view.
                         DebugGame.Log("xxxxxxxxxxxxxxxxxxxxx33");
 
                         tmppc.HideBody(true);
+                    }
+                    else
+                    {
+                        // Enemy outside grass while the local player is in grass: shown.
+                        tmppc.HideBody(false);
                     }
 
 

@@ -24,6 +24,7 @@ public class HitPoolTick : MonoBehaviour {
 
 	public void Born(){
 		isliving = true;
+		destroyTime = 360000f;
 	}
 
 	private void Update () {

@@ -136,11 +136,11 @@ public class InductorManager : MonoBehaviour
                     List<int> tempDirList = new List<int>();
                     inSmartMove = true;
                     RaycastHit hit;
-                    if(!Physics.Raycast(transform.position, AiPointRight_T.localPosition.normalized, out hit, smartAiDistance, 1<<LayerMask.NameToLayer("Wall")))
+                    if(!Physics.Raycast(transform.position, (AiPointRight_T.position - transform.position).normalized, out hit, smartAiDistance, 1<<LayerMask.NameToLayer("Wall")))
                     {
                         tempDirList.Add(1);
                     }
-                    if (!Physics.Raycast(transform.position, AiPointLeft_T.localPosition.normalized, out hit, smartAiDistance, 1 << LayerMask.NameToLayer("Wall")))
+                    if (!Physics.Raycast(transform.position, (AiPointLeft_T.position - transform.position).normalized, out hit, smartAiDistance, 1 << LayerMask.NameToLayer("Wall")))
                     {
                         tempDirList.Add(2);
                     }

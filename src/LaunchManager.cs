@@ -694,6 +694,10 @@ public class LaunchManager : PunBehaviour {
 		{
 			int repRobotCount = sameTeamIDDic[RemoveTeamID].Count;
 			sameTeamIDDic.Remove(RemoveTeamID);
+			if (!sameTeamIDDic.ContainsKey(0))
+			{
+				sameTeamIDDic.Add(0, new List<PlayPrivateData>());
+			}
 			List<PlayPrivateData> repRobotList = CreateRobotIDWithCount(repRobotCount);
 			for (int j = 0; j < repRobotList.Count; j++)
 			{
@@ -894,7 +898,7 @@ public class LaunchManager : PunBehaviour {
 	{
 		bool isEnter = false;
 		waitTime = 0;
-		while (PhotonNetwork.room.PlayerCount < maxPlayersPerRoom && waitTime <= 30)
+		while (waitTime <= 30)
 		{
 
 			waitTime++;

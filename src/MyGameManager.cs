@@ -381,13 +381,13 @@ public class MyGameManager : Photon.MonoBehaviour
         }
 
         int lt = beanCreateID;
-        beanCreateID = lastLength + beansIdArray.Length;
 
         if (lt > lastLength)
         {
             DebugGame.LogWarning("无视落后的请求");
             return;
         }
+        beanCreateID = lastLength + beansIdArray.Length;
 
         for (int i = 0; i < beansIdArray.Length; i++)
         {

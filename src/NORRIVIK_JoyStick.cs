@@ -101,7 +101,7 @@ public class NORRIVIK_JoyStick : MonoBehaviour, IPointerDownHandler, IPointerUpH
 		if (inDrag && onMove != null) {
 			onMove.Invoke (draggingDir);
 		}
-		if (UseUnityAxis) {
+		if (UseUnityAxis && !isSlient) {
 			if (Input.GetButton (unityAxisX) || Input.GetButton (unityAxisY)) {
 				// The first frame a key is held starts a drag, as a touch would.
 				if (unityAxisV2 == Vector2.zero) {
@@ -127,6 +127,8 @@ public class NORRIVIK_JoyStick : MonoBehaviour, IPointerDownHandler, IPointerUpH
 		if (HideBgWhenNotActive) {
 			bgImage.enabled = true;
 		}
+		// A new touch ends the easing back of the last release.
+		isReturnning = false;
 		if (MgrMusic.Instance.BattleOpType) {
 			// In this mode the background is placed under the touch point.
 			bgRectTrans.position = eventData.position;
@@ -155,6 +157,8 @@ public class NORRIVIK_JoyStick : MonoBehaviour, IPointerDownHandler, IPointerUpH
 
 	public void OnBeginDrag (PointerEventData eventData) {
 		inDrag = true;
+		// No direction until this drag leaves the dead zone, not the last drag's.
+		draggingDir = Vector3.zero;
 		if (onMoveStart != null) {
 			onMoveStart.Invoke ();
 		}

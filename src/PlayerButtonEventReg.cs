@@ -286,8 +286,8 @@ public class PlayerButtonEventReg : MonoBehaviour
                     allSkillButtonJoystick.Add(walkingSkillButtonJoystick);
                     walkingSkillButtonJoystick.Js.onTouchStart = walkingSkillEventComponent.TouchStartWalkingAim;
                     walkingSkillButtonJoystick.Js.onMove = walkingSkillEventComponent.InWalkingAim;
-                    walkingSkillButtonJoystick.Js.onTouchStart = walkingSkillEventComponent.TouchStartWalkingAim;
                     walkingSkillButtonJoystick.Js.onTouchEnd = walkingSkillEventComponent.TouchUpWalkingAim;
+                    setSkillCancel += walkingSkillEventComponent.SetInCancel;
                     walkingSkillEventComponent.Init(skillInfo, walkingSkillButtonJoystick);
 
                     if (_skill != null)

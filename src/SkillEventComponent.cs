@@ -82,7 +82,7 @@ public class SkillEventComponent : MonoBehaviour
         {
             localPlayerCtrl.playerAni.transform.rotation = Quaternion.Lerp(localPlayerCtrl.playerAni.transform.rotation, targerQ, 0.9f);
 
-            float distance = Mathf.Abs(localPlayerCtrl.playerAni.transform.rotation.eulerAngles.y - targerQ.eulerAngles.y);
+            float distance = Mathf.Abs(Mathf.DeltaAngle(localPlayerCtrl.playerAni.transform.rotation.eulerAngles.y, targerQ.eulerAngles.y));
             if (distance<360)
             {
                 if (needPlayAttackAniWhenTurnBack)
@@ -626,7 +626,9 @@ public class SkillEventComponent : MonoBehaviour
         if (PlayerButtonEventReg.instance.inSkillCancel)
         {
             PlayerButtonEventReg.instance.inSkillCancel = false;
-            return;
+            // The skill has run since the touch, so a cancel ends it at once as a release after a
+            // second does: the walking aim and the continuous skill stop and the cooldown starts.
+            walkingAimTime = Mathf.Max(walkingAimTime, 1f);
         }
         if (!isWalkingAim) return;
         if (skillJs.Js.isSlient) return;

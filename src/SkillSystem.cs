@@ -292,6 +292,7 @@ public class SkillSystem : MonoBehaviour
     {
         transform.position = newPos;
         reflectDirV3 = newDir;
+        waittingNextStep = true;
         StartCoroutine(resetReflectID());
     }
 
@@ -406,9 +407,9 @@ public class SkillSystem : MonoBehaviour
                                 {
                                     #region Skill3 Hit
                                     hitTimes--;
-                                    pc.OnDamage(_damage, fromPC.PlayerID, skillEffectList, fromPC.transform);
                                     if (fromPC != null)
                                     {
+                                        pc.OnDamage(_damage, fromPC.PlayerID, skillEffectList, fromPC.transform);
                                         fromPC.photonView.RPC("RPC_DestroyBullet", PhotonTargets.All, skillID, tempID, hitTimes);
                                     }
                                     else
@@ -480,9 +481,9 @@ public class SkillSystem : MonoBehaviour
                                 if (pc.PlayerID == tracePlayerID)
                                 {
                                     hitTimes--;
-                                    pc.OnDamage(_damage, fromPC.PlayerID, skillEffectList, fromPC.transform);
                                     if (fromPC != null)
                                     {
+                                        pc.OnDamage(_damage, fromPC.PlayerID, skillEffectList, fromPC.transform);
                                         fromPC.photonView.RPC("RPC_DestroyBullet", PhotonTargets.All, skillID, tempID, hitTimes);
                                     }
                                     else
@@ -675,6 +676,12 @@ public class SkillSystem : MonoBehaviour
                 size = 2f;
                 break;
             case HitPoolType.SKILL_ID_1001:      //star 08 PPTXX 
+                if (fromPC == null)
+                {
+                    // No caster to own the blast: the hit goes back to the pool unstarted.
+                    hit.GetComponent<HitPoolTick>().DestorySelf(0f);
+                    return;
+                }
                 size = 1f;
                 hit.transform.localScale = Vector3.one * size;
                 hit.transform.position = pos;
@@ -701,6 +708,8 @@ public class SkillSystem : MonoBehaviour
                 if (fromPC == null)
                 {
                     DebugGame.LogError("SKILL_ID_1003 fromPC == null");
+                    hit.GetComponent<HitPoolTick>().DestorySelf(0f);
+                    return;
                 }
                 hit.transform.localScale = Vector3.one;
                 hit.transform.position = pos;

@@ -111,11 +111,11 @@ public class TraceSystem : Photon.PunBehaviour,IPunObservable//重生 与被打�
     IEnumerator delayDestroy(float t)
     {
         yield return new WaitForSeconds(t);//延迟时间
+        photonView.RPC("RPC_DestroyAndCreateHitEffect", PhotonTargets.All, new object[]{hitType});
         if (photonView.isMine)//只有源对象销毁
         {
             PhotonNetwork.Destroy(photonView);
         }
-        photonView.RPC("RPC_DestroyAndCreateHitEffect", PhotonTargets.All, new object[]{hitType});
     }
     #endregion
     #region 网络相关
@@ -157,7 +157,7 @@ public class TraceSystem : Photon.PunBehaviour,IPunObservable//重生 与被打�
 
         fromPC = RoomDataGuiShow.instance.GetPlayerCtrl(playerId);
 
-        skillEffectList = PlayerCtrl.LocalPlayerInstance.GetSelfSkillEffectList(_skillId);
+        skillEffectList = fromPC.GetSelfSkillEffectList(_skillId);
 
         _damage = damage;
 

@@ -373,4 +373,118 @@ public class BattleTests
         Vector3 to = (p.transform.position - Me.transform.position).normalized * len;
         return (int)to.x + " " + (int)to.z;
     }
+
+    // A new press barely moved (inside the stick's dead zone) moves nobody; in the mode where the stick's base follows the
+    // finger, a press while the last one eases back keeps the base where it was put.
+    [Fact]
+    public void TheJoystickForgetsTheLastDragAndItsEasingBackOnANewPress()
+    {
+        Fight();
+        Game.Do("down " + Js);
+        Game.Do("drag " + Js + " 80 0");
+        Game.Do("up " + Js);
+        Vector3 at = Me.transform.position;
+        Game.Do("down " + Js);
+        Game.Do("drag " + Js + " 10 0");
+        Assert.Equal(at, Me.transform.position);
+        Game.Do("up " + Js);
+
+        Game.Do("click Canvas/Ui_Battle/Btn_Setting");
+        Game.Do("toggle Canvas/Ui_Battle/Obj_SettingPanel/Tog_OperationMove");
+        Game.Do("click Canvas/Ui_Battle/Obj_SettingPanel/Btn_Close");
+        NORRIVIK_JoyStick js = PlayerButtonEventReg.instance.playerMoveJS;
+        Transform bg = js.bgImage.transform;
+        Game.Do("down " + Js);
+        Game.Do("drag " + Js + " 80 0");
+        Program.Execute("up", Js);
+        js.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = new Vector2(bg.position.x + 50f, bg.position.y) });
+        EngineLoop.RunFor(0.5f);
+        Assert.Equal(50f, bg.localPosition.x, 1f);
+    }
+
+    // The hero turned a little left of straight ahead (the camera's way, yaw 0), a shard aimed straight ahead goes off at once.
+    [Fact]
+    public void AShardAimedStraightAheadFromAHeroTurnedALittleLeftGoesOffAtOnce()
+    {
+        Fight();
+        Game.Do("down " + Aim + "Js");
+        Game.Do("drag " + Aim + "Js 0 60");
+        Me.playerAni.transform.rotation = Quaternion.Euler(0f, 350f, 0f);
+        Program.Execute("up", Aim + "Js");
+        EngineLoop.RunFor(2f / 30f);
+        Assert.Contains(Object.FindObjectsOfType<SkillSystem>(), s => s.skillID == 2001 && s.fromPC == Me);
+    }
+
+    [Fact]
+    public void AnEnemyLeavingAnotherGrassForOpenGroundShowsToTheHeroInGrass()
+    {
+        Fight();
+        PlayerCtrl robot = Object.FindObjectsOfType<PlayerCtrl>().First(p => p.isRobot && p.SideID != Me.SideID);
+        robot.inductorMgr.enabled = false;
+        Me.transform.position = GameObject.Find("Grass1").transform.position;
+        robot.transform.position = GameObject.Find("Grass2").transform.position;
+        EngineLoop.RunFor(0.1f);
+        Assert.False(robot.playerUI.gameObject.activeSelf);
+        robot.transform.position += Vector3.forward * 6f;
+        EngineLoop.RunFor(0.1f);
+        Assert.Equal(0, robot.AreaNumber);
+        Assert.True(robot.playerUI.gameObject.activeSelf);
+    }
+
+    // Sweep of 1005 is cast from the press; let go over the cancel zone, it ends at once and its cooldown starts.
+    [Fact]
+    public void AWalkingSkillLetGoOverTheCancelZoneEndsAtOnce()
+    {
+        Fight(1005, 2001, 1001);
+        string button = Holder("/skillImage: <Icon_Skill_1005>");
+        Game.Do("down " + button + "/Js");
+        Assert.True(Me.InWalkingAim);
+        Game.Do("up Canvas/Controls/skillCancel_T");
+        Assert.False(Me.InWalkingAim);
+        Assert.DoesNotContain(Object.FindObjectsOfType<SkillSystem>(), s => s.skillID == 1005 && s.fromPC == Me);
+        Assert.Contains(button + "/skillClock/showNum_Text: ", Game.Show());
+    }
+
+    // A robot walking south along the east wall touches it: its right (south-west) is free, its left (south-east) is the
+    // wall, so its first steps go west, away from the wall.
+    [Fact]
+    public void ARobotTouchingAWallStepsToTheFreeSide()
+    {
+        Fight();
+        PlayerCtrl robot = Object.FindObjectsOfType<PlayerCtrl>().First(p => p.isRobot && !p.isAttack && !p.inductorMgr.inSmartMove);
+        robot.GetComponent<AI_SkillComponent>().enabled = false;
+        robot.randomV3 = -Vector3.forward;
+        robot.playerAni.transform.rotation = robot.inductorMgr.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+        robot.transform.position = new Vector3(19.2f, 0f, 0f);
+        EngineLoop.RunFor(2f / 30f);
+        Assert.True(robot.transform.position.x < 19f, robot.transform.position.ToString());
+    }
+
+    // Once the first beans are out, a late call for beans made from an older count is dropped and leaves the count, so the
+    // next beans are new ones.
+    [Fact]
+    public void ALateBeanCallLeavesTheBeanCountForTheNextBeans()
+    {
+        Fight();
+        for (int i = 0; i < 15 && Object.FindObjectsOfType<BeanSystem>().Length == 0; i++) EngineLoop.RunFor(1f);
+        int beans = Object.FindObjectsOfType<BeanSystem>().Length;
+        MyGameManager.Instance.photonView.RPC("MyManagerAddBeans", PhotonTargets.All, new[] { 1 }, new[] { Vector2.zero }, Me.PlayerID, 0, 1, false, Vector3.zero);
+        MyGameManager.Instance.CreateBeans(5, 1, Vector3.zero, false);
+        Assert.Equal(beans + 5, Object.FindObjectsOfType<BeanSystem>().Length);
+    }
+
+    // Eight players join the robot match's room once its countdown has begun: the room is full, and the countdown still
+    // makes the teams and takes everyone to the map.
+    [Fact]
+    public void ARoomThatFillsUpDuringTheCountdownStillGoesToTheMap()
+    {
+        Game.Start();
+        Game.Do("click Canvas/Ui_Main/wndMainMono/Btn_battleRobot");
+        Program.Execute("click", "Canvas/Ui_Main/wndRobotMatchMono/btnFight");
+        for (int i = 0; i < 100 && PhotonNetwork.room == null; i++) EngineLoop.Step(0.1f);
+        var players = (System.Collections.IList)typeof(Room).GetField("players", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(PhotonNetwork.room);
+        for (int i = 1; players.Count < LaunchManager.maxPlayersPerRoom; i++) players.Add(new PhotonPlayer { NickName = (9000 + i).ToString() });
+        for (int i = 0; i < 20 && Me == null; i++) EngineLoop.RunFor(1f);
+        Assert.NotNull(Me);
+    }
 }
