@@ -464,6 +464,7 @@ public class LaunchManager : PunBehaviour {
 					if(refhero == null)
 					{
 						DebugGame.Log("<Color=Blues>设置机器人" + ranID + "的英雄找不到</Color>");
+						continue;
 					}
 					SendPPDataToRoomData(ranID, nickName, true, int.Parse(tii.heroId), int.Parse(tii.skillId1), int.Parse(tii.skillId2), int.Parse(tii.skillId3), refhero.heroSkillId, tii.teamId - 1);
 				}

@@ -87,6 +87,7 @@ public class MgrMyRelation : BaseMgrSingleton<MgrMyRelation>
         if (uiCallBack != null)
         {
             uiCallBack();
+            uiCallBack = null;
         }
     }
 

@@ -45,20 +45,32 @@ public class WndBattleResultItem : BaseSubWndItem<WndBattleResultItemMono>
 		CommonFunction.SetIcon(mono.battleRank,_info.battleRank.ToString());
 		if (_info.heroIcon != null) {
 			CommonFunction.SetIcon(mono.playerIcon,_info.heroIcon);
+		} else {
+			CommonFunction.SetIcon(mono.playerIcon,string.Empty);
 		}
 		CommonFunction.SetText(mono.playerName,_info.roleName);
 		if (_info.skill1Icon != null) {
 			CommonFunction.SetIcon(mono.playerSkill_1,_info.skill1Icon);
+		} else {
+			CommonFunction.SetIcon(mono.playerSkill_1,string.Empty);
 		}
 		if (_info.skill2Icon != null) {
 			CommonFunction.SetIcon(mono.playerSkill_2,_info.skill2Icon);
+		} else {
+			CommonFunction.SetIcon(mono.playerSkill_2,string.Empty);
 		}
 		if (_info.skill3Icon != null) {
 			CommonFunction.SetIcon(mono.playerSkill_3,_info.skill3Icon);
+		} else {
+			CommonFunction.SetIcon(mono.playerSkill_3,string.Empty);
 		}
         if (_info.skillTfIcon != null)
         {
             CommonFunction.SetIcon(mono.playerSkill_tf, _info.skillTfIcon);
+        }
+        else
+        {
+            CommonFunction.SetIcon(mono.playerSkill_tf, string.Empty);
         }
         CommonFunction.SetText(mono.battleScoreText,_info.battleScore.ToString());
 		CommonFunction.SetText(mono.battleKillNumText,_info.battleKillNum.ToString());
