@@ -16,24 +16,24 @@ public class MailInfo
 		this.reward = _reward;
 		// The reward text is a list of 'itemId:count' entries separated by ';'. For example,
 		// '1001:5;1002:2' yields two ItemInfo with counts 5 and 2. Every entry must hold two
-		// integers, or int.Parse or the index into array2 throws; empty entries are skipped, so an
+		// integers, or int.Parse or the index into idAndCount throws; empty entries are skipped, so an
 		// empty string gives a mail without rewards.
-		string[] array = _reward.Split(new char[]
+		string[] rewardEntries = _reward.Split(new char[]
 		{
 			';'
 		}, System.StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < rewardEntries.Length; i++)
 		{
-			string[] array2 = array[i].Split(new char[]
+			string[] idAndCount = rewardEntries[i].Split(new char[]
 			{
 				':'
 			});
-			int itemId = int.Parse(array2[0]);
-			RefItem refItemByID = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(itemId);
-			int itemCount = int.Parse(array2[1]);
+			int itemId = int.Parse(idAndCount[0]);
+			RefItem refItem = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(itemId);
+			int itemCount = int.Parse(idAndCount[1]);
 			// These entries use the RefItem constructor, so their itemId stays 0 and refItem is
 			// whatever the lookup returned for the id.
-			this.rewardList.Add(new ItemInfo(refItemByID, itemCount));
+			this.rewardList.Add(new ItemInfo(refItem, itemCount));
 		}
 		this.senderName = _senderName;
 		this.time = _time;
@@ -48,20 +48,20 @@ public class MailInfo
 		this.content = _content;
 		this.rewardList.Clear();
 		this.reward = _reward;
-		string[] array = _reward.Split(new char[]
+		string[] rewardEntries = _reward.Split(new char[]
 		{
 			';'
 		}, System.StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < rewardEntries.Length; i++)
 		{
-			string[] array2 = array[i].Split(new char[]
+			string[] idAndCount = rewardEntries[i].Split(new char[]
 			{
 				':'
 			});
-			int itemId = int.Parse(array2[0]);
-			RefItem refItemByID = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(itemId);
-			int itemCount = int.Parse(array2[1]);
-			this.rewardList.Add(new ItemInfo(refItemByID, itemCount));
+			int itemId = int.Parse(idAndCount[0]);
+			RefItem refItem = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(itemId);
+			int itemCount = int.Parse(idAndCount[1]);
+			this.rewardList.Add(new ItemInfo(refItem, itemCount));
 		}
 		this.senderName = _senderName;
 		this.time = _time;
@@ -76,20 +76,20 @@ public class MailInfo
 		this.content = _json.Get("MailContent").GetString();
 		this.rewardList.Clear();
 		this.reward = _json.Get("MailRewardString").GetString();
-		string[] array = this.reward.Split(new char[]
+		string[] rewardEntries = this.reward.Split(new char[]
 		{
 			';'
 		}, System.StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < rewardEntries.Length; i++)
 		{
-			string[] array2 = array[i].Split(new char[]
+			string[] idAndCount = rewardEntries[i].Split(new char[]
 			{
 				':'
 			});
-			int itemId = int.Parse(array2[0]);
-			RefItem refItemByID = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(itemId);
-			int itemCount = int.Parse(array2[1]);
-			this.rewardList.Add(new ItemInfo(refItemByID, itemCount));
+			int itemId = int.Parse(idAndCount[0]);
+			RefItem refItem = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(itemId);
+			int itemCount = int.Parse(idAndCount[1]);
+			this.rewardList.Add(new ItemInfo(refItem, itemCount));
 		}
 		this.senderName = _json.Get("MailSenderName").GetString();
 		this.time = _json.Get("MailSendTime").GetInt();
