@@ -48,23 +48,23 @@ public class RefTasksList : BaseRefDataSingleton<RefTasksList>
                 tempRef.TaskRefreshTime = _value.GetInt();
                 break;
             case "TaskReward":
-                string getStr = _value.GetString();
-                string[] temStrArr = getStr.Split(';');
-                for (int i = 0; i < temStrArr.Length; i++)
+                string rewardStr = _value.GetString();
+                string[] rewardEntries = rewardStr.Split(';');
+                for (int i = 0; i < rewardEntries.Length; i++)
                 {
-                    string[] temStrArr1 = temStrArr[i].Split(':');
-                    int _id = int.Parse(temStrArr1[0]);
-                    RefItem ite_Item = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(_id);
-                    int _num = int.Parse(temStrArr1[1]);
-                    tempRef.RewardItemList.Add(new ItemInfo(ite_Item, _num));
+                    string[] idAndCount = rewardEntries[i].Split(':');
+                    int _id = int.Parse(idAndCount[0]);
+                    RefItem refItem = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(_id);
+                    int _num = int.Parse(idAndCount[1]);
+                    tempRef.RewardItemList.Add(new ItemInfo(refItem, _num));
                 }
                 break;
             case "TaskLevelContent":
-                string getStr1 = _value.GetString();
-                string[] temStrArr2 = getStr1.Split(':');
-                for (int i = 0; i < temStrArr2.Length; i++)
+                string levelStr = _value.GetString();
+                string[] levels = levelStr.Split(':');
+                for (int i = 0; i < levels.Length; i++)
                 {
-                    tempRef.levelList.Add(int.Parse(temStrArr2[i]));
+                    tempRef.levelList.Add(int.Parse(levels[i]));
                 }
                 break;
         }
