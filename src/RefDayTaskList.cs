@@ -44,13 +44,13 @@ public class RefDayTaskList : BaseRefDataSingleton<RefDayTaskList>
                 string[] _reward = _value.GetString().Split(';');
                 for (int i = 0; i < _reward.Length; i++)
                 {
-                    string[] _itemId = _reward[i].Split(':');
-                    int id = int.Parse(_itemId[0]);
+                    string[] _idAndCount = _reward[i].Split(':');
+                    int id = int.Parse(_idAndCount[0]);
                     // RefItemList must already be loaded; an unknown id gives a null RefItem that
                     // still goes into the ItemInfo.
-                    RefItem _rf = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(id);
-                    int _num = int.Parse(_itemId[1]);
-                    tempRef.DayTaskRewardList.Add(new global::ItemInfo(_rf, _num));
+                    RefItem _refItem = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(id);
+                    int _num = int.Parse(_idAndCount[1]);
+                    tempRef.DayTaskRewardList.Add(new global::ItemInfo(_refItem, _num));
                 }
                 break;
             case "DayTaskTime":
