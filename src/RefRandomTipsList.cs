@@ -15,7 +15,7 @@ public class RefRandomTipsList : BaseRefDataSingleton<RefRandomTipsList>
     public List<RefRandomTips> refTeamList = new List<RefRandomTips>();
     public List<RefRandomTips> refRobotList = new List<RefRandomTips>();
     //根据自定义id，保证数据不重复
-    Dictionary<int, RefRandomTips> tempList = new Dictionary<int, RefRandomTips>();
+    Dictionary<int, RefRandomTips> shownTips = new Dictionary<int, RefRandomTips>();
 
     protected override string AssetPath
     {
@@ -69,7 +69,7 @@ public class RefRandomTipsList : BaseRefDataSingleton<RefRandomTipsList>
 
     public void ShowGuidRandomTips()
     {
-        tempList.Clear();
+        shownTips.Clear();
         ShowGuideRandomTips(refGuidList);
         BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginTimeDelegate(TimeDelegateType.GuidRandomTips, () =>
         {
@@ -79,7 +79,7 @@ public class RefRandomTipsList : BaseRefDataSingleton<RefRandomTipsList>
 
     public void ShowTeamRandomTips()
     {
-        tempList.Clear();
+        shownTips.Clear();
         ShowRandomTips(refTeamList);
         BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginTimeDelegate(TimeDelegateType.TeamRandomTips, () =>
         {
@@ -89,7 +89,7 @@ public class RefRandomTipsList : BaseRefDataSingleton<RefRandomTipsList>
 
     public void ShowRobotRandomTips()
     {
-        tempList.Clear();
+        shownTips.Clear();
         ShowRandomTips(refRobotList);
         BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginTimeDelegate(TimeDelegateType.RobotRandomTips, () =>
         {
@@ -100,46 +100,46 @@ public class RefRandomTipsList : BaseRefDataSingleton<RefRandomTipsList>
     private void ShowRandomTips(List<RefRandomTips> list)
     {
         bool showSuccess = false;
-        int showNum = 0;
+        int tipIndex = 0;
 
-        if (tempList.Count >= list.Count)
+        if (shownTips.Count >= list.Count)
         {
-            tempList.Clear();
+            shownTips.Clear();
         }
         while (!showSuccess)
         {
-            showNum = UnityEngine.Random.Range(0, list.Count);
+            tipIndex = UnityEngine.Random.Range(0, list.Count);
 
-            if (!tempList.ContainsKey(showNum))
+            if (!shownTips.ContainsKey(tipIndex))
             {
                 showSuccess = true;
-                tempList.Add(showNum, list[showNum]);
+                shownTips.Add(tipIndex, list[tipIndex]);
                 break;
             }
         }
         
-        BaseWndSingleton<WndWait, WndWaitMono>.Instance.SetTextValue(tempList[showNum].Tips);
+        BaseWndSingleton<WndWait, WndWaitMono>.Instance.SetTextValue(shownTips[tipIndex].Tips);
     }
     private void ShowGuideRandomTips(List<RefRandomTips> list)
     {
         bool showSuccess = false;
-        int showNum = 0;
+        int tipIndex = 0;
 
-        if (tempList.Count >= list.Count)
+        if (shownTips.Count >= list.Count)
         {
-            tempList.Clear();
+            shownTips.Clear();
         }
         while (!showSuccess)
         {
-            showNum = UnityEngine.Random.Range(0, list.Count);
+            tipIndex = UnityEngine.Random.Range(0, list.Count);
 
-            if (!tempList.ContainsKey(showNum))
+            if (!shownTips.ContainsKey(tipIndex))
             {
                 showSuccess = true;
-                tempList.Add(showNum, list[showNum]);
+                shownTips.Add(tipIndex, list[tipIndex]);
                 break;
             }
         }
-        BaseWndSingleton<WndWait, WndWaitMono>.Instance.SetGuideTextValue(tempList[showNum].Tips);
+        BaseWndSingleton<WndWait, WndWaitMono>.Instance.SetGuideTextValue(shownTips[tipIndex].Tips);
     }
 }
