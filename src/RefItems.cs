@@ -107,11 +107,11 @@ public class RefItemList : BaseRefDataSingleton<RefItemList>
     /// Returns the itemId of the first item whose itemCompoundId equals the argument, or -1 when
     /// none does. Rows without that column hold 0, so an argument of 0 matches the first of them.
     /// </summary>
-    public int GetItemIdByCompoundId(int _skillId)
+    public int GetItemIdByCompoundId(int _compoundId)
     {
         for (int i = 0; i < refList.Count; i++)
         {
-            if (refList[i].itemCompoundId == _skillId)
+            if (refList[i].itemCompoundId == _compoundId)
             {
                 return refList[i].itemId;
             }
