@@ -53,7 +53,7 @@ public class RefMapList : BaseRefDataSingleton<RefMapList>
                 if (!_value.IsNull())
                 {
                     // Only 1 counts as ready; any other number gives false.
-                    tempRef.mapIsReady = _value.GetInt() == 1 ? true : false;
+                    tempRef.mapIsReady = _value.GetInt() == 1;
                 }
                 break;
         }
@@ -88,8 +88,7 @@ public class RefMapList : BaseRefDataSingleton<RefMapList>
         }
         // Returns null when no map of the chosen type is ready, so callers must handle null.
         if (_refMapList.Count > 0) {
-            RefMap _map = _refMapList[_random.Next(_refMapList.Count)];
-            return _map;
+            return _refMapList[_random.Next(_refMapList.Count)];
         }
         return null;
     }

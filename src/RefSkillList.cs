@@ -79,7 +79,7 @@ public class RefSkillList : BaseRefDataSingleton<RefSkillList>
             case "SkillIsReady":
                 if (!_value.IsNull())
                 {
-                    tempRef.skillIsReady = _value.GetInt()==1 ? true : false;
+                    tempRef.skillIsReady = _value.GetInt()==1;
                 }
                 break;
 		}
