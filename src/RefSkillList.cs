@@ -108,7 +108,7 @@ public class RefSkillList : BaseRefDataSingleton<RefSkillList>
 
     public List<RefSkill> GetSortList(MySkillType _skillType, SkillActiveType _activeType)
     {
-        bool isSelect = false;
+        bool isOwned = false;
         List<RefSkill> _returnList = new List<RefSkill>();
         for (int i = 0; i < refList.Count; i++)
         {
@@ -123,16 +123,16 @@ public class RefSkillList : BaseRefDataSingleton<RefSkillList>
             }
             if (tSkill.skillIsReady && tSkill.skillType == _skillType)
             {
-                isSelect = false;
+                isOwned = false;
                 for (int j = 0; j < BaseMgrSingleton<MgrSkill>.Instance.list.Count; j++)
                 {
                     if (refList[i].skillId == BaseMgrSingleton<MgrSkill>.Instance.list[j].skillId)
                     {
                         _returnList.Insert(0, refList[i]);
-                        isSelect = true;
+                        isOwned = true;
                     }
                 }
-                if (!isSelect)
+                if (!isOwned)
                 {                    
                     _returnList.Add(refList[i]);
                 }
@@ -174,10 +174,10 @@ public class RefSkillList : BaseRefDataSingleton<RefSkillList>
             }
         }
 
-        System.Random dm = new System.Random();
+        System.Random random = new System.Random();
         for (int i = 0; i < _selectNum; i++)
         {
-            RefSkill skill = _skillList[dm.Next(_skillList.Count)];
+            RefSkill skill = _skillList[random.Next(_skillList.Count)];
             _returnList.Add(skill);
             _skillList.Remove(skill);
         }
@@ -233,10 +233,10 @@ public class RefSkillList : BaseRefDataSingleton<RefSkillList>
             }
         }
 
-        System.Random dm = new System.Random(int.Parse(DateTime.Now.ToString("HHmmssfff")));
+        System.Random random = new System.Random(int.Parse(DateTime.Now.ToString("HHmmssfff")));
         for (int i = 0; i < _selectNum; i++)
         {
-            RefSkill skill = _skillList[dm.Next(_skillList.Count)];
+            RefSkill skill = _skillList[random.Next(_skillList.Count)];
             _returnList.Add(skill);
             _skillList.Remove(skill);
         }
