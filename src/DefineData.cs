@@ -108,7 +108,7 @@ public class PlayerUIMono : BaseMono
     /// <summary>
     /// Holds the exp bar's full height (size.y), because the exp bar fills along y rather than x.
     /// </summary>
-    float playerExpSpriteMaxWidth_F;
+    float playerExpSpriteMaxHeight_F;
 
     /// <summary>
     /// 初始化
@@ -118,7 +118,7 @@ public class PlayerUIMono : BaseMono
         //初始数据
         playerHealthSpriteMaxWidth_F = playerHealthSprite.size.x;
         // The exp bar grows vertically, so its maximum is read from size.y.
-        playerExpSpriteMaxWidth_F = playerExpSprite.size.y;
+        playerExpSpriteMaxHeight_F = playerExpSprite.size.y;
 
         // Starts the exp bar empty; it stays at zero height until SetExp is called.
         playerExpSprite.size = new Vector2(playerExpSprite.size.x, 0f);
@@ -152,7 +152,7 @@ public class PlayerUIMono : BaseMono
     public void SetExp(float rate)
     {
         // Only the height changes; the exp sprite keeps its width.
-        playerExpSprite.size = new Vector2(playerExpSprite.size.x, playerExpSpriteMaxWidth_F * rate);
+        playerExpSprite.size = new Vector2(playerExpSprite.size.x, playerExpSpriteMaxHeight_F * rate);
         // Puts the exp sprite back at its stored rest position on every call.
         playerExpSprite.transform.localPosition = playerExpSpriteStartPos_V3 + new Vector3(0f, 0f, 0f);
     }
@@ -419,25 +419,25 @@ public class RoomDataGuiShow : Photon.MonoBehaviour
         List<PlayPrivateData> allPlayerSortedList = getSortedPlayPrivateDataList();
 
         // Dedupes by PlayerID so each player takes one row even if a record appears twice.
-        Dictionary<int, PlayPrivateData> thisData = new Dictionary<int, PlayPrivateData>();
+        Dictionary<int, PlayPrivateData> shownPlayers = new Dictionary<int, PlayPrivateData>();
         foreach (PlayPrivateData tmpppd in allPlayerSortedList)
         {
-            if (!thisData.ContainsKey(tmpppd.PlayerID))
+            if (!shownPlayers.ContainsKey(tmpppd.PlayerID))
             {
 
-                thisData.Add(tmpppd.PlayerID, tmpppd);
+                shownPlayers.Add(tmpppd.PlayerID, tmpppd);
             }
         }
 
         // Players from the room's initial list that have no live record are appended after the
         // sorted live players, so they rank last whatever their stored score.
-        if (thisData.Count < allInitPlayer_Dic.Count)
+        if (shownPlayers.Count < allInitPlayer_Dic.Count)
         {
             foreach (KeyValuePair<int, PlayPrivateData> kvp in allInitPlayer_Dic)
             {
-                if (!thisData.ContainsKey(kvp.Key))
+                if (!shownPlayers.ContainsKey(kvp.Key))
                 {
-                    thisData.Add(kvp.Key, kvp.Value);
+                    shownPlayers.Add(kvp.Key, kvp.Value);
                     allPlayerSortedList.Add(kvp.Value);
 
                 }
@@ -449,9 +449,9 @@ public class RoomDataGuiShow : Photon.MonoBehaviour
 
         // Stays -1 when the local user is not in the list.
         int roomTeamID = -1;
-        if (thisData.ContainsKey(BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id))
+        if (shownPlayers.ContainsKey(BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id))
         {
-            roomTeamID = thisData[BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id].TeamID;
+            roomTeamID = shownPlayers[BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id].TeamID;
         }
 
         // Rows come from rankItemList by index, so it must have at least as many items as there
@@ -550,13 +550,13 @@ public class RoomDataGuiShow : Photon.MonoBehaviour
     public void OnDeath(int deadID)
     {
         // The death point is sent to whoever owns the dead player's view.
-        PhotonPlayer tmpPhotonPlayer = GetPlayerCtrl(deadID).photonView.owner;
+        PhotonPlayer deadOwner = GetPlayerCtrl(deadID).photonView.owner;
 
-        if (tmpPhotonPlayer != null)
+        if (deadOwner != null)
         {
             // The three-int array follows the slot order of ScoreArray; here slot 1 is set, with
             // the robot flag false.
-            LaunchManager.instance.photonView.RPC("AddScoreToPlayer", tmpPhotonPlayer, new int[] { 0, 1, 0 }, false, deadID);
+            LaunchManager.instance.photonView.RPC("AddScoreToPlayer", deadOwner, new int[] { 0, 1, 0 }, false, deadID);
         }
         else
         {
@@ -575,26 +575,26 @@ public class RoomDataGuiShow : Photon.MonoBehaviour
             // then C.
             if (allPlayer_Dic.ContainsKey(damageList[i]) && damageList[i] != wasKilledbyID)
             {
-                PlayerCtrl tmpPlayer = GetPlayerCtrl(damageList[i]);
+                PlayerCtrl assistPlayer = GetPlayerCtrl(damageList[i]);
 
-                if (tmpPlayer == null)
+                if (assistPlayer == null)
                 {
                     DebugGame.LogError("添加分数时无法获取到对应玩家，请检查AssistID=" + damageList[i]);
                     continue;
                 }
 
-                PhotonPlayer tmpPhotonPlayer1 = tmpPlayer.photonView.owner;
+                PhotonPlayer assistOwner = assistPlayer.photonView.owner;
 
                 // A damager whose view has no owner cannot be targeted directly, so the RPC goes
                 // to the master client instead.
-                if (tmpPhotonPlayer1 != null)
+                if (assistOwner != null)
                 {
-                    LaunchManager.instance.photonView.RPC("AddScoreToPlayer", tmpPhotonPlayer1, new int[] { 0, 0, 1 }, tmpPlayer.isRobot, damageList[i]);
+                    LaunchManager.instance.photonView.RPC("AddScoreToPlayer", assistOwner, new int[] { 0, 0, 1 }, assistPlayer.isRobot, damageList[i]);
                 }
                 else
                 {
                     //机器人自己不会回调 让系统人来处理
-                    LaunchManager.instance.photonView.RPC("AddScoreToPlayer", PhotonTargets.MasterClient, new int[] { 0, 0, 1 }, tmpPlayer.isRobot, damageList[i]);
+                    LaunchManager.instance.photonView.RPC("AddScoreToPlayer", PhotonTargets.MasterClient, new int[] { 0, 0, 1 }, assistPlayer.isRobot, damageList[i]);
                 }
             }
         }
@@ -614,11 +614,11 @@ public class RoomDataGuiShow : Photon.MonoBehaviour
 
         if (deadPlayer != null)
         {
-            PhotonPlayer tmpPhotonPlayer = deadPlayer.photonView.owner;
+            PhotonPlayer deadOwner = deadPlayer.photonView.owner;
 
-            if (tmpPhotonPlayer != null)
+            if (deadOwner != null)
             {
-                LaunchManager.instance.photonView.RPC("AddScoreToPlayer", tmpPhotonPlayer, new int[] { 0, 1, 0 }, true, deadID);
+                LaunchManager.instance.photonView.RPC("AddScoreToPlayer", deadOwner, new int[] { 0, 1, 0 }, true, deadID);
             }
             else
             {
@@ -640,24 +640,24 @@ public class RoomDataGuiShow : Photon.MonoBehaviour
         {
             if (allPlayer_Dic.ContainsKey(damageList[i]) && damageList[i] != wasKilledbyID)
             {
-                PlayerCtrl tmpPlayer = GetPlayerCtrl(damageList[i]);
+                PlayerCtrl assistPlayer = GetPlayerCtrl(damageList[i]);
 
-                if (tmpPlayer == null)
+                if (assistPlayer == null)
                 {
                     DebugGame.LogError("添加分数时无法获取到对应玩家，请检查AssistID=" + damageList[i]);
                     continue;
                 }
 
-                PhotonPlayer tmpPhotonPlayer1 = tmpPlayer.photonView.owner;
+                PhotonPlayer assistOwner = assistPlayer.photonView.owner;
 
-                if (tmpPhotonPlayer1 != null)
+                if (assistOwner != null)
                 {
-                    LaunchManager.instance.photonView.RPC("AddScoreToPlayer", tmpPhotonPlayer1, new int[] { 0, 0, 1 }, tmpPlayer.isRobot, damageList[i]);
+                    LaunchManager.instance.photonView.RPC("AddScoreToPlayer", assistOwner, new int[] { 0, 0, 1 }, assistPlayer.isRobot, damageList[i]);
                 }
                 else
                 {
                     //机器人自己不会回调 让系统人来处理
-                    LaunchManager.instance.photonView.RPC("AddScoreToPlayer", PhotonTargets.MasterClient, new int[] { 0, 0, 1 }, tmpPlayer.isRobot, damageList[i]);
+                    LaunchManager.instance.photonView.RPC("AddScoreToPlayer", PhotonTargets.MasterClient, new int[] { 0, 0, 1 }, assistPlayer.isRobot, damageList[i]);
 
                 }
 
@@ -679,21 +679,21 @@ public class RoomDataGuiShow : Photon.MonoBehaviour
     public List<int> getSortedDamegeList(Dictionary<int, int> damagelist)
     {
         List<int> tmplist = new List<int>();
-        int tmpNumber = 0;
-        int tmpbenumber = 0;
+        int damage = 0;
+        int listedDamage = 0;
         int i;
 
         foreach (int id in damagelist.Keys)
         {
-            tmpNumber = damagelist[id];
+            damage = damagelist[id];
 
             for (i = 0; i < tmplist.Count; i++)
             {
-                tmpbenumber = damagelist[tmplist[i]];
+                listedDamage = damagelist[tmplist[i]];
 
                 // Strict greater-than keeps ties in dictionary enumeration order. For example,
                 // damage 30, 50, 30 for IDs 1, 2, 3 gives [2, 1, 3].
-                if (tmpNumber > tmpbenumber)
+                if (damage > listedDamage)
                 {
                     break;
                 }
@@ -965,8 +965,8 @@ public class RoomDataGuiShow : Photon.MonoBehaviour
     public int GetLowBloodPlayerID()
     {
         // 0 means no ally qualified, so callers must treat 0 as none.
-        int tmpPlayerIndex = 0;
-        int tmpRate = 9999999;
+        int lowestHealthID = 0;
+        int lowestHealth = 9999999;
 
         foreach (int id in allPlayer_Dic.Keys)
         {
@@ -981,16 +981,16 @@ public class RoomDataGuiShow : Photon.MonoBehaviour
                 {
                     // The lowest positive Health wins, so allies at 0 or below are ignored. On a
                     // tie, the first one found is kept.
-                    if (tmpRate > allPlayer_Dic[id].playerCtrl.Health && allPlayer_Dic[id].playerCtrl.Health > 0)
+                    if (lowestHealth > allPlayer_Dic[id].playerCtrl.Health && allPlayer_Dic[id].playerCtrl.Health > 0)
                     {
-                        tmpRate = allPlayer_Dic[id].playerCtrl.Health;
-                        tmpPlayerIndex = id;
+                        lowestHealth = allPlayer_Dic[id].playerCtrl.Health;
+                        lowestHealthID = id;
                     }
                 }
             }
         }
 
-        return tmpPlayerIndex;
+        return lowestHealthID;
     }
 
     public Transform GetNearOtherTeamPlayerTrans(PlayerCtrl self)
@@ -998,19 +998,19 @@ public class RoomDataGuiShow : Photon.MonoBehaviour
         Transform tmpTrans = null;
         // The starting distance of 1000 caps the search: enemies 1000 units or more away are never
         // returned, and null means none is nearer. Dead enemies are not filtered out.
-        float tmpDis = 1000f;
+        float nearestDis = 1000f;
 
         foreach (int id in allPlayer_Dic.Keys)
         {
 
             if (allPlayer_Dic[id].playerCtrl != null && allPlayer_Dic[id].playerCtrl.SideID != self.SideID)
             {
-                float tmpDis2 = Vector3.Distance(allPlayer_Dic[id].playerCtrl.transform.position, self.transform.position);
+                float dis = Vector3.Distance(allPlayer_Dic[id].playerCtrl.transform.position, self.transform.position);
 
-                if (tmpDis2 < tmpDis)
+                if (dis < nearestDis)
                 {
                     tmpTrans = allPlayer_Dic[id].playerCtrl.transform;
-                    tmpDis = tmpDis2;
+                    nearestDis = dis;
                 }
             }
         }
