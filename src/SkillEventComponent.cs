@@ -39,7 +39,7 @@ public class SkillEventComponent : MonoBehaviour
     /// 用来记录开始摇杆瞄准，主要为了控制开始瞄准时是否出指示器
     /// </summary>
     private bool hasDrag = false;
-    private bool hasDrag_3 = false;
+    private bool hasCircleAimDrag = false;
     /// <summary>
     /// 记录上一次摇杆的方向，如果方向没有变就不发送状态改变的消息
     /// </summary>
@@ -123,7 +123,7 @@ public class SkillEventComponent : MonoBehaviour
         PlayerButtonEventReg.instance.skillCancel_T.gameObject.SetActive(true);
 
         float showSize = 0;
-        Vector3 temp = new Vector3(0, 0, 0);
+        Vector3 aimScale = new Vector3(0, 0, 0);
 
         localPlayerCtrl.CircleAimRoot_T.gameObject.SetActive(true);
         CommonFunction.SetObjActive(localPlayerCtrl.CircleAimRoot_T.GetComponent<SkillAimShow>().needChangeColorImageList[2].transform.gameObject, false);
@@ -131,10 +131,10 @@ public class SkillEventComponent : MonoBehaviour
             showSize = 0.35f;
         else
             showSize = skillInfo.skillRange * 0.35f;
-        temp = new Vector3(showSize, showSize, showSize);
+        aimScale = new Vector3(showSize, showSize, showSize);
         Transform targetAimTrans = localPlayerCtrl.CircleAimRoot_T.GetComponent<SkillAimShow>().needChangeColorImageList[1].transform;
         targetAimTrans.localPosition = new Vector3(0, -1.06f, 0);
-        targetAimTrans.localScale = temp / localPlayerCtrl.ppData.playerScaleRate;
+        targetAimTrans.localScale = aimScale / localPlayerCtrl.ppData.playerScaleRate;
     }
     /// <summary>
     /// 单击瞄准技能虚拟摇杆抬起触发，放开手开始单击瞄准攻击
@@ -250,11 +250,11 @@ public class SkillEventComponent : MonoBehaviour
         }
     }
 
-    public void skillCancel_TSetActive(bool _bol)
+    public void skillCancel_TSetActive(bool active)
     {
-        PlayerButtonEventReg.instance.skillCancel_T.gameObject.SetActive(_bol);
-        skillJs.Js.thumbTransform.gameObject.SetActive(_bol);
-        if (_bol == true)
+        PlayerButtonEventReg.instance.skillCancel_T.gameObject.SetActive(active);
+        skillJs.Js.thumbTransform.gameObject.SetActive(active);
+        if (active)
         {
             localPlayerCtrl.AimAtTarget_T.rotation = localPlayerCtrl.search_T.rotation;
 
@@ -265,28 +265,28 @@ public class SkillEventComponent : MonoBehaviour
         }
 
         float showSize = skillInfo.skillRange / 10 + 0.1f;
-        Vector3 temp = new Vector3(0.3f, showSize, 0.3f);
-        Vector3 tempOut = new Vector3(showSize * 4, showSize * 4, showSize * 4);
-        localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[0].transform.localScale = tempOut / localPlayerCtrl.ppData.playerScaleRate;
+        Vector3 arrowScale = new Vector3(0.3f, showSize, 0.3f);
+        Vector3 rangeScale = new Vector3(showSize * 4, showSize * 4, showSize * 4);
+        localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[0].transform.localScale = rangeScale / localPlayerCtrl.ppData.playerScaleRate;
         CommonFunction.SetObjActive(localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[1].transform.gameObject, false);
-        localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[2].transform.localScale = temp / localPlayerCtrl.ppData.playerScaleRate;
+        localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[2].transform.localScale = arrowScale / localPlayerCtrl.ppData.playerScaleRate;
         CommonFunction.SetObjActive(localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[2].transform.gameObject, false);
         CommonFunction.SetObjActive(localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[3].transform.gameObject, false);
         if (skillInfo.skillId == 1002)
         {
             localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[2].transform.localScale = Vector3.one;
-            localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[0].transform.localScale = tempOut;
+            localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[0].transform.localScale = rangeScale;
             CommonFunction.SetObjActive(localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[2].transform.gameObject, true);
         }
         else if (skillInfo.skillId == 2008)
         {
             localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[3].transform.localScale = Vector3.one;
-            localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[0].transform.localScale = tempOut;
+            localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[0].transform.localScale = rangeScale;
             CommonFunction.SetObjActive(localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[3].transform.gameObject, true);
         }
         else
         {
-            localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[1].transform.localScale = temp / localPlayerCtrl.ppData.playerScaleRate;
+            localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[1].transform.localScale = arrowScale / localPlayerCtrl.ppData.playerScaleRate;
             CommonFunction.SetObjActive(localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[1].transform.gameObject, true);
         }
         if (skillInfo.skillRange > 6)
@@ -298,7 +298,7 @@ public class SkillEventComponent : MonoBehaviour
             CommonFunction.SetObjActive(localPlayerCtrl.AimAtTarget_T.GetComponent<SkillAimShow>().needChangeColorImageList[0].transform.gameObject, true);
         }
 
-        localPlayerCtrl.AimAtTarget_T.gameObject.SetActive(_bol);
+        localPlayerCtrl.AimAtTarget_T.gameObject.SetActive(active);
     }
 
     public void BeginDirectionAim()
@@ -486,24 +486,24 @@ public class SkillEventComponent : MonoBehaviour
         Transform tragetAttackShowTran = aimShowelement.needChangeColorImageList[2].transform;
         CommonFunction.SetObjActive(tragetAttackShowTran.gameObject, true);
         showSize = 0.7f;
-        Vector3 temp1 = new Vector3(showSize, showSize, showSize);
+        Vector3 aimScale = new Vector3(showSize, showSize, showSize);
         showSize = skillInfo.skillRange * 0.4f;
-        Vector3 temp2 = new Vector3(showSize, showSize, showSize);
+        Vector3 rangeScale = new Vector3(showSize, showSize, showSize);
         if (_isTriggerCollis == false)
         {
             targetAimTrans.localPosition = new Vector3(0, -1.06f, 0);
         }
-        targetAimTrans.localScale = temp1 / localPlayerCtrl.ppData.playerScaleRate;
+        targetAimTrans.localScale = aimScale / localPlayerCtrl.ppData.playerScaleRate;
         tragetAttackShowTran.localPosition = new Vector3(0, -1.06f, 0);
-        tragetAttackShowTran.localScale = temp2 / localPlayerCtrl.ppData.playerScaleRate;
+        tragetAttackShowTran.localScale = rangeScale / localPlayerCtrl.ppData.playerScaleRate;
         localPlayerCtrl.CircleAimRoot_T.rotation = Quaternion.Euler(0, Camera.main.transform.eulerAngles.y, 0);
     }
     bool _isTriggerCollis = false;
-    void InTriggerCollis(Vector3 v3)
+    void InTriggerCollis(Vector3 targetPos)
     {
         _isTriggerCollis = true;
         Transform targetAimTrans = localPlayerCtrl.CircleAimRoot_T.GetComponent<SkillAimShow>().needChangeColorImageList[1].transform;
-        targetAimTrans.position = new Vector3(v3.x, 0.07f, v3.z);
+        targetAimTrans.position = new Vector3(targetPos.x, 0.07f, targetPos.z);
     }
     public void TouchUpCircleAim()
     {
@@ -520,12 +520,12 @@ public class SkillEventComponent : MonoBehaviour
             return;
         if (skillJs.Js.isSlient) return;
         int id = skillInfo.skillId;
-        if (id == 6009 && hasDrag_3 == false)
+        if (id == 6009 && hasCircleAimDrag == false)
         {
             DebugGame.LogError("跳跃技能没拖动，则不释放技能！");
             return;
         }
-        hasDrag_3 = false;
+        hasCircleAimDrag = false;
         MgrMusic.Instance.SoundPlay(skillInfo.skillId, 1);
         BaseMgrSingleton<MgrTasks>.Instance.RefreshSkillUseTask(skillInfo.skillId);
         
@@ -576,7 +576,7 @@ public class SkillEventComponent : MonoBehaviour
     {
         if (skillJs.Js.isSlient) return;
         if (!skillJs.Js._isInitDrag) return;
-        hasDrag_3 = true;
+        hasCircleAimDrag = true;
         Vector3 targetV3 = new Vector3(direction.x * skillInfo.skillRange, localPlayerCtrl.CircleAimTarget_T.localPosition.y, direction.y * skillInfo.skillRange);
         localPlayerCtrl.CircleAimTarget_T.localPosition = Vector3.Lerp(localPlayerCtrl.CircleAimTarget_T.localPosition, targetV3, 0.9f);
         localPlayerCtrl.AimAtTarget_T.rotation = Quaternion.LookRotation(new Vector3(direction.x, 0, direction.y)) * Quaternion.Euler(0, Camera.main.transform.eulerAngles.y, 0);
