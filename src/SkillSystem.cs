@@ -154,14 +154,14 @@ public class SkillSystem : MonoBehaviour
     #endregion
 
     #region 传参方法
-    public void StartMove(float s, float stayTime, int bulletID, int damage, HitPoolType hType, bool needfly = true, SkillDamageType skdType = SkillDamageType.Skill_Bullet)
+    public void StartMove(float speed, float stayTime, int sideID, int damage, HitPoolType hType, bool needfly = true, SkillDamageType skdType = SkillDamageType.Skill_Bullet)
     {
         selfDamageType = skdType;
 
         hitType = hType;
         needFly = needfly;
-        _speed = new Vector3(0, 0, s);
-        _skillSideID = bulletID;
+        _speed = new Vector3(0, 0, speed);
+        _skillSideID = sideID;
         _damage = damage;
         hitTimes = 1;
         if (skdType == SkillDamageType.Skill_Bullet)

@@ -141,7 +141,7 @@ public class TraceSystem : Photon.PunBehaviour,IPunObservable//重生 与被打�
     }
 
     [PunRPC]
-    public void RPC_SetPublicValue(int _skillId, int id, int damage, int hittimes, int playerId)//设置公共参数
+    public void RPC_SetPublicValue(int _skillId, int sideID, int damage, int hittimes, int playerId)//设置公共参数
     {
         switch (_skillId)
         {
@@ -153,7 +153,7 @@ public class TraceSystem : Photon.PunBehaviour,IPunObservable//重生 与被打�
                 break;
         }
         isLiving = true;
-        skillSideID = id;
+        skillSideID = sideID;
 
         fromPC = RoomDataGuiShow.instance.GetPlayerCtrl(playerId);
 
