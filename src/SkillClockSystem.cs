@@ -23,14 +23,14 @@ public class SkillClockSystem : MonoBehaviour
         isCD = false;
     }
 
-    public void NeedShowClock(float t, float tt, System.Action a)
+    public void NeedShowClock(float cdTime, float cdReduceRate, System.Action onCDEnd)
     {
-        DebugGame.Log("缩减CD冷却时间比例：" + tt, DebugColor.Null);
+        DebugGame.Log("缩减CD冷却时间比例：" + cdReduceRate, DebugColor.Null);
         fillImage_T.gameObject.SetActive(true);
         fillImage_Bg.SetActive(true);
-        endCDAction = a;
-        maxCDTime = t * (1 - tt);
-        countDown = t * (1 - tt);
+        endCDAction = onCDEnd;
+        maxCDTime = cdTime * (1 - cdReduceRate);
+        countDown = cdTime * (1 - cdReduceRate);
         isCD = true;
     }
 
