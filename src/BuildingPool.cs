@@ -55,22 +55,22 @@ public class BuildingPool : MonoBehaviour {
 	}
 
 	public GameObject GetBuildingGO (BuildingPoolType pType) {
-		GameObject t = null;
+		GameObject go = null;
 		if (BuildingPoolDic [pType].Count > 0) {
-			t = BuildingPoolDic [pType].Dequeue ().gameObject;
+			go = BuildingPoolDic [pType].Dequeue ().gameObject;
 		} else {
 			// An empty queue never blocks: a new object is made, and recycling it later adds it to
 			// the queue, so the pool grows.
-			t = Instantiate (Resources.Load (buildingGoList [(int)pType]) as GameObject, Vector3.zero, Quaternion.identity, poolObjStay_T);
+			go = Instantiate (Resources.Load (buildingGoList [(int)pType]) as GameObject, Vector3.zero, Quaternion.identity, poolObjStay_T);
 
 		}
-		if (t.GetComponent<BuildingPoolTick> () != null) {
-			t.GetComponent<BuildingPoolTick> ().selfType = pType;
+		if (go.GetComponent<BuildingPoolTick> () != null) {
+			go.GetComponent<BuildingPoolTick> ().selfType = pType;
 		} else {
-			t.AddComponent<BuildingPoolTick> ().selfType = pType;
+			go.AddComponent<BuildingPoolTick> ().selfType = pType;
 		}
-		t.SetActive (true);
-		return t;
+		go.SetActive (true);
+		return go;
 	}
 
 	public void RecycleBuildingGO (BuildingPoolType pType, Transform t) {
