@@ -1247,7 +1247,7 @@ public class ShowFPS : MonoBehaviour
         // About every 0.5 seconds the average is formatted to two decimals and the totals reset.
         if (timeLeft <= 0.0)
         {
-            fps = ((float)(accum / frames)).ToString("f2");
+            fps = (accum / frames).ToString("f2");
             timeLeft = updateInterval;
             accum = 0.0F;
             frames = 0;

@@ -88,7 +88,7 @@ public class FireSmokeSystem : MonoBehaviour {
 							// Damage is skillValue plus the ceiling of skillValueRate times the
 							// caster's max AP; for example 10 + ceil(0.15 × 100) = 25. fromPC must
 							// be set before players stay in the zone.
-							_damage = skillInfo.skillValue + Mathf.CeilToInt (skillInfo.skillValueRate * (float)fromPC.ppData.playerMaxAp);
+							_damage = skillInfo.skillValue + Mathf.CeilToInt (skillInfo.skillValueRate * fromPC.ppData.playerMaxAp);
 						}
 						pc.OnDamage (_damage, fromPC.PlayerID, null, fromPC.transform);
 					}

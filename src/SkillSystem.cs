@@ -468,11 +468,11 @@ public class SkillSystem : MonoBehaviour
                                     if (targetLastPC == null)
                                     {
                                         DebugGame.Log("未能找到弹跳对象", DebugColor.Null);
-                                        fromPC.photonView.RPC("RPC_SkillBounce", PhotonTargets.All, skillID, tempID, pc.PlayerID, -1, (int)0);
+                                        fromPC.photonView.RPC("RPC_SkillBounce", PhotonTargets.All, skillID, tempID, pc.PlayerID, -1, 0);
                                     }
                                     else
                                     {
-                                        fromPC.photonView.RPC("RPC_SkillBounce", PhotonTargets.All, skillID, tempID, pc.PlayerID, targetLastPC.PlayerID, (int)hitTimes);
+                                        fromPC.photonView.RPC("RPC_SkillBounce", PhotonTargets.All, skillID, tempID, pc.PlayerID, targetLastPC.PlayerID, hitTimes);
                                     }
                                     #endregion
                                 }

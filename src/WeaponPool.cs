@@ -216,10 +216,10 @@ public class WeaponPool : MonoBehaviour
     public GameObject GetGO(WeaponPoolType pType)
     {
         GameObject go = null;
-        if (WeaponPoolDic[(WeaponPoolType)pType].Count > 0)
+        if (WeaponPoolDic[pType].Count > 0)
             go = WeaponPoolDic[pType].Dequeue().gameObject;
         else
-            go = (GameObject)Instantiate(Resources.Load(weaponGoList[(int)pType]) as GameObject, Vector3.zero, Quaternion.identity, poolObjStay_T);
+            go = Instantiate(Resources.Load(weaponGoList[(int)pType]) as GameObject, Vector3.zero, Quaternion.identity, poolObjStay_T);
 
         if (go.GetComponent<PoolTick>() != null)
             go.GetComponent<PoolTick>().selfType = pType;
@@ -233,10 +233,10 @@ public class WeaponPool : MonoBehaviour
     public GameObject GetHitGO(HitPoolType pType)
     {
         GameObject go = null;
-        if (HitPoolDic[(HitPoolType)pType].Count > 0)
+        if (HitPoolDic[pType].Count > 0)
             go = HitPoolDic[pType].Dequeue().gameObject;
         else
-            go = (GameObject)Instantiate(Resources.Load(hitGoList[(int)pType]) as GameObject, Vector3.zero, Quaternion.identity, poolObjStay_T);
+            go = Instantiate(Resources.Load(hitGoList[(int)pType]) as GameObject, Vector3.zero, Quaternion.identity, poolObjStay_T);
 
         if (go.GetComponent<HitPoolTick>() != null)
             go.GetComponent<HitPoolTick>().selfType = pType;
@@ -250,10 +250,10 @@ public class WeaponPool : MonoBehaviour
     public GameObject GetAttackGO(AttackPoolType pType)
     {
         GameObject go = null;
-        if (AttackPoolDic[(AttackPoolType)pType].Count > 0)
+        if (AttackPoolDic[pType].Count > 0)
             go = AttackPoolDic[pType].Dequeue().gameObject;
         else
-            go = (GameObject)Instantiate(Resources.Load(attackGoList[(int)pType]) as GameObject, Vector3.zero, Quaternion.identity, poolObjStay_T);
+            go = Instantiate(Resources.Load(attackGoList[(int)pType]) as GameObject, Vector3.zero, Quaternion.identity, poolObjStay_T);
 
         if (go.GetComponent<AttackPoolTick>() != null)
             go.GetComponent<AttackPoolTick>().selfType = pType;
@@ -273,7 +273,7 @@ public class WeaponPool : MonoBehaviour
         t.position = Vector3.zero;
         t.SetParent(poolObjStay_T);
         t.gameObject.SetActive(false);
-        AttackPoolDic[(AttackPoolType)pType].Enqueue(t);
+        AttackPoolDic[pType].Enqueue(t);
     }
     public void RecycleGO(WeaponPoolType pType, Transform t)
     {
@@ -281,7 +281,7 @@ public class WeaponPool : MonoBehaviour
         t.position = Vector3.zero;
         t.SetParent(poolObjStay_T);
         t.gameObject.SetActive(false);
-        WeaponPoolDic[(WeaponPoolType)pType].Enqueue(t);
+        WeaponPoolDic[pType].Enqueue(t);
     }
 
     public void RecycleHitGO(HitPoolType pType, Transform t)
@@ -290,7 +290,7 @@ public class WeaponPool : MonoBehaviour
         t.position = Vector3.zero;
         t.SetParent(poolObjStay_T);
         t.gameObject.SetActive(false);
-        HitPoolDic[(HitPoolType)pType].Enqueue(t);
+        HitPoolDic[pType].Enqueue(t);
     }
     #endregion
 
