@@ -26,7 +26,7 @@ public class BuildingPool : MonoBehaviour {
 		buildingGoList = new List<string> ();
 		// Queues are keyed by casting 0 to 3 to BuildingPoolType, and buildingGoList is read by
 		// the same index, so both orders must match.
-		for (int i = 0; i < 4; i++) {
+		for (int i = 0; i < (int)BuildingPoolType.LENGTH; i++) {
 			BuildingPoolDic.Add ((BuildingPoolType)i, new Queue<Transform> ());
 		}
 		buildingGoList.Add ("Bean_Prefab_1");
@@ -45,7 +45,7 @@ public class BuildingPool : MonoBehaviour {
 		// Creates 50 objects of each of the 4 types, 200 in all, waiting 0.01 s after each one so
 		// the work is spread over many frames.
 		for (int i = 0; i < 50; i++) {
-			for (int enumIndex = 0; enumIndex < 4; enumIndex++) {
+			for (int enumIndex = 0; enumIndex < (int)BuildingPoolType.LENGTH; enumIndex++) {
 				Transform t = (Instantiate (Resources.Load (buildingGoList [enumIndex]), Vector3.zero, Quaternion.identity, poolObjStay_T) as GameObject).transform;
 				t.gameObject.SetActive (false);
 				BuildingPoolDic [(BuildingPoolType)enumIndex].Enqueue (t);
