@@ -26,7 +26,7 @@ public class BuildingPool : MonoBehaviour {
 		buildingGoList = new List<string> ();
 		// Queues are keyed by casting 0 to 3 to BuildingPoolType, and buildingGoList is read by
 		// the same index, so both orders must match.
-		for (int i = 0; i < 4; i++) {
+		for (int i = 0; i < (int)BuildingPoolType.LENGTH; i++) {
 			BuildingPoolDic.Add ((BuildingPoolType)i, new Queue<Transform> ());
 		}
 		buildingGoList.Add ("Bean_Prefab_1");
@@ -45,7 +45,7 @@ public class BuildingPool : MonoBehaviour {
 		// Creates 50 objects of each of the 4 types, 200 in all, waiting 0.01 s after each one so
 		// the work is spread over many frames.
 		for (int i = 0; i < 50; i++) {
-			for (int enumIndex = 0; enumIndex < 4; enumIndex++) {
+			for (int enumIndex = 0; enumIndex < (int)BuildingPoolType.LENGTH; enumIndex++) {
 				Transform t = (Instantiate (Resources.Load (buildingGoList [enumIndex]), Vector3.zero, Quaternion.identity, poolObjStay_T) as GameObject).transform;
 				t.gameObject.SetActive (false);
 				BuildingPoolDic [(BuildingPoolType)enumIndex].Enqueue (t);
@@ -55,22 +55,22 @@ public class BuildingPool : MonoBehaviour {
 	}
 
 	public GameObject GetBuildingGO (BuildingPoolType pType) {
-		GameObject t = null;
+		GameObject go = null;
 		if (BuildingPoolDic [pType].Count > 0) {
-			t = BuildingPoolDic [pType].Dequeue ().gameObject;
+			go = BuildingPoolDic [pType].Dequeue ().gameObject;
 		} else {
 			// An empty queue never blocks: a new object is made, and recycling it later adds it to
 			// the queue, so the pool grows.
-			t = Instantiate (Resources.Load (buildingGoList [(int)pType]) as GameObject, Vector3.zero, Quaternion.identity, poolObjStay_T);
+			go = Instantiate (Resources.Load (buildingGoList [(int)pType]) as GameObject, Vector3.zero, Quaternion.identity, poolObjStay_T);
 
 		}
-		if (t.GetComponent<BuildingPoolTick> () != null) {
-			t.GetComponent<BuildingPoolTick> ().selfType = pType;
+		if (go.GetComponent<BuildingPoolTick> () != null) {
+			go.GetComponent<BuildingPoolTick> ().selfType = pType;
 		} else {
-			t.AddComponent<BuildingPoolTick> ().selfType = pType;
+			go.AddComponent<BuildingPoolTick> ().selfType = pType;
 		}
-		t.SetActive (true);
-		return t;
+		go.SetActive (true);
+		return go;
 	}
 
 	public void RecycleBuildingGO (BuildingPoolType pType, Transform t) {
