@@ -10,7 +10,7 @@ public class SubWndTeamFriendItem : BaseSubWndItem<WndTeamFriendItemMono>
     private int _userId;
     private TeamFriendInfo _itemInfo;
     private int curDelayInviteTime = 0;
-    private int timeTimeDelegate;
+    private int inviteTimeType;
     //邀请延迟时间
     private int delayInviteTime = 10;
 
@@ -21,29 +21,29 @@ public class SubWndTeamFriendItem : BaseSubWndItem<WndTeamFriendItemMono>
     }
     public void SetData(TeamFriendInfo _info)
     {
-        bool isNoChange = (_userId != _info.userId);  //其他人发生变化，需要重新刷新
+        bool isOtherUser = (_userId != _info.userId);  //其他人发生变化，需要重新刷新
         _itemInfo = _info;
         _userId = _info.userId;
         CommonFunction.SetText(mono.friendName, _info.roleName);
         CommonFunction.SetIcon(mono.friendIcon, _info.roleIcon);
         CommonFunction.SetText(mono.friendLevel, _info.playerRanking.ToString());
-        string str = string.Empty;
+        string statusText = string.Empty;
         switch ((PlayerStatus)_info.playerStatus)
         {
             case PlayerStatus.OffLine:
-                str = "离线";
+                statusText = "离线";
                 break;
             case PlayerStatus.OnLine:
-                str = "在线";
+                statusText = "在线";
                 break;
             case PlayerStatus.OnBattle:
-                str = "战斗中";
+                statusText = "战斗中";
                 break;
             case PlayerStatus.OnTeam:
-                str = "组队中";
+                statusText = "组队中";
                 break;
         }
-        CommonFunction.SetText(mono.friendStatus, str);
+        CommonFunction.SetText(mono.friendStatus, statusText);
 
         switch ((PlayerStatus)_info.playerStatus)
         {
@@ -52,13 +52,13 @@ public class SubWndTeamFriendItem : BaseSubWndItem<WndTeamFriendItemMono>
             case PlayerStatus.OnTeam:
                 CommonFunction.SetObjActive(mono.inviteBtn, false);
                 CommonFunction.SetObjActive(mono.Obj_Invited, false);
-                BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate(timeTimeDelegate);
+                BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate(inviteTimeType);
                 curDelayInviteTime = 0;
                 break;
             case PlayerStatus.OnLine:
-                if (isNoChange)
+                if (isOtherUser)
                 {
-                    BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate(timeTimeDelegate);
+                    BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate(inviteTimeType);
                     curDelayInviteTime = 0;
                     CommonFunction.SetObjActive(mono.inviteBtn, true);
                     CommonFunction.SetObjActive(mono.Obj_Invited, false);
@@ -98,7 +98,7 @@ public class SubWndTeamFriendItem : BaseSubWndItem<WndTeamFriendItemMono>
 
     void TxtInviteUpdate()
     {
-        timeTimeDelegate = BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginCommonTimeDelegate(UIRefreshTeamInviteText, 1d, true);
+        inviteTimeType = BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginCommonTimeDelegate(UIRefreshTeamInviteText, 1d, true);
     }
 
     void UIRefreshTeamInviteText()
@@ -108,7 +108,7 @@ public class SubWndTeamFriendItem : BaseSubWndItem<WndTeamFriendItemMono>
         {
             CommonFunction.SetObjActive(mono.inviteBtn, true);
             CommonFunction.SetObjActive(mono.Obj_Invited, false);
-            BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate(timeTimeDelegate);
+            BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate(inviteTimeType);
         }
         else
         {
