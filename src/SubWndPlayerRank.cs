@@ -47,10 +47,10 @@ public class SubWndPlayerRank : BaseSubWndItem<SubPlayerRankMono>
         CommonFunction.SetButtonClick(mono.Btn_Right,
             (GameObject obj) =>
             {
-                RefRank _down = BaseRefDataSingleton<RefRankList>.Instance.GetUpLevelRank(curRank.levelRank);
-                if (_down != null)
+                RefRank _up = BaseRefDataSingleton<RefRankList>.Instance.GetUpLevelRank(curRank.levelRank);
+                if (_up != null)
                 {
-                    RefreshCurRankInfo(_down);
+                    RefreshCurRankInfo(_up);
                 }
             }
             );
@@ -154,10 +154,10 @@ public class SubWndPlayerRank : BaseSubWndItem<SubPlayerRankMono>
 
         // The player's own tier, looked up again on each redraw so the viewed tier can be compared
         // with it.
-        RefRank _curRankData = BaseRefDataSingleton<RefRankList>.Instance.GetCurRank(userRank);
+        RefRank _userRankData = BaseRefDataSingleton<RefRankList>.Instance.GetCurRank(userRank);
 
         // Marks the tier the player currently holds.
-        CommonFunction.SetObjActive(mono.Obj_CurRank, _curRankData.levelRank == _curRank.levelRank);
+        CommonFunction.SetObjActive(mono.Obj_CurRank, _userRankData.levelRank == _curRank.levelRank);
 
         // Lights the slots of the layout matching this tier's star count. On the player's own tier
         // the first curStarCount slots are lit (curStarCount 2 lights slots 0 and 1). Tiers above
@@ -168,15 +168,15 @@ public class SubWndPlayerRank : BaseSubWndItem<SubPlayerRankMono>
             case 3:
                 for (int i = 0; i < mono.Obj_Star3List.Count; i++)
                 {
-                    if (_curRankData.levelRank == _curRank.levelRank)
+                    if (_userRankData.levelRank == _curRank.levelRank)
                     {
-                        CommonFunction.SetObjActive(mono.Obj_Star3List[i], (_curRankData.curStarCount - 1) >= i);
+                        CommonFunction.SetObjActive(mono.Obj_Star3List[i], (_userRankData.curStarCount - 1) >= i);
                     }
-                    else if (_curRankData.levelRank < _curRank.levelRank)
+                    else if (_userRankData.levelRank < _curRank.levelRank)
                     {
                         CommonFunction.SetObjActive(mono.Obj_Star3List[i], false);
                     }
-                    else if (_curRankData.levelRank > _curRank.levelRank)
+                    else if (_userRankData.levelRank > _curRank.levelRank)
                     {
                         CommonFunction.SetObjActive(mono.Obj_Star3List[i], true);
                     }
@@ -185,15 +185,15 @@ public class SubWndPlayerRank : BaseSubWndItem<SubPlayerRankMono>
             case 4:
                 for (int i = 0; i < mono.Obj_Star4List.Count; i++)
                 {
-                    if (_curRankData.levelRank == _curRank.levelRank)
+                    if (_userRankData.levelRank == _curRank.levelRank)
                     {
-                        CommonFunction.SetObjActive(mono.Obj_Star4List[i], (_curRankData.curStarCount - 1) >= i);
+                        CommonFunction.SetObjActive(mono.Obj_Star4List[i], (_userRankData.curStarCount - 1) >= i);
                     }
-                    else if (_curRankData.levelRank < _curRank.levelRank)
+                    else if (_userRankData.levelRank < _curRank.levelRank)
                     {
                         CommonFunction.SetObjActive(mono.Obj_Star4List[i], false);
                     }
-                    else if (_curRankData.levelRank > _curRank.levelRank)
+                    else if (_userRankData.levelRank > _curRank.levelRank)
                     {
                         CommonFunction.SetObjActive(mono.Obj_Star4List[i], true);
                     }
@@ -202,15 +202,15 @@ public class SubWndPlayerRank : BaseSubWndItem<SubPlayerRankMono>
             case 5:
                 for (int i = 0; i < mono.Obj_Star5List.Count; i++)
                 {
-                    if (_curRankData.levelRank == _curRank.levelRank)
+                    if (_userRankData.levelRank == _curRank.levelRank)
                     {
-                        CommonFunction.SetObjActive(mono.Obj_Star5List[i], (_curRankData.curStarCount - 1) >= i);
+                        CommonFunction.SetObjActive(mono.Obj_Star5List[i], (_userRankData.curStarCount - 1) >= i);
                     }
-                    else if (_curRankData.levelRank < _curRank.levelRank)
+                    else if (_userRankData.levelRank < _curRank.levelRank)
                     {
                         CommonFunction.SetObjActive(mono.Obj_Star5List[i], false);
                     }
-                    else if (_curRankData.levelRank > _curRank.levelRank)
+                    else if (_userRankData.levelRank > _curRank.levelRank)
                     {
                         CommonFunction.SetObjActive(mono.Obj_Star5List[i], true);
                     }
@@ -219,15 +219,15 @@ public class SubWndPlayerRank : BaseSubWndItem<SubPlayerRankMono>
             case 6:
                 for (int i = 0; i < mono.Obj_Star6List.Count; i++)
                 {
-                    if (_curRankData.levelRank == _curRank.levelRank)
+                    if (_userRankData.levelRank == _curRank.levelRank)
                     {
-                        CommonFunction.SetObjActive(mono.Obj_Star6List[i], (_curRankData.curStarCount - 1) >= i);
+                        CommonFunction.SetObjActive(mono.Obj_Star6List[i], (_userRankData.curStarCount - 1) >= i);
                     }
-                    else if (_curRankData.levelRank < _curRank.levelRank)
+                    else if (_userRankData.levelRank < _curRank.levelRank)
                     {
                         CommonFunction.SetObjActive(mono.Obj_Star6List[i], false);
                     }
-                    else if (_curRankData.levelRank > _curRank.levelRank)
+                    else if (_userRankData.levelRank > _curRank.levelRank)
                     {
                         CommonFunction.SetObjActive(mono.Obj_Star6List[i], true);
                     }
