@@ -86,9 +86,9 @@ public class SubWndRelationItem : BaseSubWndItem<WndRelationItemMono>
         //关注列表
         if (_wndType == WndRelationType.FOLLOW)
         {
-            bool _bool = BaseMgrSingleton<MgrMyRelation>.Instance.GetOtherRelations(_otherType);
-            CommonFunction.SetObjActive(mono.Obj_Follow, !_bool);
-            CommonFunction.SetObjActive(mono.Obj_Both, _bool);
+            bool _isBoth = BaseMgrSingleton<MgrMyRelation>.Instance.GetOtherRelations(_otherType);
+            CommonFunction.SetObjActive(mono.Obj_Follow, !_isBoth);
+            CommonFunction.SetObjActive(mono.Obj_Both, _isBoth);
         }
         //关注者列表
         else if (_wndType == WndRelationType.FOLLOWER)
@@ -96,9 +96,9 @@ public class SubWndRelationItem : BaseSubWndItem<WndRelationItemMono>
             OtherUserRoleName = _info.RoleName;
             OtherUserId = _info.UserId;
             CommonFunction.SetText(mono.Txt_Name, _info.RoleName);
-            bool _bool = BaseMgrSingleton<MgrMyRelation>.Instance.GetMyRelations(_info.UserId, _otherType);
-            CommonFunction.SetObjActive(mono.Obj_Follower, !_bool);
-            CommonFunction.SetObjActive(mono.Obj_Both, _bool);
+            bool _isBoth = BaseMgrSingleton<MgrMyRelation>.Instance.GetMyRelations(_info.UserId, _otherType);
+            CommonFunction.SetObjActive(mono.Obj_Follower, !_isBoth);
+            CommonFunction.SetObjActive(mono.Obj_Both, _isBoth);
             CommonFunction.SetObjActive(mono.Obj_NewFollower, _info.isRead == 0);
         }
         //黑名单
