@@ -70,9 +70,9 @@ public class SubWndPlayerHistory : BaseSubWndItem<SubPlayerHistoryMono>
 
 	private void SetMatchInfo(List<FightRecordInfo> list){
 		int count = list.Count;
-		int count2 = subRankPointList.Count;
+		int itemCount = subRankPointList.Count;
 		for(int i = 0 ;i < count;i++){
-			if (i > count2 - 1) {
+			if (i > itemCount - 1) {
 				GameObject go = CommonFunction.GetItemWnd (mono.matchMono.Grid_Parents.gameObject, mono.matchMono.obj_Prefabs.gameObject);
 				SubRankPointWnd item = new SubRankPointWnd ();
 				item.Init (go);
@@ -84,7 +84,7 @@ public class SubWndPlayerHistory : BaseSubWndItem<SubPlayerHistoryMono>
 				subRankPointList[i].SetData(list[i]);
 			}
 		}
-		for (int i = count; i < count2; i++) {
+		for (int i = count; i < itemCount; i++) {
 			subRankPointList [i].Hide ();
 		}
 	}

@@ -1,7 +1,7 @@
 /*
  * Shows the people who liked a player as a paged grid of ten entries per page, with a total count,
  * page labels and a button to send a like. SetData keeps the full list and copies the first page
- * into tempList. The left and right buttons rebuild tempList from curPage, and SetPage draws it by
+ * into pageList. The left and right buttons rebuild pageList from curPage, and SetPage draws it by
  * reusing pooled SubPlayerMainListItem views, each showing one liker's name and icon.
  */
 using IO.Operations;
@@ -13,7 +13,7 @@ public class SubWndPlayerMainList : BaseSubWndItem<SubPlayerMainListMono>
 
     int curPage;
     List<LikeInfo> likeInfoList;
-    List<LikeInfo> tempList;
+    List<LikeInfo> pageList;
 
     int maxPage;
     /// <summary>
@@ -27,7 +27,7 @@ public class SubWndPlayerMainList : BaseSubWndItem<SubPlayerMainListMono>
         base.Init(_baseWnd);
         list = new List<SubPlayerMainListItem>();
         likeInfoList = new List<LikeInfo>();
-        tempList = new List<LikeInfo>();
+        pageList = new List<LikeInfo>();
 
         CommonFunction.SetButtonClick(mono.Btn_Like, OnLikeClick);
         CommonFunction.SetObjActive(mono.Prefabs.gameObject, false);
@@ -48,16 +48,16 @@ public class SubWndPlayerMainList : BaseSubWndItem<SubPlayerMainListMono>
 
     public void SetData(List<LikeInfo> _list)
     {
-        tempList.Clear();
+        pageList.Clear();
         likeInfoList = _list;
         curPage = 1;
         int max = _list.Count > MaxShowCount ? MaxShowCount : _list.Count;
         for (int i = 0; i < max; i++)
         {
-            tempList.Add(_list[i]);
+            pageList.Add(_list[i]);
         }
 
-        SetPage(tempList);
+        SetPage(pageList);
 
         // For example, 23 likes give ceil(2.3) = 3 pages. An empty list gives 0, which the label
         // shows as 1 and which keeps RightPage from moving.
@@ -68,21 +68,21 @@ public class SubWndPlayerMainList : BaseSubWndItem<SubPlayerMainListMono>
 
     void LeftPage(UnityEngine.GameObject obj)
     {
-        // On the first page tempList is left as it is and simply drawn again.
+        // On the first page pageList is left as it is and simply drawn again.
         if (curPage > 1)
         {
             curPage--;
-            tempList.Clear();
+            pageList.Clear();
             // With 23 likes, page 3 runs from index 20 to 22 because the bound is capped at the
             // list length.
             int max = likeInfoList.Count > curPage * MaxShowCount ? curPage * MaxShowCount : likeInfoList.Count;
             for (int i = (curPage-1)* MaxShowCount; i < max; i++)
             {
-                tempList.Add(likeInfoList[i]);
+                pageList.Add(likeInfoList[i]);
             }
         }
 
-        SetPage(tempList);
+        SetPage(pageList);
         CommonFunction.SetText(mono.Txt_CurPage,curPage.ToString());
 
     }
@@ -92,15 +92,15 @@ public class SubWndPlayerMainList : BaseSubWndItem<SubPlayerMainListMono>
         if (curPage < maxPage)
         {
             curPage++;
-            tempList.Clear();
+            pageList.Clear();
             int max = likeInfoList.Count > curPage * MaxShowCount ? curPage * MaxShowCount : likeInfoList.Count;
             for (int i = (curPage-1)* MaxShowCount; i < max; i++)
             {
-                tempList.Add(likeInfoList[i]);
+                pageList.Add(likeInfoList[i]);
             }
         }
 
-        SetPage(tempList);
+        SetPage(pageList);
         CommonFunction.SetText(mono.Txt_CurPage, curPage.ToString());
     }
 
