@@ -28,11 +28,11 @@ public class SubWndEvent8day : BaseSubWndItem<WndEvent8dayMono>
 
         int curSignNum = BaseMgrSingleton<MgrLogin>.Instance.UserInfo.EventEightDaySign;
 
-        int showDayNum = curSignNum / 8;
+        int showPage = curSignNum / 8;
 
         for (int i = 0; i < itemList.Count; i++)
         {
-            itemList[i].SetData(i, showDayNum);
+            itemList[i].SetData(i, showPage);
         }
     }
 
@@ -84,9 +84,9 @@ public class SubWndEvent8DayItem : BaseSubWndItem<WndEvent8dayItemMono>
         base.Hide();
     }
 
-    public void SetData(int _index, int _curTemp)
+    public void SetData(int _index, int _page)
     {
-        index = _curTemp * 8 + _index;
+        index = _page * 8 + _index;
 
         refEightDay = BaseRefDataSingleton<RefEventEightDayList>.Instance.GetDayById(index);
 
