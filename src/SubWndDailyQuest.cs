@@ -39,8 +39,8 @@ public class SubWndDailyQuest : BaseSubWndItem<WndDailyQuestItemMono>
 
     private void TipsShow(GameObject obj)
     {
-        Vector3 v = mono.Btn_TipsShow.transform.position;
-        BaseWndSingleton <WndDailyQuest, WndDailyQuestMono >.Instance.wndGiftTips.mono.transform.position = v;
+        Vector3 tipsPosition = mono.Btn_TipsShow.transform.position;
+        BaseWndSingleton <WndDailyQuest, WndDailyQuestMono >.Instance.wndGiftTips.mono.transform.position = tipsPosition;
         BaseWndSingleton <WndDailyQuest, WndDailyQuestMono >.Instance.wndGiftTips.Show();
         BaseWndSingleton<WndDailyQuest, WndDailyQuestMono>.Instance.wndGiftTips.SetInfo(info.refTasks.RewardItemList[0]);
     }
@@ -83,9 +83,9 @@ public class SubWndDailyQuest : BaseSubWndItem<WndDailyQuestItemMono>
 
         bool isHadFinish = curCount >= _info.refTasks.levelList[0];
 
-        float f = (float)(curCount == -1 ? _info.refTasks.levelList[0] : curCount) / (float)_info.refTasks.levelList[0];
+        float progress = (float)(curCount == -1 ? _info.refTasks.levelList[0] : curCount) / (float)_info.refTasks.levelList[0];
 
-        mono.Sld_Slider.value = f;
+        mono.Sld_Slider.value = progress;
         CommonFunction.SetObjActive(mono.Btn_Get,isHadFinish);
         CommonFunction.SetObjActive(mono.Sld_Slider.gameObject, !isHadFinish);
         CommonFunction.SetObjActive(mono.Obj_GetText,isHadFinish);

@@ -97,8 +97,8 @@ public class SubWndDailyTask : BaseSubWndItem<WndDailyTaskItemMono>
 
     private void TipsShow(GameObject obj)
     {
-        Vector3 v = mono.Btn_TipsShow.transform.position;
-        BaseWndSingleton <WndDailyQuest, WndDailyQuestMono >.Instance.wndGiftTips.mono.transform.position = v;
+        Vector3 tipsPosition = mono.Btn_TipsShow.transform.position;
+        BaseWndSingleton <WndDailyQuest, WndDailyQuestMono >.Instance.wndGiftTips.mono.transform.position = tipsPosition;
         BaseWndSingleton <WndDailyQuest, WndDailyQuestMono >.Instance.wndGiftTips.Show();
         BaseWndSingleton<WndDailyQuest, WndDailyQuestMono>.Instance.wndGiftTips.SetInfo( curDayTaskInfo.refDayTask.DayTaskRewardList[0]);
     }
