@@ -3,7 +3,7 @@ using UnityEngine;
 public class SubWndHeroDetail : BaseWndSingleton<SubWndHeroDetail,WndHeroDetailMono>
 {
 
-    private RefHero _refBaseItem;
+    private RefHero _refHero;
 
     private GameObject model;
 
@@ -40,11 +40,11 @@ public class SubWndHeroDetail : BaseWndSingleton<SubWndHeroDetail,WndHeroDetailM
 
     private void OnGetClick(GameObject obj)
     {
-        HeroInfo info = BaseMgrSingleton<MgrHero>.Instance.GetHeroInfo(_refBaseItem.heroId);
+        HeroInfo info = BaseMgrSingleton<MgrHero>.Instance.GetHeroInfo(_refHero.heroId);
 
         if (info == null)
         {
-            ItemInfo itemInfo = BaseMgrSingleton<MgrItem>.Instance.GetItemInfoByItemId(_refBaseItem.costItemId);
+            ItemInfo itemInfo = BaseMgrSingleton<MgrItem>.Instance.GetItemInfoByItemId(_refHero.costItemId);
             int itemCount = 0;
 
             if (itemInfo != null)
@@ -52,9 +52,9 @@ public class SubWndHeroDetail : BaseWndSingleton<SubWndHeroDetail,WndHeroDetailM
                 itemCount = itemInfo.count;
             }
 
-            if (itemCount >= _refBaseItem.heroExchangeCost)
+            if (itemCount >= _refHero.heroExchangeCost)
             {
-                BaseMgrSingleton<MgrHero>.Instance.ReqHeroAddItem(_refBaseItem.heroId);
+                BaseMgrSingleton<MgrHero>.Instance.ReqHeroAddItem(_refHero.heroId);
             }
 
         }
@@ -102,7 +102,7 @@ public class SubWndHeroDetail : BaseWndSingleton<SubWndHeroDetail,WndHeroDetailM
 
     public void SetData(RefHero _refItem, int _index)
     {
-        this._refBaseItem = _refItem;
+        this._refHero = _refItem;
 
         heroIndex = _index;
 
@@ -111,7 +111,7 @@ public class SubWndHeroDetail : BaseWndSingleton<SubWndHeroDetail,WndHeroDetailM
 
     private void SetHeroInfo(RefHero _refItem)
     {
-        _refBaseItem = _refItem;
+        _refHero = _refItem;
 
         CheckBtnEnable(heroIndex);
 

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class SubWndHeroItem : BaseSubWndItem<WndHeroItemMono>
 {
     private int _Id;
-    private RefHero _refBaseItem;
+    private RefHero _refHero;
 
     private int index;
 
@@ -33,7 +33,7 @@ public class SubWndHeroItem : BaseSubWndItem<WndHeroItemMono>
 
     public void SetData(RefHero _refItem, int _index)
     {
-        _refBaseItem = _refItem;
+        _refHero = _refItem;
 
         this._Id = _refItem.id;
 
@@ -99,7 +99,7 @@ public class SubWndHeroItem : BaseSubWndItem<WndHeroItemMono>
     private void _onClickExchange(GameObject go)
     {
         SubWndHeroDetail.Instance.OnOpen();
-        SubWndHeroDetail.Instance.SetData(_refBaseItem, index);
+        SubWndHeroDetail.Instance.SetData(_refHero, index);
     }
 
 }

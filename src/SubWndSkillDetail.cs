@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public class SubWndSkillDetail : BaseWndSingleton<SubWndSkillDetail, WndSkillDetailMono>
 {
-    private RefSkill _refBaseItem;
+    private RefSkill _refSkill;
 
     public override void OnInit(GameObject _wnd)
     {
@@ -32,17 +32,17 @@ public class SubWndSkillDetail : BaseWndSingleton<SubWndSkillDetail, WndSkillDet
 
     private void OnGetClick(GameObject obj)
     {
-        SkillInfo _skillInfo = BaseMgrSingleton<MgrSkill>.Instance.GetSkillInfo(_refBaseItem.skillId);
+        SkillInfo _skillInfo = BaseMgrSingleton<MgrSkill>.Instance.GetSkillInfo(_refSkill.skillId);
         if (_skillInfo == null)
         {
-            ItemInfo _info = BaseMgrSingleton<MgrItem>.Instance.GetItemInfoByItemId(_refBaseItem.costItemId);
+            ItemInfo _info = BaseMgrSingleton<MgrItem>.Instance.GetItemInfoByItemId(_refSkill.costItemId);
             int _curCount = 0;
             if (_info != null)
                 _curCount = _info.count;
 
-            if (_curCount >= _refBaseItem.skillExchangeCost)
+            if (_curCount >= _refSkill.skillExchangeCost)
             {
-                BaseMgrSingleton<MgrSkill>.Instance.ReqSkillAddItem(_refBaseItem.skillId);
+                BaseMgrSingleton<MgrSkill>.Instance.ReqSkillAddItem(_refSkill.skillId);
             }
         }
         OnClose();
@@ -54,7 +54,7 @@ public class SubWndSkillDetail : BaseWndSingleton<SubWndSkillDetail, WndSkillDet
     /// <param name="_refItem"></param>
     public void SetData(RefSkill _refItem)
     {
-        _refBaseItem = _refItem;
+        _refSkill = _refItem;
         SkillInfo _skillInfo = BaseMgrSingleton<MgrSkill>.Instance.GetSkillInfo(_refItem.skillId);
 
         CommonFunction.SetText(mono.skillName, _refItem.skillName.ToString().Trim());

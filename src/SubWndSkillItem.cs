@@ -12,7 +12,7 @@ public class SubWndSkillItem : BaseSubWndItem<WndSkillItemMono>
 
 
     private int _Id;
-    private RefSkill _refBaseItem;
+    private RefSkill _refSkill;
 
     public override void Init(GameObject _baseWnd)
     {
@@ -27,7 +27,7 @@ public class SubWndSkillItem : BaseSubWndItem<WndSkillItemMono>
 
     public void SetData(RefSkill _refItem)
     {
-        _refBaseItem = _refItem;
+        _refSkill = _refItem;
         _Id = _refItem.id;
         SkillInfo _skillInfo = BaseMgrSingleton<MgrSkill>.Instance.GetSkillInfo(_refItem.skillId);
 
@@ -79,7 +79,7 @@ public class SubWndSkillItem : BaseSubWndItem<WndSkillItemMono>
     void _onClickExchange(GameObject go)
     {
         BaseWndSingleton<SubWndSkillDetail, WndSkillDetailMono>.Instance.OnOpen();
-        BaseWndSingleton<SubWndSkillDetail, WndSkillDetailMono>.Instance.SetData(_refBaseItem);
+        BaseWndSingleton<SubWndSkillDetail, WndSkillDetailMono>.Instance.SetData(_refSkill);
     }
 
 }
