@@ -25,7 +25,7 @@ public class SubWndRankItem : BaseSubWndItem<WndRankItemMono>
         _baseWnd.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
         {
             // SOUND PLAY
-            MgrMusic.Instance.SoundPlayShot(3, 1.0f);
+            MgrMusic.Instance.SoundPlayShot(MusicType.Clip_Click, 1.0f);
 
             RequestPlayerInfo(_baseWnd);
         });

@@ -34,7 +34,7 @@ public class SubWndRelationItem : BaseSubWndItem<WndRelationItemMono>
         _baseWnd.GetComponent<Button>().onClick.AddListener(() =>
         {
             //播放按钮音效
-            MgrMusic.Instance.SoundPlayShot(3, 1);
+            MgrMusic.Instance.SoundPlayShot(MusicType.Clip_Click, 1);
             OnShowPlayerInfo(_baseWnd);
         });
     }
