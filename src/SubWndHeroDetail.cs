@@ -117,7 +117,7 @@ public class SubWndHeroDetail : BaseWndSingleton<SubWndHeroDetail,WndHeroDetailM
 
 
         HeroInfo heroInfo = BaseMgrSingleton<MgrHero>.Instance.GetHeroInfo(_refItem.heroId);
-        CommonFunction.SetText(mono.heroName, _refItem.heroName.ToString().Trim());
+        CommonFunction.SetText(mono.heroName, _refItem.heroName.Trim());
         CommonFunction.SetText(mono.heroDes, _refItem.heroDescribe.Trim());
         CommonFunction.SetObjActive(mono.translateObj, false);
         CommonFunction.SetObjActive(mono.symbolFragObj, false);
@@ -246,7 +246,7 @@ public class SubWndHeroDetail : BaseWndSingleton<SubWndHeroDetail,WndHeroDetailM
             model.transform.localScale = scale;
 
 
-            Transform[] allChilds = (Transform[])model.GetComponentsInChildren<Transform>();
+            Transform[] allChilds = model.GetComponentsInChildren<Transform>();
             foreach (Transform child in allChilds)
             {
                 child.gameObject.layer = 5;

@@ -40,7 +40,7 @@ public class SubWndHeroItem : BaseSubWndItem<WndHeroItemMono>
         index = _index;
 
         HeroInfo heroInfo = BaseMgrSingleton<MgrHero>.Instance.GetHeroInfo(_refItem.heroId);
-        CommonFunction.SetText(mono.heroName, "<color=#"+ _refItem.heroFont + ">" +  _refItem.heroName.ToString().Trim() + "</color>");
+        CommonFunction.SetText(mono.heroName, "<color=#"+ _refItem.heroFont + ">" +  _refItem.heroName.Trim() + "</color>");
         CommonFunction.SetIcon(mono.heroIcon, _refItem.heroIcon);
 
         CommonFunction.SetObjActive(mono.heroTranslate, false);

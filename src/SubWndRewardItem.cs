@@ -64,7 +64,7 @@ public class SubWndRewardItem : BaseSubWndItem<WndRewardItemMono>
         //召唤道具
         if (_info.summonType != 0 && _info.summonType != (int)SummonType.ONE_CLICK && _info.summonType != (int)SummonType.TEN_CLICK)
         {
-            CommonFunction.SetText(mono.Txt_Count, 1.ToString());
+            CommonFunction.SetText(mono.Txt_Count, "1");
             //英雄召唤卷
             string _name = _info.refItem.itemName;
             //英雄

@@ -57,7 +57,7 @@ public class SubWndSkillDetail : BaseWndSingleton<SubWndSkillDetail, WndSkillDet
         _refSkill = _refItem;
         SkillInfo _skillInfo = BaseMgrSingleton<MgrSkill>.Instance.GetSkillInfo(_refItem.skillId);
 
-        CommonFunction.SetText(mono.skillName, _refItem.skillName.ToString().Trim());
+        CommonFunction.SetText(mono.skillName, _refItem.skillName.Trim());
         CommonFunction.SetIcon(mono.skillIcon, _refItem.skillIcon);
         CommonFunction.SetText(mono.skillDes, _refItem.skillDescribe.Trim());
 

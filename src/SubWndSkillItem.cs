@@ -31,7 +31,7 @@ public class SubWndSkillItem : BaseSubWndItem<WndSkillItemMono>
         _Id = _refItem.id;
         SkillInfo _skillInfo = BaseMgrSingleton<MgrSkill>.Instance.GetSkillInfo(_refItem.skillId);
 
-        CommonFunction.SetText(mono.skillName, "<color=#" + _refItem.skillFont + ">" + _refItem.skillName.ToString().Trim() + "</color>");
+        CommonFunction.SetText(mono.skillName, "<color=#" + _refItem.skillFont + ">" + _refItem.skillName.Trim() + "</color>");
         CommonFunction.SetIcon(mono.skillIcon, _refItem.skillIcon);
 
         CommonFunction.SetObjActive(mono.skillTranslate, false);

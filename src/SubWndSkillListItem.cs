@@ -38,7 +38,7 @@ public class SubWndSkillListItem : BaseSubWndItem<WndSkillListItemMono>
     {
         curRefSkill = _info;
         CommonFunction.SetObjActive(mono.Obj_Tog, _userSkillId == curRefSkill.skillId);//选中
-        CommonFunction.SetText(mono.Txt_Name, "<color=#" + _info.skillFont + ">" + _info.skillName.ToString().Trim() + "</color>");
+        CommonFunction.SetText(mono.Txt_Name, "<color=#" + _info.skillFont + ">" + _info.skillName.Trim() + "</color>");
         CommonFunction.SetIcon(mono.Img_Icon, _info.skillIcon);
         curSkillInfo = BaseMgrSingleton<MgrSkill>.Instance.GetSkillInfo(curRefSkill.skillId);
         CommonFunction.SetObjActive(mono.Obj_HadGet, curSkillInfo != null);//拥有
