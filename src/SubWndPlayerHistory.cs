@@ -97,7 +97,6 @@ public class SubWndPlayerHistory : BaseSubWndItem<SubPlayerHistoryMono>
 	private void OnValueChanged(bool _isOn,GameObject _obj){
 		if (_isOn) {
 			MgrMusic.Instance.SoundPlayShot(GMDll.enumSound.鼠标点击.GetHashCode(),1.0f);
-			string _name = _obj.name;
 		}
 	}
 	#endregion
