@@ -3,7 +3,7 @@ using UnityEngine;
 public class SubWndHeroDetail : BaseWndSingleton<SubWndHeroDetail,WndHeroDetailMono>
 {
 
-    private RefHero _refBaseItem;
+    private RefHero _refHero;
 
     private GameObject model;
 
@@ -40,11 +40,11 @@ public class SubWndHeroDetail : BaseWndSingleton<SubWndHeroDetail,WndHeroDetailM
 
     private void OnGetClick(GameObject obj)
     {
-        HeroInfo info = BaseMgrSingleton<MgrHero>.Instance.GetHeroInfo(_refBaseItem.heroId);
+        HeroInfo info = BaseMgrSingleton<MgrHero>.Instance.GetHeroInfo(_refHero.heroId);
 
         if (info == null)
         {
-            ItemInfo itemInfo = BaseMgrSingleton<MgrItem>.Instance.GetItemInfoByItemId(_refBaseItem.costItemId);
+            ItemInfo itemInfo = BaseMgrSingleton<MgrItem>.Instance.GetItemInfoByItemId(_refHero.costItemId);
             int itemCount = 0;
 
             if (itemInfo != null)
@@ -52,9 +52,9 @@ public class SubWndHeroDetail : BaseWndSingleton<SubWndHeroDetail,WndHeroDetailM
                 itemCount = itemInfo.count;
             }
 
-            if (itemCount >= _refBaseItem.heroExchangeCost)
+            if (itemCount >= _refHero.heroExchangeCost)
             {
-                BaseMgrSingleton<MgrHero>.Instance.ReqHeroAddItem(_refBaseItem.heroId);
+                BaseMgrSingleton<MgrHero>.Instance.ReqHeroAddItem(_refHero.heroId);
             }
 
         }
@@ -102,7 +102,7 @@ public class SubWndHeroDetail : BaseWndSingleton<SubWndHeroDetail,WndHeroDetailM
 
     public void SetData(RefHero _refItem, int _index)
     {
-        this._refBaseItem = _refItem;
+        this._refHero = _refItem;
 
         heroIndex = _index;
 
@@ -111,13 +111,13 @@ public class SubWndHeroDetail : BaseWndSingleton<SubWndHeroDetail,WndHeroDetailM
 
     private void SetHeroInfo(RefHero _refItem)
     {
-        _refBaseItem = _refItem;
+        _refHero = _refItem;
 
         CheckBtnEnable(heroIndex);
 
 
         HeroInfo heroInfo = BaseMgrSingleton<MgrHero>.Instance.GetHeroInfo(_refItem.heroId);
-        CommonFunction.SetText(mono.heroName, _refItem.heroName.ToString().Trim());
+        CommonFunction.SetText(mono.heroName, _refItem.heroName.Trim());
         CommonFunction.SetText(mono.heroDes, _refItem.heroDescribe.Trim());
         CommonFunction.SetObjActive(mono.translateObj, false);
         CommonFunction.SetObjActive(mono.symbolFragObj, false);
@@ -246,7 +246,7 @@ public class SubWndHeroDetail : BaseWndSingleton<SubWndHeroDetail,WndHeroDetailM
             model.transform.localScale = scale;
 
 
-            Transform[] allChilds = (Transform[])model.GetComponentsInChildren<Transform>();
+            Transform[] allChilds = model.GetComponentsInChildren<Transform>();
             foreach (Transform child in allChilds)
             {
                 child.gameObject.layer = 5;

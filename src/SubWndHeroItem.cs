@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class SubWndHeroItem : BaseSubWndItem<WndHeroItemMono>
 {
     private int _Id;
-    private RefHero _refBaseItem;
+    private RefHero _refHero;
 
     private int index;
 
@@ -33,14 +33,14 @@ public class SubWndHeroItem : BaseSubWndItem<WndHeroItemMono>
 
     public void SetData(RefHero _refItem, int _index)
     {
-        _refBaseItem = _refItem;
+        _refHero = _refItem;
 
         this._Id = _refItem.id;
 
         index = _index;
 
         HeroInfo heroInfo = BaseMgrSingleton<MgrHero>.Instance.GetHeroInfo(_refItem.heroId);
-        CommonFunction.SetText(mono.heroName, "<color=#"+ _refItem.heroFont + ">" +  _refItem.heroName.ToString().Trim() + "</color>");
+        CommonFunction.SetText(mono.heroName, "<color=#"+ _refItem.heroFont + ">" +  _refItem.heroName.Trim() + "</color>");
         CommonFunction.SetIcon(mono.heroIcon, _refItem.heroIcon);
 
         CommonFunction.SetObjActive(mono.heroTranslate, false);
@@ -99,7 +99,7 @@ public class SubWndHeroItem : BaseSubWndItem<WndHeroItemMono>
     private void _onClickExchange(GameObject go)
     {
         SubWndHeroDetail.Instance.OnOpen();
-        SubWndHeroDetail.Instance.SetData(_refBaseItem, index);
+        SubWndHeroDetail.Instance.SetData(_refHero, index);
     }
 
 }

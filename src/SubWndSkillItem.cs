@@ -12,7 +12,7 @@ public class SubWndSkillItem : BaseSubWndItem<WndSkillItemMono>
 
 
     private int _Id;
-    private RefSkill _refBaseItem;
+    private RefSkill _refSkill;
 
     public override void Init(GameObject _baseWnd)
     {
@@ -27,11 +27,11 @@ public class SubWndSkillItem : BaseSubWndItem<WndSkillItemMono>
 
     public void SetData(RefSkill _refItem)
     {
-        _refBaseItem = _refItem;
+        _refSkill = _refItem;
         _Id = _refItem.id;
         SkillInfo _skillInfo = BaseMgrSingleton<MgrSkill>.Instance.GetSkillInfo(_refItem.skillId);
 
-        CommonFunction.SetText(mono.skillName, "<color=#" + _refItem.skillFont + ">" + _refItem.skillName.ToString().Trim() + "</color>");
+        CommonFunction.SetText(mono.skillName, "<color=#" + _refItem.skillFont + ">" + _refItem.skillName.Trim() + "</color>");
         CommonFunction.SetIcon(mono.skillIcon, _refItem.skillIcon);
 
         CommonFunction.SetObjActive(mono.skillTranslate, false);
@@ -79,7 +79,7 @@ public class SubWndSkillItem : BaseSubWndItem<WndSkillItemMono>
     void _onClickExchange(GameObject go)
     {
         BaseWndSingleton<SubWndSkillDetail, WndSkillDetailMono>.Instance.OnOpen();
-        BaseWndSingleton<SubWndSkillDetail, WndSkillDetailMono>.Instance.SetData(_refBaseItem);
+        BaseWndSingleton<SubWndSkillDetail, WndSkillDetailMono>.Instance.SetData(_refSkill);
     }
 
 }
