@@ -556,9 +556,9 @@ public class MyGameManager : Photon.MonoBehaviour
                     GameObject beanObj = BuildingPool.instance.GetBuildingGO(_poolType);
 
                     beanObj.transform.localScale = Vector3.one * 0.3f;
-                    Vector3 beanPos222 = new Vector3(addBeansArray[i].x, 0.6f, addBeansArray[i].y);
+                    Vector3 beanPos = new Vector3(addBeansArray[i].x, 0.6f, addBeansArray[i].y);
 
-                    beanObj.GetComponent<BeanSystem>().UpdatePosition(beanPos222, deathPos, isDeath);
+                    beanObj.GetComponent<BeanSystem>().UpdatePosition(beanPos, deathPos, isDeath);
                     beanObj.GetComponent<BeanSystem>().beanID = beansIdArray[i];
                     beanObj.GetComponent<BeanSystem>().beanType = beanType;
 
@@ -570,12 +570,12 @@ public class MyGameManager : Photon.MonoBehaviour
 
     public void CreateExpsObj(int _exp)
     {
-        GameObject beanObj = BuildingPool.instance.GetBuildingGO(BuildingPoolType.EXPAdd);
-        beanObj.transform.SetParent(PlayerCtrl.LocalPlayerInstance.transform);
-        beanObj.transform.localPosition = Vector3.zero;
-        beanObj.transform.localScale = Vector3.one;
+        GameObject expObj = BuildingPool.instance.GetBuildingGO(BuildingPoolType.EXPAdd);
+        expObj.transform.SetParent(PlayerCtrl.LocalPlayerInstance.transform);
+        expObj.transform.localPosition = Vector3.zero;
+        expObj.transform.localScale = Vector3.one;
 
-        beanObj.GetComponent<OnDestory>().text.text = "+" + _exp;
+        expObj.GetComponent<OnDestory>().text.text = "+" + _exp;
     }
 
     public void AddLotBeanOnEnterRoom(int[] bIdArray, Vector2[] beansArray, int bCreateID)
@@ -739,33 +739,33 @@ public class MyGameManager : Photon.MonoBehaviour
 
         Dictionary<int, int> randomPosDic = PhotonNetwork.room.GetTeamPosID_Dic();
 
-        int index = 0;
+        int heroId = 0;
         if (LaunchManager.instance != null)
         {
-            index = LaunchManager.instance.GetChosenHeroID();
+            heroId = LaunchManager.instance.GetChosenHeroID();
         }
 
         if (needRandom)
         {
-            index = UnityEngine.Random.Range(0, playerPrefabList.Count);
+            heroId = UnityEngine.Random.Range(0, playerPrefabList.Count);
         }
 
         foreach (MyGamePlayer _myPlayer in playerPrefabList)
         {
             //将添加一个新角色的逻辑放到这里
-            if (_myPlayer.HeroId == index)
+            if (_myPlayer.HeroId == heroId)
             {
-                GameObject data = _myPlayer.HeroPrefab;
+                GameObject heroPrefab = _myPlayer.HeroPrefab;
 
                 if (MyIOPhotonListener.instance.IsOpenGuid &&
             MgrLogin.Instance.UserInfo.IsOpenGuid == 1)
                 {
-                    PhotonNetwork.Instantiate(data.name, randomRebornPositionList[0].position, Quaternion.identity, 0);
+                    PhotonNetwork.Instantiate(heroPrefab.name, randomRebornPositionList[0].position, Quaternion.identity, 0);
                 }
                 else
                 {
                     int rTeamId = randomPosDic[LaunchManager.instance.localPlayerTeamID];
-                    PhotonNetwork.Instantiate(data.name, GetRandomPos(rTeamId), Quaternion.identity, 0);
+                    PhotonNetwork.Instantiate(heroPrefab.name, GetRandomPos(rTeamId), Quaternion.identity, 0);
 
                     switch (rTeamId)
                     {
@@ -797,11 +797,11 @@ public class MyGameManager : Photon.MonoBehaviour
 
     public void CreateOneRobot(int id, bool needmove, bool isGuid, int _index = 0)
     {
-        string playerData = PhotonNetwork.room.GetJson(id);
+        string playerJson = PhotonNetwork.room.GetJson(id);
 
-        if (playerData != null)
+        if (playerJson != null)
         {
-            DebugGame.Log("<Color=Cyan>获取到机器人数据：</Color>\n" + playerData);
+            DebugGame.Log("<Color=Cyan>获取到机器人数据：</Color>\n" + playerJson);
         }
         else
         {
@@ -810,18 +810,18 @@ public class MyGameManager : Photon.MonoBehaviour
         }
 
         Dictionary<int, int> randomPosDic = PhotonNetwork.room.GetTeamPosID_Dic();
-        JsonValue jsonValue = JsonUtility.ToObjectFromJS(playerData);
+        JsonValue jsonValue = JsonUtility.ToObjectFromJS(playerJson);
 
         PlayPrivateData _playerData = new PlayPrivateData(jsonValue);
 
-        GameObject data = null;
+        GameObject heroPrefab = null;
 
         foreach (MyGamePlayer _myPlayer in playerPrefabList)
         {
             //将添加一个新角色的逻辑放到这里
             if (_myPlayer.HeroId == _playerData.HeroID)
             {
-                data = _myPlayer.HeroPrefab;
+                heroPrefab = _myPlayer.HeroPrefab;
                 break;
             }
         }
@@ -844,7 +844,7 @@ public class MyGameManager : Photon.MonoBehaviour
             }
         }
 
-        GameObject _robotObj = PhotonNetwork.InstantiateSceneObject(data.name, randomPos, Quaternion.identity, 0, null);
+        GameObject _robotObj = PhotonNetwork.InstantiateSceneObject(heroPrefab.name, randomPos, Quaternion.identity, 0, null);
 
         PlayerCtrl _pCtrl = _robotObj.GetComponent<PlayerCtrl>();
 
@@ -942,22 +942,22 @@ public class MyGameManager : Photon.MonoBehaviour
         {
             return Vector3.zero;
         }
-        int ri = UnityEngine.Random.Range(0, teamRebornPositionList.Count / 3);
+        int randomIndex = UnityEngine.Random.Range(0, teamRebornPositionList.Count / 3);
 
-        List<Transform> tempList = new List<Transform>();
+        List<Transform> teamPositions = new List<Transform>();
 
-        foreach (RebornPosition rb in teamRebornPositionList)
+        foreach (RebornPosition rebornPos in teamRebornPositionList)
         {
-            if (rb.teamId == _teamId)
+            if (rebornPos.teamId == _teamId)
             {
-                tempList.Add(rb.transformPos);
+                teamPositions.Add(rebornPos.transformPos);
             }
         }
-        if (tempList.Count == 0)
+        if (teamPositions.Count == 0)
         {
             Debug.LogError("没有设置重生点，请检查");
         }
-        return tempList[ri].position;
+        return teamPositions[randomIndex].position;
     }
     #endregion
 }
