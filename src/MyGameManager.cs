@@ -170,19 +170,19 @@ public class MyGameManager : Photon.MonoBehaviour
 
         Tog_MusicBg.onValueChanged.AddListener((isOn) =>
         {
-            MgrMusic.Instance.SoundPlay(3, 1);
+            MgrMusic.Instance.SoundPlay((int)EMusicSoundEffect.button_4, 1);
             OnMusicBgValueChanged(isOn);
         });
 
         Tog_Music.onValueChanged.AddListener((isOn) =>
         {
-            MgrMusic.Instance.SoundPlay(3, 1);
+            MgrMusic.Instance.SoundPlay((int)EMusicSoundEffect.button_4, 1);
             OnMusicValueChanged(isOn);
         });
 
         Tog_OperationFix.onValueChanged.AddListener((isOn) =>
         {
-            MgrMusic.Instance.SoundPlay(3, 1);
+            MgrMusic.Instance.SoundPlay((int)EMusicSoundEffect.button_4, 1);
             OnOpFixChanged(isOn);
         });
 
@@ -190,13 +190,13 @@ public class MyGameManager : Photon.MonoBehaviour
 
         Tog_Fps.onValueChanged.AddListener((isOn) =>
         {
-            MgrMusic.Instance.SoundPlay(3, 1);
+            MgrMusic.Instance.SoundPlay((int)EMusicSoundEffect.button_4, 1);
             OnTog_FpsValueChanged(isOn);
         });
 
         Tog_Ping.onValueChanged.AddListener((isOn) =>
         {
-            MgrMusic.Instance.SoundPlay(3, 1);
+            MgrMusic.Instance.SoundPlay((int)EMusicSoundEffect.button_4, 1);
             OnTog_PingValueChanged(isOn);
         });
 
@@ -257,7 +257,7 @@ public class MyGameManager : Photon.MonoBehaviour
     /// <param name="_isOn"></param>
     private void OnTog_FpsValueChanged(bool _isOn)
     {
-        MgrMusic.Instance.SoundPlayShot(3, 1);
+        MgrMusic.Instance.SoundPlayShot((int)EMusicSoundEffect.button_4, 1);
         PlayerPrefs.SetInt("IsShowFpsKey", _isOn ? 1 : 0);
         MgrMusic.Instance.ResetFpsIsOn();
     }
@@ -268,7 +268,7 @@ public class MyGameManager : Photon.MonoBehaviour
     /// <param name="_isOn"></param>
     private void OnTog_PingValueChanged(bool _isOn)
     {
-        MgrMusic.Instance.SoundPlayShot(3, 1);
+        MgrMusic.Instance.SoundPlayShot((int)EMusicSoundEffect.button_4, 1);
         PlayerPrefs.SetInt("IsShowPingKey", _isOn ? 1 : 0);
         MgrMusic.Instance.ResetPingIsOn();
     }
