@@ -339,8 +339,7 @@ public class LaunchManager : PunBehaviour {
 	{
 		int minute = gameTime / 60;
 		int second = gameTime % 60;
-		string result = minute.ToString("D2") + ":" + second.ToString("D2");
-		timeText.text = result;
+		timeText.text = minute.ToString("D2") + ":" + second.ToString("D2");
 
 		if (gameTime <= 5)
 		{

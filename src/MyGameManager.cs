@@ -322,8 +322,7 @@ public class MyGameManager : Photon.MonoBehaviour
     public void OnPhotonPlayerConnected(PhotonPlayer other)
     {
         int id = -1;
-        bool isSuccess = int.TryParse(other.NickName, out id);
-        if (!isSuccess)
+        if (!int.TryParse(other.NickName, out id))
         {
             DebugGame.LogError("玩家连接时ID初始化失败，请检查！");
         }
@@ -380,9 +379,7 @@ public class MyGameManager : Photon.MonoBehaviour
             return;
         }
 
-        int lt = beanCreateID;
-
-        if (lt > lastLength)
+        if (beanCreateID > lastLength)
         {
             DebugGame.LogWarning("无视落后的请求");
             return;
