@@ -168,8 +168,8 @@ public class LaunchManager : PunBehaviour {
 	/// </summary>
 	public void BeginGameTimeCountDown(Text tText, Text cdText)
 	{
-		int result = (int)Time.realtimeSinceStartup - GameStartTime;
-		gameTime = GameTimeSet - result;
+		int elapsed = (int)Time.realtimeSinceStartup - GameStartTime;
+		gameTime = GameTimeSet - elapsed;
 		timeText = tText;
 		countDownText = cdText;
 		if (MyIOPhotonListener.instance.IsOpenGuid && BaseMgrSingleton<MgrLogin>.Instance.UserInfo.IsOpenGuid == 1)
@@ -223,7 +223,7 @@ public class LaunchManager : PunBehaviour {
 		RoomDataGuiShow.instance.RefreshPPDataSkillID();
 		allPlayerDataList = RoomDataGuiShow.instance.GetAllPlayerData();
 		SetGameOverDelegate();
-		Dictionary<int, int> scoreList = new Dictionary<int, int>()
+		Dictionary<int, int> teamScoreDic = new Dictionary<int, int>()
 		{
 			{0,0 },
 			{1,0 },
@@ -245,11 +245,11 @@ public class LaunchManager : PunBehaviour {
 			{
 				ourInfo = item;
 			}
-			scoreList[item.TeamID] += item.PlayerScore;
+			teamScoreDic[item.TeamID] += item.PlayerScore;
 		}
 
 		//对字典的分数值进行从大到小的排序
-		List<KeyValuePair<int, int>> myList =new List<KeyValuePair<int, int>>( scoreList); myList.Sort(delegate(KeyValuePair<int, int> s1, KeyValuePair<int, int> s2)
+		List<KeyValuePair<int, int>> sortedTeamScores =new List<KeyValuePair<int, int>>( teamScoreDic); sortedTeamScores.Sort(delegate(KeyValuePair<int, int> s1, KeyValuePair<int, int> s2)
 																					
 			
 			{
@@ -258,9 +258,9 @@ public class LaunchManager : PunBehaviour {
 			}
 			);//排序おｋ
 		//说明队伍分数排名
-		foreach (KeyValuePair<int, int> F in myList)
+		foreach (KeyValuePair<int, int> teamScore in sortedTeamScores)
 		{
-			if (F.Key == ourInfo.TeamID)
+			if (teamScore.Key == ourInfo.TeamID)
 			{
 				break;
 			}
@@ -446,26 +446,26 @@ public class LaunchManager : PunBehaviour {
 			maxPlayerCount = maxPlayersPerRoom;
 		}
 
-		List<RefRandomRobotNameInfo> refrrni = new List<RefRandomRobotNameInfo>(BaseRefDataSingleton<RefRandomRobotName>.Instance.refList);
+		List<RefRandomRobotNameInfo> robotNames = new List<RefRandomRobotNameInfo>(BaseRefDataSingleton<RefRandomRobotName>.Instance.refList);
 		if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == 2)
 		{
-			foreach (TeamItemInfo tii in BaseMgrSingleton<MgrTeam>.Instance.teamList)
+			foreach (TeamItemInfo teamItem in BaseMgrSingleton<MgrTeam>.Instance.teamList)
 			{
-				if (tii.IsRobot)
+				if (teamItem.IsRobot)
 				{
-					int ranID = tii.userId;
-					DebugGame.Log("<Color=Blues>生成机器人Id ：" + ranID + "</Color>");
-					RefRandomRobotNameInfo rand = refrrni[UnityEngine.Random.Range(0, refrrni.Count)];
-					refrrni.Remove(rand);
+					int robotId = teamItem.userId;
+					DebugGame.Log("<Color=Blues>生成机器人Id ：" + robotId + "</Color>");
+					RefRandomRobotNameInfo robotName = robotNames[UnityEngine.Random.Range(0, robotNames.Count)];
+					robotNames.Remove(robotName);
 
-					string nickName = rand.name;
-					RefHero refhero = BaseRefDataSingleton<RefHeroList>.Instance.GetRefHeroByHeroId(int.Parse(tii.heroId));
+					string nickName = robotName.name;
+					RefHero refhero = BaseRefDataSingleton<RefHeroList>.Instance.GetRefHeroByHeroId(int.Parse(teamItem.heroId));
 					if(refhero == null)
 					{
-						DebugGame.Log("<Color=Blues>设置机器人" + ranID + "的英雄找不到</Color>");
+						DebugGame.Log("<Color=Blues>设置机器人" + robotId + "的英雄找不到</Color>");
 						continue;
 					}
-					SendPPDataToRoomData(ranID, nickName, true, int.Parse(tii.heroId), int.Parse(tii.skillId1), int.Parse(tii.skillId2), int.Parse(tii.skillId3), refhero.heroSkillId, tii.teamId - 1);
+					SendPPDataToRoomData(robotId, nickName, true, int.Parse(teamItem.heroId), int.Parse(teamItem.skillId1), int.Parse(teamItem.skillId2), int.Parse(teamItem.skillId3), refhero.heroSkillId, teamItem.teamId - 1);
 				}
 			}
 		}
@@ -485,10 +485,10 @@ public class LaunchManager : PunBehaviour {
 				int needCreateID = timeStampID + i;
 				DebugGame.Log("<Color=Blues>生成机器人Id ：" + needCreateID + "</Color>");
 
-				RefRandomRobotNameInfo rand = refrrni[UnityEngine.Random.Range(0, refrrni.Count)];
-				refrrni.Remove(rand);
+				RefRandomRobotNameInfo robotName = robotNames[UnityEngine.Random.Range(0, robotNames.Count)];
+				robotNames.Remove(robotName);
 
-				string nickName = rand.name;
+				string nickName = robotName.name;
 
 				RefHero refhero = BaseRefDataSingleton<RefHeroList>.Instance.GetRandomHero();
 				List<int> skillids = new List<int>();
@@ -572,15 +572,15 @@ public class LaunchManager : PunBehaviour {
 	public Dictionary<int, List<int>> GetHeroIDsAndSkillIDs()
 	{
 		Dictionary<int, List<int>> resultDic = new Dictionary<int, List<int>>();
-		foreach (int a in masterSkillAndHeroID_Dic.Keys)
+		foreach (int playerId in masterSkillAndHeroID_Dic.Keys)
 		{
-			List<int> tem = new List<int>();
-			string[] strArray = masterSkillAndHeroID_Dic[a].Split('@');
-			for (int i = 0; i < strArray.Length; i++)
+			List<int> ids = new List<int>();
+			string[] parts = masterSkillAndHeroID_Dic[playerId].Split('@');
+			for (int i = 0; i < parts.Length; i++)
 			{
-				tem.Add(int.Parse(strArray[i]));
+				ids.Add(int.Parse(parts[i]));
 			}
-			resultDic.Add(a, tem);
+			resultDic.Add(playerId, ids);
 		}
 		return resultDic;
 	}
@@ -623,14 +623,14 @@ public class LaunchManager : PunBehaviour {
 		Dictionary<int, List<PlayPrivateData>> sameTeamIDDic = new Dictionary<int, List<PlayPrivateData>>();
 		Dictionary<int, PlayPrivateData> allPlayerDataDic = new Dictionary<int, PlayPrivateData>();
 
-		foreach (DictionaryEntry temp in roomInfo)
+		foreach (DictionaryEntry entry in roomInfo)
 		{
-			int temID = 0;
-			if (int.TryParse(temp.Key.ToString(), out temID))
+			int playerId = 0;
+			if (int.TryParse(entry.Key.ToString(), out playerId))
 			{
-				if (temp.Value != null)
+				if (entry.Value != null)
 				{
-					string json = temp.Value.ToString();
+					string json = entry.Value.ToString();
 					JsonValue jv = JsonUtility.ToObjectFromJS(json);
 					PlayPrivateData data = new PlayPrivateData(jv);
 					if (!sameTeamIDDic.ContainsKey(data.TeamID))
@@ -646,7 +646,7 @@ public class LaunchManager : PunBehaviour {
 				}
 				else
 				{
-					DebugGame.Log("分配队伍取到空数据：" + temp.Key.ToString(), DebugColor.Blue);
+					DebugGame.Log("分配队伍取到空数据：" + entry.Key.ToString(), DebugColor.Blue);
 				}
 
 			}
@@ -676,11 +676,11 @@ public class LaunchManager : PunBehaviour {
 						PhotonPlayer[] _allPlayers = PhotonNetwork.playerList;
 						for (int p = 0; p < _allPlayers.Length; p++)
 						{
-							for (int name = 0; name < teamPlayerList.Count; name++)
+							for (int member = 0; member < teamPlayerList.Count; member++)
 							{
-								if (int.Parse(_allPlayers[p].NickName) == teamPlayerList[name].PlayerID)
+								if (int.Parse(_allPlayers[p].NickName) == teamPlayerList[member].PlayerID)
 								{
-									photonView.RPC("LeaveRoomAndReJoin", _allPlayers[p], new object[] { allPlayerNames, teamPlayerList[name].PlayerID == item });
+									photonView.RPC("LeaveRoomAndReJoin", _allPlayers[p], new object[] { allPlayerNames, teamPlayerList[member].PlayerID == item });
 								}
 							}
 						}
@@ -776,17 +776,17 @@ public class LaunchManager : PunBehaviour {
 
 		Dictionary<int, int> teamDic = new Dictionary<int, int>();
 		//存储分配队伍完成
-		foreach (int a in allPlayerDataDic.Keys)
+		foreach (int playerId in allPlayerDataDic.Keys)
 		{
-			string jsonValue = JsonUtility.ToStringForJS(allPlayerDataDic[a].ToJson());
-			PhotonNetwork.room.SetJson(a, jsonValue);
-			if (!teamDic.ContainsKey(a))
+			string jsonValue = JsonUtility.ToStringForJS(allPlayerDataDic[playerId].ToJson());
+			PhotonNetwork.room.SetJson(playerId, jsonValue);
+			if (!teamDic.ContainsKey(playerId))
 			{
-				teamDic.Add(a, allPlayerDataDic[a].TeamID);
+				teamDic.Add(playerId, allPlayerDataDic[playerId].TeamID);
 			}
 			else
 			{
-				DebugGame.LogError("不该出现重复设置队伍，请检查，ID=" + a);
+				DebugGame.LogError("不该出现重复设置队伍，请检查，ID=" + playerId);
 			}
 
 			DebugGame.Log("存储分配完队伍的Json数据：" + jsonValue, DebugColor.Cyan);
@@ -827,9 +827,9 @@ public class LaunchManager : PunBehaviour {
 	public int GetEmptyNum()
 	{
 		int _emptyPlayer = 0;
-		for (int tem = 0; tem < teamSize.Length; tem++)
+		for (int team = 0; team < teamSize.Length; team++)
 		{
-			int _currEmpty = 3 - teamSize[tem];
+			int _currEmpty = 3 - teamSize[team];
 			if (_currEmpty > _emptyPlayer)
 			{
 				_emptyPlayer = _currEmpty;
@@ -1604,20 +1604,20 @@ public class LaunchManager : PunBehaviour {
 	void AddScoreToPlayer(int[] scoreArray, bool isRobot, int targetID)
 	{
 		//接收击杀和死亡分数
-		PlayerCtrl tCtrl = LocalPlayerCtrl;
+		PlayerCtrl targetCtrl = LocalPlayerCtrl;
 		if (isRobot)
 		{
 			//target不是本地玩家就说明是机器人
-			tCtrl = RoomDataGuiShow.instance.GetPlayerCtrl(targetID);
+			targetCtrl = RoomDataGuiShow.instance.GetPlayerCtrl(targetID);
 		}
-		string ppScore = tCtrl.ppDataScoreStr;
-		string[] cuData = ppScore.Split('@');
-		scoreArray[0] += int.Parse(cuData[0]);
-		scoreArray[1] += int.Parse(cuData[1]);
-		scoreArray[2] += int.Parse(cuData[2]);
+		string ppScore = targetCtrl.ppDataScoreStr;
+		string[] currentScores = ppScore.Split('@');
+		scoreArray[0] += int.Parse(currentScores[0]);
+		scoreArray[1] += int.Parse(currentScores[1]);
+		scoreArray[2] += int.Parse(currentScores[2]);
 		string value = scoreArray[0] + "@" + scoreArray[1] + "@" + scoreArray[2];
 		DebugGame.Log("当前客户端接到" + targetID + "分数信息:" + value);
-		tCtrl.ppDataScoreStr = value;
+		targetCtrl.ppDataScoreStr = value;
 
 	}
 
