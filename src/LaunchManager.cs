@@ -792,7 +792,7 @@ public class LaunchManager : PunBehaviour {
 			DebugGame.Log("存储分配完队伍的Json数据：" + jsonValue, DebugColor.Cyan);
 		}
 
-		PhotonNetwork.room.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { "TeamID_Dic", teamDic } });
+		PhotonNetwork.room.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { RoomDataExtensions.TeamID_Dic, teamDic } });
 		PhotonNetwork.room.SetRoomMasterStep(3);
 	}
 
@@ -1472,9 +1472,9 @@ public class LaunchManager : PunBehaviour {
 		Dictionary<int, int> TeamSortDic = GetRandomPosID_Dic();
 		//存储到属性值中进入客户端
 		ExitGames.Client.Photon.Hashtable roomInfo = new ExitGames.Client.Photon.Hashtable() {
-			{"RoomMap",roomMap },
-			{"TeamID_Dic",posDic},
-			{"TeamPosID_Dic",TeamSortDic},
+			{RoomDataExtensions.RoomMap,roomMap },
+			{RoomDataExtensions.TeamID_Dic,posDic},
+			{RoomDataExtensions.TeamPosID_Dic,TeamSortDic},
 		};
 		PhotonNetwork.room.SetCustomProperties(roomInfo);
 		if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == 3)
