@@ -1468,12 +1468,12 @@ public class LaunchManager : PunBehaviour {
 			roomMap = BaseRefDataSingleton<RefMapList>.Instance.GetRandomMapInfo().mapName;
 		}
 		TargetMapName = roomMap;
-		Dictionary<int, int> posDic = new Dictionary<int, int>();
+		Dictionary<int, int> teamIDDic = new Dictionary<int, int>();
 		Dictionary<int, int> TeamSortDic = GetRandomPosID_Dic();
 		//存储到属性值中进入客户端
 		ExitGames.Client.Photon.Hashtable roomInfo = new ExitGames.Client.Photon.Hashtable() {
 			{RoomDataExtensions.RoomMap,roomMap },
-			{RoomDataExtensions.TeamID_Dic,posDic},
+			{RoomDataExtensions.TeamID_Dic,teamIDDic},
 			{RoomDataExtensions.TeamPosID_Dic,TeamSortDic},
 		};
 		PhotonNetwork.room.SetCustomProperties(roomInfo);
