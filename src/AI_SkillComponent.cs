@@ -113,27 +113,27 @@ public class AI_SkillComponent : MonoBehaviour
     public int GetOneRandomSkillType()
     {
         var skillList = playerCtrl.ppData.SkillIDList;
-        int k = 0;
+        int skillId = 0;
         // Random.Range with int arguments excludes the maximum, so only cases 0 to 3 occur.
         switch (UnityEngine.Random.Range(0, 4))
         {
             case 0:
-                k = 2001;
+                skillId = 2001;
                 break;
             case 1:
-                k = 1001;
+                skillId = 1001;
                 break;
             case 2:
-                k = 3001;
+                skillId = 3001;
                 break;
             case 3:
-                k = 4003;
+                skillId = 4003;
                 break;
             default:
                 DebugGame.LogError("出现未匹配的随机技能");
                 break;
         }
-        return k;
+        return skillId;
     }
 
     /// <summary>
@@ -152,20 +152,20 @@ public class AI_SkillComponent : MonoBehaviour
         // The default facing is a random yaw, kept when no target is found or the target is dead.
         targerQ = Quaternion.Euler(new Vector3(0, UnityEngine.Random.Range(0, 360), 0));
 
-        Vector3 vv = new Vector3(0, 0, 0);//最靠近AI的玩家的位置
+        Vector3 nearestPos = new Vector3(0, 0, 0);//最靠近AI的玩家的位置
 
 
-        Transform tranTeam = RoomDataGuiShow.instance.GetNearOtherTeamPlayerTrans(playerCtrl);
-        vv = Vector3.zero;
+        Transform nearestEnemy = RoomDataGuiShow.instance.GetNearOtherTeamPlayerTrans(playerCtrl);
+        nearestPos = Vector3.zero;
         superskillInfo = BaseRefDataSingleton<RefSkillInfoList>.Instance.GetRefSkillInfoBySkillId(tempChosenSkillID);
-        if (tranTeam != null)
+        if (nearestEnemy != null)
         {
-            vv = tranTeam.position;
+            nearestPos = nearestEnemy.position;
         }
 
-        if (tranTeam != null && (!tranTeam.GetComponent<PlayerCtrl>().HasDead))
+        if (nearestEnemy != null && (!nearestEnemy.GetComponent<PlayerCtrl>().HasDead))
         {
-            targerQ = Quaternion.LookRotation(tranTeam.position - playerCtrl.transform.position);
+            targerQ = Quaternion.LookRotation(nearestEnemy.position - playerCtrl.transform.position);
         }
 
     }
