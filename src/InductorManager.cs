@@ -27,8 +27,8 @@ public class InductorManager : MonoBehaviour
 
     void Awake()
     {
-        Vector3 temp = new Vector3(flashDistancePoint_T.position.x, playerPoint_T.position.y, flashDistancePoint_T.position.z);
-        flashDistance = Vector3.Distance(playerPoint_T.position, temp);
+        Vector3 flashDistancePoint = new Vector3(flashDistancePoint_T.position.x, playerPoint_T.position.y, flashDistancePoint_T.position.z);
+        flashDistance = Vector3.Distance(playerPoint_T.position, flashDistancePoint);
 
         smartAiDistance = Vector3.Distance(transform.position, AiPointRight_T.position);
     }
@@ -74,17 +74,17 @@ public class InductorManager : MonoBehaviour
 
     public Vector3 GetFlashPoint()
     {
-        Vector3 temp = new Vector3(flashDistancePoint_T.position.x, playerPoint_T.position.y, flashDistancePoint_T.position.z);
-        Vector3 temp2 = Vector3.Normalize(temp - playerPoint_T.position);
+        Vector3 flashDistancePoint = new Vector3(flashDistancePoint_T.position.x, playerPoint_T.position.y, flashDistancePoint_T.position.z);
+        Vector3 flashDir = Vector3.Normalize(flashDistancePoint - playerPoint_T.position);
 
 
         Vector3 orignPoint = playerPoint_T.position;
 
         Vector3 resultPosition = Vector3.zero;
 
-        Debug.DrawRay(orignPoint, temp2, Color.blue, 3.0f);
+        Debug.DrawRay(orignPoint, flashDir, Color.blue, 3.0f);
         RaycastHit hit;
-        if (Physics.Raycast(orignPoint, temp2, out hit, flashDistance,1<<LayerMask.NameToLayer("Wall")))
+        if (Physics.Raycast(orignPoint, flashDir, out hit, flashDistance,1<<LayerMask.NameToLayer("Wall")))
         {
             resultPosition = new Vector3(hit.point.x, flashTargetPoint_T.position.y, hit.point.z);
             resultPosition += flashTargetPoint_T.position - flashDistancePoint_T.position;
@@ -93,7 +93,7 @@ public class InductorManager : MonoBehaviour
                 // 墙，开始寻找周边能落脚的点
                 for (int i = 0; i < 6; i++)
                 {
-                    Vector3 resultDirect = -temp2 * i * 0.3f;
+                    Vector3 resultDirect = -flashDir * i * 0.3f;
 
                     Debug.DrawLine(flashTargetPoint_T.position + resultDirect, flashTargetPoint_T.position + new Vector3(0, 6, 0) + resultDirect, Color.red, 2.0f);
 
