@@ -183,12 +183,12 @@ public class NORRIVIK_JoyStick : MonoBehaviour, IPointerDownHandler, IPointerUpH
 		if (thumbTransform.localPosition.magnitude > radius) {
 			thumbTransform.localPosition = thumbTransform.localPosition.normalized * radius;
 		}
-		Vector2 sV2 = new Vector2 (thumbTransform.localPosition.x / radius, thumbTransform.localPosition.y / radius);
+		Vector2 offset = new Vector2 (thumbTransform.localPosition.x / radius, thumbTransform.localPosition.y / radius);
 		// Dead zone: the first movement past 0.2 of the radius on either axis only arms
 		// _isInitDrag, and direction updates start with the next drag event.
 		if (_isInitDrag) {
-			draggingDir = sV2;
-		} else if (sV2.x > 0.2f || sV2.y > 0.2f || sV2.x < -0.2f || sV2.y < -0.2f) {
+			draggingDir = offset;
+		} else if (offset.x > 0.2f || offset.y > 0.2f || offset.x < -0.2f || offset.y < -0.2f) {
 			_isInitDrag = true;	
 		}
 	}
