@@ -76,15 +76,15 @@ public class PlayerButtonEventReg : MonoBehaviour
         InitSkillButton(customSkillList);
 
         //设置技能取消按钮
-        EventTrigger.Entry entry1 = new EventTrigger.Entry();
-        entry1.eventID = EventTriggerType.PointerEnter;
-        entry1.callback.AddListener(SkillCancelPointEnter);
-        skillCancel_T.GetComponent<EventTrigger>().triggers.Add(entry1);
+        EventTrigger.Entry enterEntry = new EventTrigger.Entry();
+        enterEntry.eventID = EventTriggerType.PointerEnter;
+        enterEntry.callback.AddListener(SkillCancelPointEnter);
+        skillCancel_T.GetComponent<EventTrigger>().triggers.Add(enterEntry);
 
-        EventTrigger.Entry entry2 = new EventTrigger.Entry();
-        entry2.eventID = EventTriggerType.PointerExit;
-        entry2.callback.AddListener(SkillCancelPointExit);
-        skillCancel_T.GetComponent<EventTrigger>().triggers.Add(entry2);
+        EventTrigger.Entry exitEntry = new EventTrigger.Entry();
+        exitEntry.eventID = EventTriggerType.PointerExit;
+        exitEntry.callback.AddListener(SkillCancelPointExit);
+        skillCancel_T.GetComponent<EventTrigger>().triggers.Add(exitEntry);
         skillCancel_T.gameObject.SetActive(false);
 
 
