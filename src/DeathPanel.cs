@@ -17,15 +17,15 @@ public class DeathPanel : MonoBehaviour {
 	public GameObject btnReborn;
 	public GameObject btnInvited;
 
-	public void regDeathDelegate(Action rb,Action qr){
+	public void regDeathDelegate(Action reborn,Action quitRoom){
 		PlayPrivateData data = RoomDataGuiShow.instance.GetPlayerDataByPlayerId (PlayerCtrl.LocalPlayerInstance.ppData.wasKilledby_ID);
 		if (data != null) {
 			_beSkillName.text = data.NickName;
 		} else {
 			_beSkillName.text = string.Empty;
 		}
-		reborn_del=rb;
-		quitRoom_del=qr;
+		reborn_del=reborn;
+		quitRoom_del=quitRoom;
 
 		// The initial button state and the count are set only when a reborn callback is given, but
 		// the countdown starts either way.
