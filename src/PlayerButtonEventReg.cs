@@ -309,8 +309,8 @@ public class PlayerButtonEventReg : MonoBehaviour
     /// <summary>
     /// 进入技能取消区域
     /// </summary>
-    /// <param name="t"></param>
-    private void SkillCancelPointEnter(BaseEventData t)
+    /// <param name="eventData"></param>
+    private void SkillCancelPointEnter(BaseEventData eventData)
     {
         inSkillCancel = true;
         if(setSkillCancel != null)
@@ -320,8 +320,8 @@ public class PlayerButtonEventReg : MonoBehaviour
     /// <summary>
     /// 离开技能取消区域
     /// </summary>
-    /// <param name="t"></param>
-    private void SkillCancelPointExit(BaseEventData t)
+    /// <param name="eventData"></param>
+    private void SkillCancelPointExit(BaseEventData eventData)
     {
         inSkillCancel = false;
         if (setSkillCancel != null)
