@@ -553,7 +553,7 @@ public class LaunchManager : PunBehaviour {
 			RefHero refhero = BaseRefDataSingleton<RefHeroList>.Instance.GetRandomHero();
 			int needCreateID = timeStampID + i;
 
-			SendPPDataToRoomData(needCreateID, "新手试炼NPC", true, refhero.heroId, 00, 0, 0, refhero.heroSkillId, 2);
+			SendPPDataToRoomData(needCreateID, "新手试炼NPC", true, refhero.heroId, 0, 0, 0, refhero.heroSkillId, 2);
 			StartCoroutine(DelayCreateOneRobot(needCreateID, i));
 		}
 	}
