@@ -84,7 +84,7 @@ public class CommomJsonToObj
             string skillOne = _json.Get("SkillOneId").GetString();
             string skillTwo = _json.Get("SkillTwoId").GetString();
             string skillThree = _json.Get("SkillThreeId").GetString();
-            bool isRobot = _json.Get("IsRobot").GetString().Trim() == ("") ? false : _json.Get("IsRobot").GetInt() == 1 ? true : false;
+            bool isRobot = _json.Get("IsRobot").GetString().Trim() == ("") ? false : _json.Get("IsRobot").GetInt() == 1;
             bool PlayerStatus = _json.Get("IsReady").GetBoolean();
 
             if (isRobot)

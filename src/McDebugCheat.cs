@@ -42,7 +42,7 @@ public class McDebugCheat : MonoBehaviour
         {
             if (PlayerPrefs.HasKey("localSetIsOpenGuideAndCG"))
             {
-                isOpenGuideAndCG = PlayerPrefs.GetInt("localSetIsOpenGuideAndCG") == 1 ? true : false;
+                isOpenGuideAndCG = PlayerPrefs.GetInt("localSetIsOpenGuideAndCG") == 1;
             }
             return isOpenGuideAndCG;
         }
@@ -50,7 +50,7 @@ public class McDebugCheat : MonoBehaviour
         {
             if (PlayerPrefs.HasKey("localSetIsOpenGuideAndCG"))
             {
-                bool isOpen = PlayerPrefs.GetInt("localSetIsOpenGuideAndCG") == 1 ? true : false;
+                bool isOpen = PlayerPrefs.GetInt("localSetIsOpenGuideAndCG") == 1;
                 if (isOpen != value)
                 {
                     if (value)

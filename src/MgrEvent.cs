@@ -39,7 +39,7 @@ public class MgrEvent : BaseMgrSingleton<MgrEvent>
     public bool IsHadNewSign()
     {
         int _dayBetwwen = CommonFunction.GetDayBetweenTwoTime(MgrLogin.Instance.serverTime, MgrLogin.Instance.UserInfo.LastEightDaySignTime);
-        return _dayBetwwen >= 1 ? true : false;
+        return _dayBetwwen >= 1;
     }
 
 }

@@ -41,17 +41,17 @@ public class MgrFunctionClose : BaseMgrSingleton<MgrFunctionClose>
             //任务是否开启
             if (_id == 1)
             {
-                IsCloseTask = _status==1?true:false;
+                IsCloseTask = _status == 1;
             }
             //排行榜是否开启
             if (_id == 2)
             {
-                IsCloseRank = _status == 1 ? true : false; ;
+                IsCloseRank = _status == 1;
             }
             //召唤界面开启
             if (_id == 3)
             {
-                IsCloseSummon = _status == 1 ? true : false; ;
+                IsCloseSummon = _status == 1;
             }
             //版本是否为最新
             if (_id == 0)

@@ -241,7 +241,7 @@ public class MgrMusic : MonoBehaviour
     {
         this.BGMStop();
 
-        if (isPlayBGM==false)
+        if (!isPlayBGM)
         {
             return;
         }
@@ -437,7 +437,7 @@ public class MgrMusic : MonoBehaviour
         {
             yield break;
         }
-        if (source.isPlaying == true)//还在播放
+        if (source.isPlaying)//还在播放
         {
             StartCoroutine(PlayClipEndDestroy(audioclip, soundobj, source, id));
             yield return (null);

@@ -503,7 +503,7 @@ public class MgrTeam : BaseMgrSingleton<MgrTeam>
             {
                 int _refHeroSkillId = 6001;
                 RefSkill refSkill = BaseRefDataSingleton<RefSkillList>.Instance.GetRefSkillBySkillId(_refHero.heroSkillId);
-                if (refSkill.skillIsReady == true)
+                if (refSkill.skillIsReady)
                 {
                     _refHeroSkillId = refSkill.skillId;
                 }
@@ -650,7 +650,7 @@ public class TeamItemInfo
         string skillTwoId = _json.Get("SkillTwoId").GetString();
         string skillThreeId = _json.Get("SkillThreeId").GetString();
         string isRobotStr = _json.Get("IsRobot").GetString();
-        bool IsRobot = (isRobotStr.Trim() == string.Empty ? false : (_json.Get("IsRobot").GetInt() == 1 ? true : false));
+        bool IsRobot = (isRobotStr.Trim() == string.Empty ? false : _json.Get("IsRobot").GetInt() == 1);
         bool isReady = _json.Get("IsReady").GetBoolean();
 
         this.userId = userId;
