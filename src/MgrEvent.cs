@@ -11,14 +11,12 @@ public class MgrEvent : BaseMgrSingleton<MgrEvent>
         {
             JsonValue _jsonSend1 = new JsonValue();
 
-            int _curId = _index;
-
             if (_index != BaseRefDataSingleton<RefEventEightDayList>.Instance.refList.Count - 1)
             {
                 _jsonSend1.Add("EventEightDaySign", _index + 1);
             }
             //签到
-            RefEventEightDay _curDayItem = BaseRefDataSingleton<RefEventEightDayList>.Instance.GetDayById(_curId);
+            RefEventEightDay _curDayItem = BaseRefDataSingleton<RefEventEightDayList>.Instance.GetDayById(_index);
 
             _jsonSend1.Add("RewardList", _curDayItem.rewardList);
 

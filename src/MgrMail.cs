@@ -110,7 +110,6 @@ public class MgrMail : BaseMgrSingleton<MgrMail>
 
     public void SendReadAll()
     {
-        string[] idArr = new string[list.Count];
         for (int i = 0; i < list.Count; i++)
         {
             SendReadMail(list[i].id, list[i].reward);

@@ -177,10 +177,9 @@ public class MgrMusic : MonoBehaviour
     /// <param name="_sound"></param>
     public void Test(AudioClip _sound)
     {
-        AudioClip audioClip =_sound;
-        if (audioClip != null)
+        if (_sound != null)
         {
-            PlayClip(audioClip, 1, 1);
+            PlayClip(_sound, 1, 1);
         }
     }
     public void SoundPause(string audioname)
