@@ -30,7 +30,7 @@ public class EventTriggerListener : EventTrigger
 			this.onClick(base.gameObject);
 			// The click sound plays after the callback and only when onClick is assigned, so
 			// clicks with no handler stay silent.
-			MgrMusic.Instance.SoundPlayShot(3L, 1f);
+			MgrMusic.Instance.SoundPlayShot(MusicType.Clip_Click, 1f);
 		}
 	}
 

@@ -63,7 +63,7 @@ public class MgrGuid : BaseMgrSingleton<MgrGuid>
                 {
                     levelRank = _curRank.levelRank;
                 }
-                BaseMgrSingleton<MgrTeam>.Instance.SetCurrBattleType(3);
+                BaseMgrSingleton<MgrTeam>.Instance.SetCurrBattleType((int)FightType.RobotFight);
                 LaunchManager.instance.CreatedRoomWithMyOptions("NewPlayer_" + BaseMgrSingleton<MgrTeam>.Instance.GenerateTimeStamp() + "_" + BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id, "RankLevel", levelRank, null);
         }
     }

@@ -43,7 +43,7 @@ public class MgrLogin : BaseMgrSingleton<MgrLogin>
         _value.Add("UserName", DeviceUniqueId);
         _value.Add("PassWord", DeviceUniqueId);
         _value.Add("UserToken","");
-        _value.Add("OperType",2);
+        _value.Add("OperType", (int)SmartUserOperTypes.UDID);
         _value.Add("AutoReg", 1);
         BaseProtocolRequest.SendProtocalContent(MyOperationCode.MyUsers, MySubOperationCode.AddItem, _value);
     }

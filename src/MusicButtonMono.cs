@@ -1,5 +1,5 @@
 /*
- * Forwards a UI click to MgrMusic.SoundPlayShot with arguments 3 and 1f.
+ * Forwards a UI click to MgrMusic.SoundPlayShot with the click sound and volume 1f.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,6 +7,6 @@ using UnityEngine.UI;
 public class MusicButtonMono : MonoBehaviour {
 
 	public void OnPlayClickMusic () {
-        MgrMusic.Instance.SoundPlayShot(3, 1f);
+        MgrMusic.Instance.SoundPlayShot(MusicType.Clip_Click, 1f);
 	}
 }
