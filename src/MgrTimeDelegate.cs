@@ -12,7 +12,7 @@ public class MgrTimeDelegate : BaseMgrSingleton<MgrTimeDelegate>
 	{
 		// Each tick adds about 0.1 (0.1f widened to double), so a delay of 1.0 fires on the tenth
 		// tick.
-		this.curTime += 0.10000000149011612;
+		this.curTime += 0.1f;
 		for (int i = this.list.Count - 1; i >= 0; i--)
 		{
 			TimeDelegateItem timeDelegateItem = this.list[i];
