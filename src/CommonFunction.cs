@@ -262,21 +262,21 @@ public class CommonFunction
         int month = target.Month;
         int day = target.Day;
 
-        // The midnight that began this UTC+8 day; D3 is the next midnight.
-        DateTime targetTime = new DateTime(year, month, day, 0, 0, 0);
-        DateTime D3 = targetTime.AddDays(1);
+        // The midnight that began this UTC+8 day; nextMidnight is the next one.
+        DateTime midnight = new DateTime(year, month, day, 0, 0, 0);
+        DateTime nextMidnight = midnight.AddDays(1);
 
-        TimeSpan Tsp = new TimeSpan(D3.Ticks);
-        TimeSpan Tss = new TimeSpan(target.Ticks);
+        TimeSpan nextMidnightSpan = new TimeSpan(nextMidnight.Ticks);
+        TimeSpan nowSpan = new TimeSpan(target.Ticks);
         // The remaining time until that next midnight: at 21:30:00 it is 2 hours 30 minutes 0
         // seconds.
-        TimeSpan TspSs = Tsp.Subtract(Tss).Duration();
+        TimeSpan timeLeft = nextMidnightSpan.Subtract(nowSpan).Duration();
 
 
         // With 23:59:55 left, five seconds have passed since midnight. Only a call made during
         // that second rebinds the task callback to the daily-quest window and re-runs
         // MgrTasks.Init.
-        if (TspSs.Hours == 23 && TspSs.Minutes == 59 && TspSs.Seconds == 55)
+        if (timeLeft.Hours == 23 && timeLeft.Minutes == 59 && timeLeft.Seconds == 55)
         {
             //跨0点自动刷新每日任务
             BaseMgrSingleton<MgrTasks>.Instance.TaskCallaback = BaseWndSingleton<WndDailyQuest, WndDailyQuestMono>.Instance.SetTasksInfo;
@@ -284,7 +284,7 @@ public class CommonFunction
         }
 
         // The last countdown string is also kept in the static dateDiff.
-        dateDiff = (int)TspSs.TotalHours + "小时" + TspSs.Minutes + "分钟" + TspSs.Seconds + "秒";
+        dateDiff = (int)timeLeft.TotalHours + "小时" + timeLeft.Minutes + "分钟" + timeLeft.Seconds + "秒";
         
         return dateDiff;
     }
