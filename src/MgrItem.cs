@@ -150,8 +150,8 @@ public class MgrItem : BaseMgrSingleton<MgrItem>
 
     public void RemindItemByPanel()
     {
-        bool _hero = false;
-        bool _skill = false;
+        bool _showHeroDot = false;
+        bool _showSkillDot = false;
         foreach (ItemInfo _itemInfo in itemList)
         {
             if (_itemInfo==null || _itemInfo.refItem == null)
@@ -160,7 +160,7 @@ public class MgrItem : BaseMgrSingleton<MgrItem>
             }
             if (_itemInfo.refItem.itemType == ItemType.Hero)
             {
-                if (!_hero)
+                if (!_showHeroDot)
                 {
                     HeroInfo _heroinfo = BaseMgrSingleton<MgrHero>.Instance.GetHeroInfo(_itemInfo.refItem.itemCompoundId);
                     if (_heroinfo == null)
@@ -170,7 +170,7 @@ public class MgrItem : BaseMgrSingleton<MgrItem>
                         {
                             if (_itemInfo.count >= _refHero.heroExchangeCost)
                             {
-                                _hero = true;
+                                _showHeroDot = true;
                             }
                         }
                     }
@@ -178,7 +178,7 @@ public class MgrItem : BaseMgrSingleton<MgrItem>
             }
             else if (_itemInfo.refItem.itemType == ItemType.SkillChip)
             {
-                if (!_skill)
+                if (!_showSkillDot)
                 {
                     SkillInfo _skillinfo = BaseMgrSingleton<MgrSkill>.Instance.GetSkillInfo(_itemInfo.refItem.itemCompoundId);
                     if (_skillinfo == null)
@@ -188,14 +188,14 @@ public class MgrItem : BaseMgrSingleton<MgrItem>
                         {
                             if (_itemInfo.count >= _refSkill.skillExchangeCost)
                             {
-                                _skill = true;
+                                _showSkillDot = true;
                             }
                         }
                     }
                 }
             }
         }
-        BaseWndSingleton<WndCommon, WndCommonMono>.Instance.RefreshBtnDot(_hero, _skill);
+        BaseWndSingleton<WndCommon, WndCommonMono>.Instance.RefreshBtnDot(_showHeroDot, _showSkillDot);
     }
 
     /// <summary>
