@@ -5,13 +5,13 @@ using UnityEngine;
  
 public class MgrModel : BaseMgrSingleton<MgrModel>
 {
-    private Dictionary<string,UiModelItem> list = new Dictionary<string, UiModelItem>();
+    private Dictionary<string,UiModelItem> modelCache = new Dictionary<string, UiModelItem>();
 
 	public void GetModelObj(string Name,System.Action<UiModelItem> _callback)
 	{
-        if (list.ContainsKey(Name))//有就直接执行回调
+        if (modelCache.ContainsKey(Name))//有就直接执行回调
         {
-            _callback(list[Name]);
+            _callback(modelCache[Name]);
         }
         else//加载资源
         {
@@ -35,9 +35,9 @@ public class MgrModel : BaseMgrSingleton<MgrModel>
             {
                 item.mono = item.obj.AddComponent<ModelMono>();
             }
-            if (!list.ContainsKey(Name))
+            if (!modelCache.ContainsKey(Name))
             {
-                list.Add(Name, item);
+                modelCache.Add(Name, item);
             }
             _callback(item);
 

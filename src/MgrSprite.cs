@@ -7,14 +7,14 @@ using UnityEngine;
 public class MgrSprite : BaseMgrSingleton<MgrSprite>
 {
     //缓存列表
-    private Dictionary<string, Sprite> list = new Dictionary<string, Sprite>();
+    private Dictionary<string, Sprite> spriteCache = new Dictionary<string, Sprite>();
 
 
     public Sprite GetSprite(string spriteName)
     {
-        if (list.ContainsKey(spriteName))
+        if (spriteCache.ContainsKey(spriteName))
         {
-            return list[spriteName];
+            return spriteCache[spriteName];
         }
         else
         {
@@ -29,7 +29,7 @@ public class MgrSprite : BaseMgrSingleton<MgrSprite>
                     DebugGame.LogWarning("Sprite/" + spriteName + " 没有SpriteRenderer控件  ", DebugColor.Null);
                     return null;
                 }
-                list.Add(spriteName, sp);
+                spriteCache.Add(spriteName, sp);
                 return sp;
             }
             else
