@@ -4,26 +4,26 @@ using DG.Tweening;
 public class BtnScaleMono : MonoBehaviour
 {
 
-    Tween t2;
-    Tween t;
-    Tween t1;
+    Tween restoreTween;
+    Tween shrinkTween;
+    Tween growTween;
     public void PlayScaleAnim()
     {
-        t = transform.DOScale(0.8f, 0.05f);
-        t.PlayForward();
-        t.onStepComplete += Up;
+        shrinkTween = transform.DOScale(0.8f, 0.05f);
+        shrinkTween.PlayForward();
+        shrinkTween.onStepComplete += Up;
     }
 
     void Up()
     {
-        t1 = transform.DOScale(1.2f, 0.05f);
-        t1.PlayForward();
-        t1.onComplete += Down;
+        growTween = transform.DOScale(1.2f, 0.05f);
+        growTween.PlayForward();
+        growTween.onComplete += Down;
     }
 
     void Down()
     {
-        t2 = transform.DOScale(1.0f, 0.1f);
-        t2.PlayForward();
+        restoreTween = transform.DOScale(1.0f, 0.1f);
+        restoreTween.PlayForward();
     }
 }
