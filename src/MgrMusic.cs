@@ -27,7 +27,7 @@ public class MgrMusic : MonoBehaviour
     public bool BattleOpType = false;
     public bool isShowFps = false;
     public bool isShowPing = false;
-    GameObject obj;
+    GameObject bgmObj;
     private Dictionary<long, GameObject> poolList = new Dictionary<long, GameObject>();
     void Awake()
     {
@@ -335,9 +335,9 @@ public class MgrMusic : MonoBehaviour
         {
             return;
         }
-        obj = new GameObject(name);//创建的物体
-        obj.transform.parent = transform;//任何东西当它的子物体的时候
-        AudioSource audioSource = obj.AddComponent<AudioSource>();//把音频添加给创建的物体
+        bgmObj = new GameObject(name);//创建的物体
+        bgmObj.transform.parent = transform;//任何东西当它的子物体的时候
+        AudioSource audioSource = bgmObj.AddComponent<AudioSource>();//把音频添加给创建的物体
         audioSource.clip = audioClip;//音频源
         audioSource.volume = volume;
         audioSource.loop = isloop;
@@ -468,10 +468,10 @@ public class MgrMusic : MonoBehaviour
         yield return resouceRequest;
         if (resouceRequest.asset != null)
         {
-            AudioClip t_go = resouceRequest.asset as AudioClip;
+            AudioClip audioClip = resouceRequest.asset as AudioClip;
             MusicItem musicItem = new MusicItem();
             musicItem.id = refMusic.musicId;
-            musicItem.auidoClip = t_go;
+            musicItem.auidoClip = audioClip;
             _callback(musicItem);
         }
         else
