@@ -70,23 +70,23 @@ public class McDebug : MonoBehaviour
             }
             if (GUI.Button(new Rect(xOffset, yOffset + 3 * height, width, height), "Addhero"))
             {
-                JsonValue _jsonSend1 = new JsonValue();
-                _jsonSend1.Add("MailTitle", "gmtest1");
-                _jsonSend1.Add("MailContent", "i am gm");
-                _jsonSend1.Add("MailRewardString", "30001:20;30002:20;30003:20;30004:20;30005:20;30006:20;30007:20;30008:20;30009:20;30010:20");
-                _jsonSend1.Add("MailSenderName", "gm");
-                _jsonSend1.Add("MailSenderIcon", "Avatar_1");
-                _jsonSend1.Add("MailSendToId", "0");
+                JsonValue _jsonSend = new JsonValue();
+                _jsonSend.Add("MailTitle", "gmtest1");
+                _jsonSend.Add("MailContent", "i am gm");
+                _jsonSend.Add("MailRewardString", "30001:20;30002:20;30003:20;30004:20;30005:20;30006:20;30007:20;30008:20;30009:20;30010:20");
+                _jsonSend.Add("MailSenderName", "gm");
+                _jsonSend.Add("MailSenderIcon", "Avatar_1");
+                _jsonSend.Add("MailSendToId", "0");
 
-                BaseProtocolRequest.SendProtocalContent(MyOperationCode.MyMails, MySubOperationCode.AddItem, _jsonSend1,true);
+                BaseProtocolRequest.SendProtocalContent(MyOperationCode.MyMails, MySubOperationCode.AddItem, _jsonSend,true);
             }
 
             if (GUI.Button(new Rect(xOffset, yOffset + 4 * height, width, height), "Addhskill"))
             {
 
-                JsonValue _jsonSend1 = new JsonValue();
-                _jsonSend1.Add("MailTitle", "gmtest1");
-                _jsonSend1.Add("MailContent", "i am gm");
+                JsonValue _jsonSend = new JsonValue();
+                _jsonSend.Add("MailTitle", "gmtest1");
+                _jsonSend.Add("MailContent", "i am gm");
                 string _strAdd = string.Empty;
              
                 for (int i = 0; i < BaseRefDataSingleton<RefSkillList>.Instance.refList.Count; i++)
@@ -97,12 +97,12 @@ public class McDebug : MonoBehaviour
                     }
                 }
                 _strAdd = _strAdd.TrimEnd(';');
-                _jsonSend1.Add("MailRewardString", _strAdd);
-                _jsonSend1.Add("MailSenderName", "gm");
-                _jsonSend1.Add("MailSenderIcon", "Avatar_1");
-                _jsonSend1.Add("MailSendToId", "0");
+                _jsonSend.Add("MailRewardString", _strAdd);
+                _jsonSend.Add("MailSenderName", "gm");
+                _jsonSend.Add("MailSenderIcon", "Avatar_1");
+                _jsonSend.Add("MailSendToId", "0");
 
-                BaseProtocolRequest.SendProtocalContent(MyOperationCode.MyMails, MySubOperationCode.AddItem, _jsonSend1,true);
+                BaseProtocolRequest.SendProtocalContent(MyOperationCode.MyMails, MySubOperationCode.AddItem, _jsonSend,true);
             }
             if (GUI.Button(new Rect(xOffset, yOffset + 5 * height, width, height), "ResetGuid"))
             {

@@ -9,18 +9,18 @@ public class MgrEvent : BaseMgrSingleton<MgrEvent>
     {
         if (_index == MgrLogin.Instance.UserInfo.EventEightDaySign && IsHadNewSign())
         {
-            JsonValue _jsonSend1 = new JsonValue();
+            JsonValue _jsonSend = new JsonValue();
 
             if (_index != BaseRefDataSingleton<RefEventEightDayList>.Instance.refList.Count - 1)
             {
-                _jsonSend1.Add("EventEightDaySign", _index + 1);
+                _jsonSend.Add("EventEightDaySign", _index + 1);
             }
             //签到
             RefEventEightDay _curDayItem = BaseRefDataSingleton<RefEventEightDayList>.Instance.GetDayById(_index);
 
-            _jsonSend1.Add("RewardList", _curDayItem.rewardList);
+            _jsonSend.Add("RewardList", _curDayItem.rewardList);
 
-            BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MyUsers, IO.Operations.MySubOperationCode.UpdateEightDaySign, _jsonSend1,true);
+            BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MyUsers, IO.Operations.MySubOperationCode.UpdateEightDaySign, _jsonSend,true);
         }
     }
 

@@ -33,19 +33,19 @@ public class MgrFightRecord :BaseMgrSingleton<MgrFightRecord>
     //添加一次记录
     public void AddFightRecordItem(int _fightSeason, FightType _FightType,int _killCount ,int _deathCount ,int _assistCount,int _fightDuringTime ,int _fightScore,int _fightRanking )
     {
-        JsonValue _jsonSend1 = new JsonValue();
+        JsonValue _jsonSend = new JsonValue();
 
-        _jsonSend1.Add("FightSeason", _fightSeason);
-        _jsonSend1.Add("FightType", (int)_FightType);
-        _jsonSend1.Add("KillCount", _killCount);
-        _jsonSend1.Add("DeathCount", _deathCount);
-        _jsonSend1.Add("AssistCount", _assistCount);
-        _jsonSend1.Add("FightDuringTime", _fightDuringTime);
-        _jsonSend1.Add("FightScore", _fightScore);
-        _jsonSend1.Add("FightRanking", _fightRanking);
+        _jsonSend.Add("FightSeason", _fightSeason);
+        _jsonSend.Add("FightType", (int)_FightType);
+        _jsonSend.Add("KillCount", _killCount);
+        _jsonSend.Add("DeathCount", _deathCount);
+        _jsonSend.Add("AssistCount", _assistCount);
+        _jsonSend.Add("FightDuringTime", _fightDuringTime);
+        _jsonSend.Add("FightScore", _fightScore);
+        _jsonSend.Add("FightRanking", _fightRanking);
         
 
-        BaseProtocolRequest.SendProtocalContent(MyOperationCode.MyFightRecords, MySubOperationCode.AddItem, _jsonSend1,true);
+        BaseProtocolRequest.SendProtocalContent(MyOperationCode.MyFightRecords, MySubOperationCode.AddItem, _jsonSend,true);
 
     }
 

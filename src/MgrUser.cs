@@ -22,11 +22,11 @@ public class MgrUser : BaseMgrSingleton<MgrUser>
     public void RequestUserInfo(string _userName, System.Action _callBack)
     {
         callBack = _callBack;
-        JsonValue _jsonSend1 = new JsonValue();
+        JsonValue _jsonSend = new JsonValue();
 
-        _jsonSend1.Add("RoleName", _userName);
+        _jsonSend.Add("RoleName", _userName);
 
-        BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MyUsers, IO.Operations.MySubOperationCode.GetMyUsersItemInfo, _jsonSend1, true);
+        BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MyUsers, IO.Operations.MySubOperationCode.GetMyUsersItemInfo, _jsonSend, true);
     }
     #endregion
 
