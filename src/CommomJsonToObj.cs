@@ -67,7 +67,7 @@ public class CommomJsonToObj
     }
     public static TeamItemInfo GetTeamItemInfo(JsonValue _json)
     {
-        TeamItemInfo teamFriendInfo = null;
+        TeamItemInfo teamItemInfo = null;
         if (!_json.IsNull())
         {
             int id = _json.Get("Id").GetInt();
@@ -85,16 +85,16 @@ public class CommomJsonToObj
             string skillTwo = _json.Get("SkillTwoId").GetString();
             string skillThree = _json.Get("SkillThreeId").GetString();
             bool isRobot = _json.Get("IsRobot").GetString().Trim() == ("") ? false : _json.Get("IsRobot").GetInt() == 1;
-            bool PlayerStatus = _json.Get("IsReady").GetBoolean();
+            bool IsReady = _json.Get("IsReady").GetBoolean();
 
             if (isRobot)
             {
                 RoleName = BaseRefDataSingleton<RefLanguageList>.Instance.GetLanguage("robotName");
             }
 
-            teamFriendInfo = new TeamItemInfo(id, RoomId, RoomName, TeamId, ItemId, UserName, RoleName, RoleIcon, PlayerRanking, heroId, skillOne, skillTwo, skillThree, isRobot, PlayerStatus);
+            teamItemInfo = new TeamItemInfo(id, RoomId, RoomName, TeamId, ItemId, UserName, RoleName, RoleIcon, PlayerRanking, heroId, skillOne, skillTwo, skillThree, isRobot, IsReady);
         }
-        return teamFriendInfo;
+        return teamItemInfo;
     }
     public static SkillInfo GetSkillInfo(JsonValue _json)
     {
