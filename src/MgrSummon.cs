@@ -75,16 +75,16 @@ public class MgrSummon : BaseMgrSingleton<MgrSummon>
     /// </summary>
     public void SetReward(JsonValue _value)
     {
-        JsonValue tmpValue = _value.Get(0);
-        if (tmpValue.Get(CommonProtocolKey.ErrorCode).IsNull()){
+        JsonValue _result = _value.Get(0);
+        if (_result.Get(CommonProtocolKey.ErrorCode).IsNull()){
             BaseMgrSingleton<MgrLogin>.Instance.RequestFreshCurrency();
         }
         else
         {
-            int _errorCode = tmpValue.Get(CommonProtocolKey.ErrorCode).GetInt();
+            int _errorCode = _result.Get(CommonProtocolKey.ErrorCode).GetInt();
             if (_errorCode == 0)
             {
-                int _curType = tmpValue.Get(CommonProtocolKey.CurrencyType).GetInt();
+                int _curType = _result.Get(CommonProtocolKey.CurrencyType).GetInt();
                 if (_curType == 0)
                 {
                     CommonFunction.ShowHit("NotEnoughGoldCoinCurrency");
