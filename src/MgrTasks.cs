@@ -245,13 +245,13 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks >
 
     public bool IsHadNewReward()
     {
-        bool taskBool = false;
+        bool hasTaskReward = false;
         //每日任务
         for (int i = 0; i < TasksList.Count; i++)
         {
             if (TasksList[i].taskStatus >= TasksList[i].refTasks.levelList[0])
             {
-                taskBool = true;
+                hasTaskReward = true;
             }
         }
         //每日引导
@@ -269,6 +269,6 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks >
         {
             boxTask = BaseMgrSingleton<MgrCurrency>.Instance.ActivityScore >= this.refTaskReward.TaskTagetScore;
         }
-        return taskBool || dayTask || boxTask;
+        return hasTaskReward || dayTask || boxTask;
     }
 }
