@@ -54,10 +54,10 @@ public class MgrLike : BaseMgrSingleton<MgrLike>
         list.Clear();
         for (int i = 0; i < _value.GetLength(); i++)
         {
-            LikeInfo ckLikeInfo;
+            LikeInfo _likeInfo;
             JsonValue _tempValue = _value.Get(i);
-            ckLikeInfo = new LikeInfo(_tempValue);
-            list.Add(ckLikeInfo);
+            _likeInfo = new LikeInfo(_tempValue);
+            list.Add(_likeInfo);
         }
         if(callback != null)
         {
@@ -80,10 +80,10 @@ public class MgrLike : BaseMgrSingleton<MgrLike>
         list.Clear();
         for (int i = 0; i < _value.GetLength(); i++)
         {
-            LikeInfo ckLikeInfo;
+            LikeInfo _likeInfo;
             JsonValue _tempValue = _value.Get(i);
-            ckLikeInfo = new LikeInfo(_tempValue);
-            list.Add(ckLikeInfo);
+            _likeInfo = new LikeInfo(_tempValue);
+            list.Add(_likeInfo);
         }
     }
 
