@@ -86,8 +86,8 @@ public class MgrRank : BaseMgrSingleton<MgrRank>
     {
         int _rankType = _value.Get(0).Get("RankType").GetInt();
         if (!dicRankList.ContainsKey(_type)) {
-            Dictionary<int, List<RankInfo>> t = new Dictionary<int, List<RankInfo>>();
-            dicRankList.Add(_type, t);
+            Dictionary<int, List<RankInfo>> _listsByRankType = new Dictionary<int, List<RankInfo>>();
+            dicRankList.Add(_type, _listsByRankType);
         }
         
         if (!dicRankList[_type].ContainsKey(_rankType))
