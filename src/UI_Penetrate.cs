@@ -41,9 +41,9 @@ public class UI_Penetrate : MonoBehaviour, IPointerClickHandler, IPointerDownHan
         }
     }
     #endregion
-    private void SetImageColor(float i)
+    private void SetImageColor(float alpha)
     {
-        gameObject.GetComponent<Image>().color = new Color(255, 255, 255, i);
+        gameObject.GetComponent<Image>().color = new Color(255, 255, 255, alpha);
 
     }
 }
