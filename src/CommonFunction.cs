@@ -226,13 +226,13 @@ public class CommonFunction
     /// <summary>
     /// 传入秒数 显示时分秒
     /// </summary>
-    /// <param name="_LastTime"></param>
+    /// <param name="_seconds"></param>
     /// <returns></returns>
-	public static string GetShowStrBetweenTwoTime(int _LastTime)
+	public static string GetShowStrBetweenTwoTime(int _seconds)
 	{                       
         // Duration makes a negative count positive. Seconds are dropped once there is an hour: 75
         // gives "1分钟15秒" and 3725 gives "1小时2分钟".
-        TimeSpan span = new TimeSpan(0, 0, _LastTime).Duration();        
+        TimeSpan span = new TimeSpan(0, 0, _seconds).Duration();        
         if ((int)span.TotalHours == 0 && span.Minutes == 0)
         {
             return span.Seconds + "秒";
