@@ -65,17 +65,17 @@ public class MgrMain : MonoBehaviour
     /// <summary>
     /// 开启协程
     /// </summary>
-    public void StartCoroutineGame( IEnumerator loadTable)
+    public void StartCoroutineGame( IEnumerator routine)
     {
-        StartCoroutine(loadTable);
+        StartCoroutine(routine);
     }
 
     /// <summary>
     /// 关闭协程
     /// </summary>
-    public void StopCoroutineGame(IEnumerator loadTable)
+    public void StopCoroutineGame(IEnumerator routine)
     {
-        StopCoroutine(loadTable);
+        StopCoroutine(routine);
     }
     /// <summary>
     /// 开启定时器
