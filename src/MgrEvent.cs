@@ -9,20 +9,18 @@ public class MgrEvent : BaseMgrSingleton<MgrEvent>
     {
         if (_index == MgrLogin.Instance.UserInfo.EventEightDaySign && IsHadNewSign())
         {
-            JsonValue _jsonSend1 = new JsonValue();
-
-            int _curId = _index;
+            JsonValue _jsonSend = new JsonValue();
 
             if (_index != BaseRefDataSingleton<RefEventEightDayList>.Instance.refList.Count - 1)
             {
-                _jsonSend1.Add("EventEightDaySign", _index + 1);
+                _jsonSend.Add("EventEightDaySign", _index + 1);
             }
             //签到
-            RefEventEightDay _curDayItem = BaseRefDataSingleton<RefEventEightDayList>.Instance.GetDayById(_curId);
+            RefEventEightDay _curDayItem = BaseRefDataSingleton<RefEventEightDayList>.Instance.GetDayById(_index);
 
-            _jsonSend1.Add("RewardList", _curDayItem.rewardList);
+            _jsonSend.Add("RewardList", _curDayItem.rewardList);
 
-            BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MyUsers, IO.Operations.MySubOperationCode.UpdateEightDaySign, _jsonSend1,true);
+            BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MyUsers, IO.Operations.MySubOperationCode.UpdateEightDaySign, _jsonSend,true);
         }
     }
 
@@ -39,7 +37,7 @@ public class MgrEvent : BaseMgrSingleton<MgrEvent>
     public bool IsHadNewSign()
     {
         int _dayBetwwen = CommonFunction.GetDayBetweenTwoTime(MgrLogin.Instance.serverTime, MgrLogin.Instance.UserInfo.LastEightDaySignTime);
-        return _dayBetwwen >= 1 ? true : false;
+        return _dayBetwwen >= 1;
     }
 
 }
