@@ -33,7 +33,7 @@ public class WndHint : BaseWndSingleton<WndHint, WndHintMono>
         base.OnClose();
 
         //  解除时间委托注册
-        BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate(2);
+        BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate(TimeDelegateType.UIHintShow);
 
     }
 

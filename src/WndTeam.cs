@@ -207,7 +207,7 @@ public class WndTeam : BaseWndSingleton<WndTeam, WndTeamMono>
         curDelayInviteTime --;
         if (curDelayInviteTime <= 0)
         {
-            MgrTimeDelegate.Instance.OnUnReginTimeDelegate(6);
+            MgrTimeDelegate.Instance.OnUnReginTimeDelegate(TimeDelegateType.UIRefreshTeamInviteText);
             CommonFunction.SetObjActive(mono.Btn_Invite, true);
             CommonFunction.SetObjActive(mono.Btn_InviteDisable, false);
         }
