@@ -64,7 +64,7 @@ public class WndCommon : BaseWndSingleton<WndCommon, WndCommonMono> {
     {
         if (_isOn)
         {
-            MgrMusic.Instance.SoundPlayShot(3);
+            MgrMusic.Instance.SoundPlayShot(MusicType.Clip_Click);
             if(_obj.name.Equals(curWndTypeName)) return;
             switch (_obj.name)
             {

@@ -102,7 +102,7 @@ public class WndPlayer : BaseWndSingleton<WndPlayer, WndPlayerMono>
         curTypeName = _obj.name;
 
         // SOUND PLAY
-        MgrMusic.Instance.SoundPlayShot(3, 1.0f);
+        MgrMusic.Instance.SoundPlayShot(MusicType.Clip_Click, 1.0f);
 
         wndMain.Hide();
         wndRank.Hide();

@@ -82,7 +82,7 @@ public class WndRank : BaseWndSingleton<WndRank, WndRankMono>
         if (_isOn)
         {
             // SOUND PLAY
-            MgrMusic.Instance.SoundPlayShot(3, 1.0f);
+            MgrMusic.Instance.SoundPlayShot(MusicType.Clip_Click, 1.0f);
 
             for (int i = 0; i < mono.Obj_RankTitleList.Count; i++)
             {
@@ -144,7 +144,7 @@ public class WndRank : BaseWndSingleton<WndRank, WndRankMono>
         if (_isOn)
         {
             // SOUND PLAY
-            MgrMusic.Instance.SoundPlayShot(3, 1.0f);
+            MgrMusic.Instance.SoundPlayShot(MusicType.Clip_Click, 1.0f);
 
             switch (_obj.name)
             {

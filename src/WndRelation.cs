@@ -101,7 +101,7 @@ public class WndRelation : BaseWndSingleton<WndRelation, WndRelationMono>
         if (_isOn == true)
         {
             //播放按钮音效
-            MgrMusic.Instance.SoundPlayShot(3, 1);
+            MgrMusic.Instance.SoundPlayShot(MusicType.Clip_Click, 1);
             switch (_obj.name)
             {
                 case "Tab_Follow":
