@@ -98,7 +98,7 @@ public class WndBattleEnd : BaseWndSingleton<WndBattleEnd, WndBattleEndMono>
 
         BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginCommonTimeDelegate(() =>
         {
-            if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == 1)
+            if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)FightType.SingleFight)
                 BaseMgrSingleton<MgrBattleResult>.Instance.RequestBattlerResult((int)_battleRank);
         }, 1, false);
     }

@@ -40,13 +40,13 @@ public class WndInvite : BaseWndSingleton<WndInvite, WndInviteMono>
         CommonFunction.SetText(mono.reqUserLevel, _playerRanking.ToString());
         switch (_roomType)
         {
-            case 1:
+            case (int)FightType.SingleFight:
                 CommonFunction.SetText(mono.reqRoomType,"打排位");
                 break;
-            case 2:
+            case (int)FightType.TeamFight:
                 CommonFunction.SetText(mono.reqRoomType, "开房间");
                 break;
-            case 3:
+            case (int)FightType.RobotFight:
                 CommonFunction.SetText(mono.reqRoomType, "虐电脑");
                 break;
         }

@@ -86,15 +86,15 @@ public class WndMain :BaseWndSingleton<WndMain,WndMainMono>
 
 	//打开单人版界面 1
 	private void OnBattleSignle(GameObject obj){
-		onCheckReConnect(1);
+		onCheckReConnect((int)FightType.SingleFight);
 	}
 
 	//打开多人版界面 2
 	private void OnBattleTeam(GameObject obj){
-		onCheckReConnect(2);
+		onCheckReConnect((int)FightType.TeamFight);
 	}
 	private void OnBattleRobot(GameObject obj){
-		onCheckReConnect(3);
+		onCheckReConnect((int)FightType.RobotFight);
 	}
 	#region ****Connection
 
@@ -107,7 +107,7 @@ public class WndMain :BaseWndSingleton<WndMain,WndMainMono>
 			if (BaseMgrSingleton<MgrLogin>.Instance.UserInfo.LastBattleCreatedDate > 0 &&
 				!string.IsNullOrEmpty (BaseMgrSingleton<MgrLogin>.Instance.UserInfo.LastBattleRoomName) &&
 				BaseMgrSingleton<MgrLogin>.Instance.UserInfo.LastBattleRoomPlayerNum > 1 &&
-				_battleType != 3 &&
+				_battleType != (int)FightType.RobotFight &&
 				BaseMgrSingleton<MgrLogin>.Instance.UserInfo.LastBattleCreatedDate + LaunchManager.instance.GameTimeSet - LaunchManager.instance.IgnoreReconnectTime > BaseMgrSingleton<MgrLogin>.Instance.serverTime) {
 
 				BaseMgrSingleton<MgrTeam>.Instance.SetIsCanConnect (true);

@@ -43,7 +43,7 @@ public class WndRobotMatch : BaseWndSingleton<WndRobotMatch, WndRobotMatchMono>
         }
 
         CommonFunction.SetObjActive(mono.Obj_MoblePos, false);
-        BaseMgrSingleton<MgrTeam>.Instance.SetCurrBattleType(3);
+        BaseMgrSingleton<MgrTeam>.Instance.SetCurrBattleType((int)FightType.RobotFight);
         string matchName = "room_" + BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id.ToString() + "_" + BaseMgrSingleton<MgrTeam>.Instance.GenerateTimeStamp();
         LaunchManager.instance.CreatedRoomWithMyOptions(matchName, "RankLevel", _curRank.levelRank, null);
 

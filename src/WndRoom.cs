@@ -123,7 +123,7 @@ public class WndRoom : BaseWndSingleton<WndRoom, WndRoomMono>
             return;
         }
 
-        BaseMgrSingleton<MgrTeam>.Instance.SetCurrBattleType(2);
+        BaseMgrSingleton<MgrTeam>.Instance.SetCurrBattleType((int)FightType.TeamFight);
         string userStr = string.Empty;
         foreach (TeamItemInfo _item in BaseMgrSingleton<MgrTeam>.Instance.teamList)
         {

@@ -148,7 +148,7 @@ public class WndTeam : BaseWndSingleton<WndTeam, WndTeamMono>
         }
         // Battle type 1 is stored before joining; a player alone in the team joins with no
         // expected users.
-        MgrTeam.Instance.SetCurrBattleType(1);
+        MgrTeam.Instance.SetCurrBattleType((int)FightType.SingleFight);
         if(MgrTeam.Instance.teamList.Count == 1)
         {
             //如果组队里只有自己，则单独开启匹配
@@ -319,7 +319,7 @@ public class WndTeam : BaseWndSingleton<WndTeam, WndTeamMono>
     {
         // Does nothing when the battle type is 3. A toggle value other than FRIEND or LATELY keeps
         // the empty dictionary.
-        if (MgrTeam.Instance.GetCurrBattleType() == 3) return;
+        if (MgrTeam.Instance.GetCurrBattleType() == (int)FightType.RobotFight) return;
         Dictionary<int, TeamFriendInfo> _dicInfo = new Dictionary<int, TeamFriendInfo>();
         switch (_currTeamToggleType)
         {

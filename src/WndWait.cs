@@ -36,12 +36,12 @@ public class WndWait : BaseWndSingleton<WndWait, WndWaitMono>
         }
         // The room type checks run after the guide check, so room type 2 or 3 hides the time text
         // in either case and adds team or robot tips.
-        if(MgrTeam.Instance.roomType == 2)
+        if(MgrTeam.Instance.roomType == (int)FightType.TeamFight)
         {
             CommonFunction.SetObjActive(mono.Txt_Time.gameObject, false);
             BaseRefDataSingleton<RefRandomTipsList>.Instance.ShowTeamRandomTips();
         }
-        if (MgrTeam.Instance.roomType == 3)
+        if (MgrTeam.Instance.roomType == (int)FightType.RobotFight)
         {
             CommonFunction.SetObjActive(mono.Txt_Time.gameObject, false);
             BaseRefDataSingleton<RefRandomTipsList>.Instance.ShowRobotRandomTips();
