@@ -109,28 +109,28 @@ public class WndRank : BaseWndSingleton<WndRank, WndRankMono>
                     // Requests the daily list directly. Selecting Daily inside TogTimeTypeListShow
                     // fires the period handler only when Daily was not already on, so this call
                     // covers the case where it was.
-                    BaseMgrSingleton<MgrRank>.Instance.RequestPointRankList(0);
+                    BaseMgrSingleton<MgrRank>.Instance.RequestPointRankList((int)WndRankTimeType.Daily);
                     break;
                 case "Tab_Win":
                     curRankType = WndRankType.Win;
                     CommonFunction.SetObjActive(mono.Obj_RankTitleList[2], true);
 
                     TogTimeTypeListShow(2);
-                    BaseMgrSingleton<MgrRank>.Instance.RequestWinRankList(0);
+                    BaseMgrSingleton<MgrRank>.Instance.RequestWinRankList((int)WndRankTimeType.Daily);
                     break;
                 case "Tab_Follower":
                     curRankType = WndRankType.Follower;
                     CommonFunction.SetObjActive(mono.Obj_RankTitleList[3], true);
 
                     TogTimeTypeListShow(2);
-                    BaseMgrSingleton<MgrRank>.Instance.RequestFollowerRankList(0);
+                    BaseMgrSingleton<MgrRank>.Instance.RequestFollowerRankList((int)WndRankTimeType.Daily);
                     break;
                 case "Tab_Like":
                     curRankType = WndRankType.Like;
                     CommonFunction.SetObjActive(mono.Obj_RankTitleList[4], true);
 
                     TogTimeTypeListShow(2);
-                    BaseMgrSingleton<MgrRank>.Instance.RequestLikeRankList(0);
+                    BaseMgrSingleton<MgrRank>.Instance.RequestLikeRankList((int)WndRankTimeType.Daily);
                     break;
             }
 
@@ -152,35 +152,35 @@ public class WndRank : BaseWndSingleton<WndRank, WndRankMono>
                     curRankTimeType = WndRankTimeType.Daily;
                     if(curRankType == WndRankType.Point)
                     {
-                        BaseMgrSingleton<MgrRank>.Instance.RequestPointRankList(0);
+                        BaseMgrSingleton<MgrRank>.Instance.RequestPointRankList((int)WndRankTimeType.Daily);
                     }else if(curRankType == WndRankType.Win)
                     {
-                        BaseMgrSingleton<MgrRank>.Instance.RequestWinRankList(0);
+                        BaseMgrSingleton<MgrRank>.Instance.RequestWinRankList((int)WndRankTimeType.Daily);
                     }else if(curRankType ==  WndRankType.Follower)
                     {
-                        BaseMgrSingleton<MgrRank>.Instance.RequestFollowerRankList(0);
+                        BaseMgrSingleton<MgrRank>.Instance.RequestFollowerRankList((int)WndRankTimeType.Daily);
                     }else if(curRankType == WndRankType.Like)
                     {
-                        BaseMgrSingleton<MgrRank>.Instance.RequestLikeRankList(0);
+                        BaseMgrSingleton<MgrRank>.Instance.RequestLikeRankList((int)WndRankTimeType.Daily);
                     }
                     break;
                 case "Tab_Weekly":
                     curRankTimeType = WndRankTimeType.Weekly;
                     if (curRankType == WndRankType.Point)
                     {
-                        BaseMgrSingleton<MgrRank>.Instance.RequestPointRankList(1);
+                        BaseMgrSingleton<MgrRank>.Instance.RequestPointRankList((int)WndRankTimeType.Weekly);
                     }
                     else if (curRankType == WndRankType.Win)
                     {
-                        BaseMgrSingleton<MgrRank>.Instance.RequestWinRankList(1);
+                        BaseMgrSingleton<MgrRank>.Instance.RequestWinRankList((int)WndRankTimeType.Weekly);
                     }
                     else if (curRankType == WndRankType.Follower)
                     {
-                        BaseMgrSingleton<MgrRank>.Instance.RequestFollowerRankList(1);
+                        BaseMgrSingleton<MgrRank>.Instance.RequestFollowerRankList((int)WndRankTimeType.Weekly);
                     }
                     else if (curRankType == WndRankType.Like)
                     {
-                        BaseMgrSingleton<MgrRank>.Instance.RequestLikeRankList(1);
+                        BaseMgrSingleton<MgrRank>.Instance.RequestLikeRankList((int)WndRankTimeType.Weekly);
                     }
                     break;
 
@@ -190,15 +190,15 @@ public class WndRank : BaseWndSingleton<WndRank, WndRankMono>
                     curRankTimeType = WndRankTimeType.All;
                     if (curRankType == WndRankType.Win)
                     {
-                        BaseMgrSingleton<MgrRank>.Instance.RequestWinRankList(2);
+                        BaseMgrSingleton<MgrRank>.Instance.RequestWinRankList((int)WndRankTimeType.All);
                     }
                     else if (curRankType == WndRankType.Follower)
                     {
-                        BaseMgrSingleton<MgrRank>.Instance.RequestFollowerRankList(2);
+                        BaseMgrSingleton<MgrRank>.Instance.RequestFollowerRankList((int)WndRankTimeType.All);
                     }
                     else if (curRankType == WndRankType.Like)
                     {
-                        BaseMgrSingleton<MgrRank>.Instance.RequestLikeRankList(2);
+                        BaseMgrSingleton<MgrRank>.Instance.RequestLikeRankList((int)WndRankTimeType.All);
                     }
                     break;
             }
