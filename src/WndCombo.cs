@@ -10,14 +10,14 @@ public class WndCombo : BaseWndSingleton<WndCombo, WndComboMono> {
     /// <summary>
     /// Id of the pending hide timer, or -1 before any has been registered.
     /// </summary>
-    int timeType;
+    int hideTimerId;
     #endregion
 
     #region 生命周期
     public override void OnInit(GameObject _wnd)
     {
         base.OnInit(_wnd);
-        timeType = -1;
+        hideTimerId = -1;
     }
 
     public override void OnOpen()
@@ -36,12 +36,12 @@ public class WndCombo : BaseWndSingleton<WndCombo, WndComboMono> {
     {
         // The sound id is times plus 100, capped at 106, and 101 stays silent: times 1 plays
         // nothing, 3 plays 103 and 9 plays 106.
-        int volume = times + 100;
-        if (volume > 106) volume = 106;
-        if (volume != 101) MgrMusic.Instance.SoundPlay(volume, 1.0f); 
+        int soundId = times + 100;
+        if (soundId > 106) soundId = 106;
+        if (soundId != 101) MgrMusic.Instance.SoundPlay(soundId, 1.0f); 
 
         // A new record cancels the pending hide, so the two-second display window restarts.
-        if(timeType != -1) MgrTimeDelegate.Instance.OnUnReginTimeDelegate(timeType);
+        if(hideTimerId != -1) MgrTimeDelegate.Instance.OnUnReginTimeDelegate(hideTimerId);
         if (times <= 4)
         {
             CommonFunction.SetText(mono.Txt_FourKiller, KillerName);
@@ -66,7 +66,7 @@ public class WndCombo : BaseWndSingleton<WndCombo, WndComboMono> {
             }
             
         }
-        timeType = MgrTimeDelegate.Instance.OnReginCommonTimeDelegate(()=>{
+        hideTimerId = MgrTimeDelegate.Instance.OnReginCommonTimeDelegate(()=>{
             CommonFunction.SetObjActive(mono.Obj_FourPanel,false);
             CommonFunction.SetObjActive(mono.Obj_SuperPanel,false);
         },2f);
