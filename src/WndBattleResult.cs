@@ -55,9 +55,9 @@ public class WndBattleResult : BaseWndSingleton<WndBattleResult, WndBattleResult
 		{
 			_m_lItemDic[i].Hide();
 		}
-		int tt0Score = 0;
-		int tt1Score = 0;
-		int tt2Score = 0;
+		int team0Score = 0;
+		int team1Score = 0;
+		int team2Score = 0;
 		_dataList.Sort(
 			delegate (PlayPrivateData a,PlayPrivateData b)
 			{
@@ -70,14 +70,14 @@ public class WndBattleResult : BaseWndSingleton<WndBattleResult, WndBattleResult
 			}
 		);
 		int battleRank = 1;
-		foreach(PlayPrivateData iii in _dataList)
+		foreach(PlayPrivateData player in _dataList)
 		{
-			if (iii.PlayerID == BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id) {
-				int teamID = iii.TeamID;
-				foreach(PlayPrivateData _value in _dataList)
+			if (player.PlayerID == BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id) {
+				int teamID = player.TeamID;
+				foreach(PlayPrivateData mate in _dataList)
 				{
-					if (_value.TeamID == teamID && _value.PlayerID != BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id && _value.isRobot == false && _value.PlayerID.ToString().Length < 10) {
-						BaseMgrSingleton<MgrBattleTeam>.Instance.ReqAddBattleTeamFriend(_value.PlayerID);
+					if (mate.TeamID == teamID && mate.PlayerID != BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id && mate.isRobot == false && mate.PlayerID.ToString().Length < 10) {
+						BaseMgrSingleton<MgrBattleTeam>.Instance.ReqAddBattleTeamFriend(mate.PlayerID);
 					}
 				}
                 break;
@@ -88,11 +88,11 @@ public class WndBattleResult : BaseWndSingleton<WndBattleResult, WndBattleResult
 		{
 			PlayPrivateData value = _dataList[i];
 			if (value.TeamID == 0) {
-				tt0Score += value.PlayerScore;
+				team0Score += value.PlayerScore;
 			} else if (value.TeamID == 1) {
-				tt1Score += value.PlayerScore;
+				team1Score += value.PlayerScore;
 			} else if (value.TeamID == 2) {
-				tt2Score += value.PlayerScore;
+				team2Score += value.PlayerScore;
 			}
 		}
 		for (int i = 0; i < _dataList.Count; i++)
@@ -100,33 +100,33 @@ public class WndBattleResult : BaseWndSingleton<WndBattleResult, WndBattleResult
 			PlayPrivateData value = _dataList[i];
             if (value == null)
                 continue;
-			int tRank = 0;
+			int teamRank = 0;
 			if (value.TeamID == 0) {
-				if (tt0Score > tt1Score && tt0Score > tt2Score) {
-					tRank = 1;
-				} else if (tt0Score < tt1Score && tt0Score < tt2Score) {
-					tRank = 3;
+				if (team0Score > team1Score && team0Score > team2Score) {
+					teamRank = 1;
+				} else if (team0Score < team1Score && team0Score < team2Score) {
+					teamRank = 3;
 				}else {
-					tRank = 2;
+					teamRank = 2;
 				}
 			} else if (value.TeamID == 1) {
-				if (tt1Score > tt0Score && tt1Score > tt2Score) {
-					tRank = 1;
-				} else if (tt1Score < tt0Score && tt1Score < tt2Score) {
-					tRank = 3;
+				if (team1Score > team0Score && team1Score > team2Score) {
+					teamRank = 1;
+				} else if (team1Score < team0Score && team1Score < team2Score) {
+					teamRank = 3;
 				}else {
-					tRank = 2;
+					teamRank = 2;
 				}
 			} else {
-				if (tt2Score > tt0Score && tt2Score > tt1Score) {
-					tRank = 1;
-				} else if (tt2Score < tt0Score && tt2Score < tt1Score) {
-					tRank = 3;
+				if (team2Score > team0Score && team2Score > team1Score) {
+					teamRank = 1;
+				} else if (team2Score < team0Score && team2Score < team1Score) {
+					teamRank = 3;
 				}else {
-					tRank = 2;
+					teamRank = 2;
 				}
 			}
-			BattleResultInfo info = new BattleResultInfo(tRank,value);
+			BattleResultInfo info = new BattleResultInfo(teamRank,value);
 			if (!_m_lItemDic.ContainsKey(i)) {
 				GameObject go = CommonFunction.GetItemWnd(mono.itemGrid.gameObject,mono.itemPrefab.gameObject);
 				go.SetActive(true);
