@@ -156,17 +156,17 @@ public class WndTeam : BaseWndSingleton<WndTeam, WndTeamMono>
         }else
         {
             //如果非自己还有队友；则按照条件重新进入
-            string roomName = string.Empty;
+            string userIds = string.Empty;
             // Teammate ids other than the local user are joined with commas and the last comma is
             // stripped. For members 10 (self), 22 and 35 this yields "22,35", which is split into
             // the expected users "22" and "35".
             foreach (TeamItemInfo _info in MgrTeam.Instance.teamList)
             {
                 if(_info.userId == BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id)continue;
-                roomName = roomName + _info.userId.ToString() + ",";
+                userIds = userIds + _info.userId.ToString() + ",";
             }
-            roomName = roomName.Substring(0,roomName.Length - 1);
-            string[] expectedUsers = roomName.Split(',');
+            userIds = userIds.Substring(0,userIds.Length - 1);
+            string[] expectedUsers = userIds.Split(',');
             LaunchManager.instance.JoinRoomWithMyOptions("RankLevel", _rankInfo.levelRank, expectedUsers);
         }
     }
@@ -234,14 +234,14 @@ public class WndTeam : BaseWndSingleton<WndTeam, WndTeamMono>
         }
         else
         {
-            string roomName2 = string.Empty;
+            string userIds = string.Empty;
             foreach (TeamItemInfo _info in MgrTeam.Instance.teamList)
             {
                 if (_info.userId == BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id) continue;
-                roomName2 = roomName2 + _info.userId.ToString() + ",";
+                userIds = userIds + _info.userId.ToString() + ",";
             }
-            roomName2 = roomName2.Substring(0, roomName2.Length - 1);
-            string[] expectedUsers = roomName2.Split(',');
+            userIds = userIds.Substring(0, userIds.Length - 1);
+            string[] expectedUsers = userIds.Split(',');
             LaunchManager.instance.CreatedRoomWithMyOptions(roomName, "RankLevel", _rankInfo.levelRank, expectedUsers);
         }
     }
