@@ -55,36 +55,36 @@ public class WndBattleEnd : BaseWndSingleton<WndBattleEnd, WndBattleEndMono>
     {
         allPlayerDataList = _allPlayerDataList;
 
-		Dictionary<int, int> battleTeamRank = new Dictionary<int, int>();
-		battleTeamRank.Add(0, 0);
-		battleTeamRank.Add(1, 0);
-		battleTeamRank.Add (2, 0);
+		Dictionary<int, int> teamScores = new Dictionary<int, int>();
+		teamScores.Add(0, 0);
+		teamScores.Add(1, 0);
+		teamScores.Add (2, 0);
 		int maxScore = 0;
 		PlayPrivateData myPlayer = null;
 		int _battleRank = 1;
 		for(int i = 0; i < allPlayerDataList.Count; i ++)
 		{
-			PlayPrivateData tmp = allPlayerDataList [i];
-			if (maxScore < tmp.PlayerScore) {
-				maxScore = tmp.PlayerScore;
+			PlayPrivateData player = allPlayerDataList [i];
+			if (maxScore < player.PlayerScore) {
+				maxScore = player.PlayerScore;
 			}
-			if (tmp.PlayerID == BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id) {
-				myPlayer = tmp;
+			if (player.PlayerID == BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id) {
+				myPlayer = player;
 			}
 
-			battleTeamRank [tmp.TeamID] += tmp.PlayerScore;
+			teamScores [player.TeamID] += player.PlayerScore;
 		}
 
 
 		//重新匹配一下队伍保段数值
-		List<KeyValuePair<int, int> > battleTeamRankList = new List<KeyValuePair<int, int>>(battleTeamRank);
-		battleTeamRankList.Sort(
+		List<KeyValuePair<int, int> > teamScoreList = new List<KeyValuePair<int, int>>(teamScores);
+		teamScoreList.Sort(
 			delegate (KeyValuePair<int, int> s1, KeyValuePair<int, int> s2)
 			{
 					return -s1.Value.CompareTo(s2.Value);
 			}
 		);
-		foreach (KeyValuePair<int, int> item in battleTeamRankList)
+		foreach (KeyValuePair<int, int> item in teamScoreList)
 		{
 			if (item.Key == myPlayer.TeamID) {
 				break;
