@@ -206,15 +206,15 @@ public class WndSetting : BaseWndSingleton<WndSetting, WndSettingMono>
 
     void OnReport(GameObject Obj)
     {
-        bool tmp = false;
+        bool anySelected = false;
         for (int i = 0; i < mono.Tog_List.Count; i++)
         {
             if (mono.Tog_List[i].isOn == true)
             {
-                tmp = true;
+                anySelected = true;
             }
         }
-        if (tmp == false)
+        if (anySelected == false)
         {
             if (mono.Ipt_Other.text.Equals(string.Empty))
             {
