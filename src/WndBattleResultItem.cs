@@ -89,8 +89,8 @@ public class WndBattleResultItem : BaseSubWndItem<WndBattleResultItemMono>
 
 		} else {
 			CommonFunction.SetObjActive(mono.niceBtn,true);
-			TeamFriendInfo _tmp = BaseMgrSingleton<MgrTeam>.Instance.GetTeamFriendInfo (_info.userId);
-			if (_tmp == null && _dataInfo.playerCtrl.isRobot == false) {
+			TeamFriendInfo _teamFriend = BaseMgrSingleton<MgrTeam>.Instance.GetTeamFriendInfo (_info.userId);
+			if (_teamFriend == null && _dataInfo.playerCtrl.isRobot == false) {
 				CommonFunction.SetObjActive(mono.followBtn,true);
 			}
 			
