@@ -46,7 +46,7 @@ public class WndInfo : BaseWndSingleton<WndInfo,WndInfoMono>
     private void OnSave(GameObject obj)
     {
 
-        UserSexType usertype = mono.Tog_Man.isOn ? UserSexType.Man : UserSexType.Women;
+        UserSexType sex = mono.Tog_Man.isOn ? UserSexType.Man : UserSexType.Women;
 
         JsonValue js = new JsonValue();
         string roleName = mono.Ipt_Name.text;
@@ -65,7 +65,7 @@ public class WndInfo : BaseWndSingleton<WndInfo,WndInfoMono>
         }
 
         js.Add("RoleSign", roleSign);
-        js.Add("UserSex", (int)usertype);
+        js.Add("UserSex", (int)sex);
 
 
         BaseMgrSingleton<MgrLogin>.Instance.UpdateUserInfo(js);
