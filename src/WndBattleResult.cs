@@ -76,7 +76,7 @@ public class WndBattleResult : BaseWndSingleton<WndBattleResult, WndBattleResult
 				int teamID = player.TeamID;
 				foreach(PlayPrivateData mate in _dataList)
 				{
-					if (mate.TeamID == teamID && mate.PlayerID != BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id && mate.isRobot == false && mate.PlayerID.ToString().Length < 10) {
+					if (mate.TeamID == teamID && mate.PlayerID != BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id && !mate.isRobot && mate.PlayerID.ToString().Length < 10) {
 						BaseMgrSingleton<MgrBattleTeam>.Instance.ReqAddBattleTeamFriend(mate.PlayerID);
 					}
 				}

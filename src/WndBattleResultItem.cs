@@ -90,7 +90,7 @@ public class WndBattleResultItem : BaseSubWndItem<WndBattleResultItemMono>
 		} else {
 			CommonFunction.SetObjActive(mono.niceBtn,true);
 			TeamFriendInfo _teamFriend = BaseMgrSingleton<MgrTeam>.Instance.GetTeamFriendInfo (_info.userId);
-			if (_teamFriend == null && _dataInfo.playerCtrl.isRobot == false) {
+			if (_teamFriend == null && !_dataInfo.playerCtrl.isRobot) {
 				CommonFunction.SetObjActive(mono.followBtn,true);
 			}
 			

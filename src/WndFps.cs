@@ -48,13 +48,13 @@ public class WndFps : BaseWndSingleton<WndFps, WndFpsMono>
         if (mono.Txt_FpsValue == null) return;
         if (!MgrMusic.Instance.isShowFps)
         {
-            if (mono.Txt_FpsValue.gameObject.activeSelf == true)
+            if (mono.Txt_FpsValue.gameObject.activeSelf)
             {
                 CommonFunction.SetObjActive(mono.Txt_FpsValue.gameObject, false);
             }
             return;
         }
-        if (mono.Txt_FpsValue.gameObject.activeSelf == false)
+        if (!mono.Txt_FpsValue.gameObject.activeSelf)
         {
             CommonFunction.SetObjActive(mono.Txt_FpsValue.gameObject, true);
         }
@@ -92,13 +92,13 @@ public class WndFps : BaseWndSingleton<WndFps, WndFpsMono>
         if (mono.Txt_PingValue == null) return;
         if (!MgrMusic.Instance.isShowPing)
         {
-            if (mono.Txt_PingValue.gameObject.activeSelf == true)
+            if (mono.Txt_PingValue.gameObject.activeSelf)
             {
                 CommonFunction.SetObjActive(mono.Txt_PingValue.gameObject, false);
             }
             return;
         }
-        if (mono.Txt_PingValue.gameObject.activeSelf == false)
+        if (!mono.Txt_PingValue.gameObject.activeSelf)
         {
             CommonFunction.SetObjActive(mono.Txt_PingValue.gameObject, true);
         }

@@ -73,7 +73,7 @@ public class WndMailDetail : BaseWndSingleton<WndMailDetail , WndMailDetailMono>
 	}
 
 	private void OnDelete(){
-		if (mailInfo.hasRead == false) {
+		if (!mailInfo.hasRead) {
 			CommonFunction.ShowHit ("MailRewardNotReceived");
 			return;
 		}	

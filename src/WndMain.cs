@@ -133,7 +133,7 @@ public class WndMain :BaseWndSingleton<WndMain,WndMainMono>
 	//打开任务界面
 	private void OnEventClick(GameObject obj){
 		BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginTimeDelegate (TimeDelegateType.UISetAnim,delegate{
-			if (BaseMgrSingleton<MgrFunctionClose>.Instance.IsCloseTask == true) {
+			if (BaseMgrSingleton<MgrFunctionClose>.Instance.IsCloseTask) {
 				CommonFunction.ShowHit ("该系统暂未开放，敬请期待");
 				return;
 			}
@@ -149,7 +149,7 @@ public class WndMain :BaseWndSingleton<WndMain,WndMainMono>
 	//打开排行榜界面
 	private void OnRankClick(GameObject obj){  
 		BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginTimeDelegate (TimeDelegateType.UISetAnim,delegate{
-			if (BaseMgrSingleton<MgrFunctionClose>.Instance.IsCloseRank == true) {
+			if (BaseMgrSingleton<MgrFunctionClose>.Instance.IsCloseRank) {
 				CommonFunction.ShowHit ("该系统暂未开放，敬请期待");
 				return;
 			}
@@ -161,7 +161,7 @@ public class WndMain :BaseWndSingleton<WndMain,WndMainMono>
 	//打开招募界面
 	private void OnSummonClick(GameObject obj){
 		BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginTimeDelegate (TimeDelegateType.UISetAnim,delegate{
-			if (BaseMgrSingleton<MgrFunctionClose>.Instance.IsCloseSummon == true) {
+			if (BaseMgrSingleton<MgrFunctionClose>.Instance.IsCloseSummon) {
 				CommonFunction.ShowHit ("该系统暂未开放，敬请期待");
 				return;
 			}

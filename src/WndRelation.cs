@@ -98,7 +98,7 @@ public class WndRelation : BaseWndSingleton<WndRelation, WndRelationMono>
     /// <param name="_obj"></param>
     private void OnValueChanged(bool _isOn, GameObject _obj)
     {
-        if (_isOn == true)
+        if (_isOn)
         {
             //播放按钮音效
             MgrMusic.Instance.SoundPlayShot(MusicType.Clip_Click, 1);

@@ -110,13 +110,13 @@ public class WndRoom : BaseWndSingleton<WndRoom, WndRoomMono>
         //准备状态有变动的
         foreach (var _item in BaseMgrSingleton<MgrTeam>.Instance.teamList)
         {
-            if (_item.IsReady == false)
+            if (!_item.IsReady)
             {
                 _isCanFight = false;
                 break;
             }
         }
-        if (_isCanFight == false)
+        if (!_isCanFight)
         {
             DebugGame.LogError("组队成员内还有成员没有开始准备！");
             CommonFunction.ShowHit("CanNotAllReady");
@@ -131,7 +131,7 @@ public class WndRoom : BaseWndSingleton<WndRoom, WndRoomMono>
             {
                 continue;
             }
-            if (_item.IsRobot == true)
+            if (_item.IsRobot)
             {
                 continue;
             }
@@ -161,7 +161,7 @@ public class WndRoom : BaseWndSingleton<WndRoom, WndRoomMono>
     #region Chat
     public void OnRefreshChatList(ChatInfo info)
     {
-        if (IsShow == false)
+        if (!IsShow)
         {
             return;
         }

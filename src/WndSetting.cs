@@ -81,7 +81,7 @@ public class WndSetting : BaseWndSingleton<WndSetting, WndSettingMono>
 
     void OnValueChanged(bool _isOn, GameObject _obj)
     {
-        if (_isOn == true)
+        if (_isOn)
         {
             int tmp_currQuality = 0;
             //设置画质
@@ -150,7 +150,7 @@ public class WndSetting : BaseWndSingleton<WndSetting, WndSettingMono>
     void OnOpFixChanged(bool _isOn)
     {
         MgrMusic.Instance.SoundPlayShot((int)EMusicSoundEffect.button_4);
-        if (_isOn == true)
+        if (_isOn)
         {
             PlayerPrefs.SetInt("BattleOpTypeKey", 0);
             MgrMusic.Instance.BattleOpType = false;
@@ -170,7 +170,7 @@ public class WndSetting : BaseWndSingleton<WndSetting, WndSettingMono>
     void OnTabValueChanged(bool _isOn, GameObject _obj)
     {
         MgrMusic.Instance.SoundPlayShot((int)EMusicSoundEffect.button_4);
-        if (_isOn == true)
+        if (_isOn)
         {
             switch (_obj.name)
             {
@@ -209,12 +209,12 @@ public class WndSetting : BaseWndSingleton<WndSetting, WndSettingMono>
         bool anySelected = false;
         for (int i = 0; i < mono.Tog_List.Count; i++)
         {
-            if (mono.Tog_List[i].isOn == true)
+            if (mono.Tog_List[i].isOn)
             {
                 anySelected = true;
             }
         }
-        if (anySelected == false)
+        if (!anySelected)
         {
             if (mono.Ipt_Other.text.Equals(string.Empty))
             {
