@@ -99,7 +99,7 @@ public class WndBattleEnd : BaseWndSingleton<WndBattleEnd, WndBattleEndMono>
         BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginCommonTimeDelegate(() =>
         {
             if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)FightType.SingleFight)
-                BaseMgrSingleton<MgrBattleResult>.Instance.RequestBattlerResult((int)_battleRank);
+                BaseMgrSingleton<MgrBattleResult>.Instance.RequestBattlerResult(_battleRank);
         }, 1, false);
     }
 

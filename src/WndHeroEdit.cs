@@ -189,7 +189,7 @@ public class WndHeroEdit : BaseWndSingleton<WndHeroEdit, WndHeroEditMono>
                 scale.z = mono.ModelScale;
                 model.transform.localScale = scale;
 
-                Transform[] allChilds = (Transform[])model.GetComponentsInChildren<Transform>();
+                Transform[] allChilds = model.GetComponentsInChildren<Transform>();
                 foreach (Transform child in allChilds)
                 {
                     child.gameObject.layer = 5;

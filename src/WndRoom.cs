@@ -179,7 +179,7 @@ public class WndRoom : BaseWndSingleton<WndRoom, WndRoomMono>
         else
         {
             SubWndChatItem _sub = MyChatList[0];
-            GameObject _chatObj = CommonFunction.ResetItemWnd(mono.chatGrid.gameObject, _sub.baseWnd);
+            CommonFunction.ResetItemWnd(mono.chatGrid.gameObject, _sub.baseWnd);
             MyChatList.Remove(_sub);
             MyChatList.Add(_sub);
             _sub.SetData(info);
