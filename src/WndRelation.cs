@@ -98,10 +98,10 @@ public class WndRelation : BaseWndSingleton<WndRelation, WndRelationMono>
     /// <param name="_obj"></param>
     private void OnValueChanged(bool _isOn, GameObject _obj)
     {
-        if (_isOn == true)
+        if (_isOn)
         {
             //播放按钮音效
-            MgrMusic.Instance.SoundPlayShot(3, 1);
+            MgrMusic.Instance.SoundPlayShot(MusicType.Clip_Click, 1);
             switch (_obj.name)
             {
                 case "Tab_Follow":

@@ -110,20 +110,20 @@ public class WndRoom : BaseWndSingleton<WndRoom, WndRoomMono>
         //准备状态有变动的
         foreach (var _item in BaseMgrSingleton<MgrTeam>.Instance.teamList)
         {
-            if (_item.IsReady == false)
+            if (!_item.IsReady)
             {
                 _isCanFight = false;
                 break;
             }
         }
-        if (_isCanFight == false)
+        if (!_isCanFight)
         {
             DebugGame.LogError("组队成员内还有成员没有开始准备！");
             CommonFunction.ShowHit("CanNotAllReady");
             return;
         }
 
-        BaseMgrSingleton<MgrTeam>.Instance.SetCurrBattleType(2);
+        BaseMgrSingleton<MgrTeam>.Instance.SetCurrBattleType((int)FightType.TeamFight);
         string userStr = string.Empty;
         foreach (TeamItemInfo _item in BaseMgrSingleton<MgrTeam>.Instance.teamList)
         {
@@ -131,7 +131,7 @@ public class WndRoom : BaseWndSingleton<WndRoom, WndRoomMono>
             {
                 continue;
             }
-            if (_item.IsRobot == true)
+            if (_item.IsRobot)
             {
                 continue;
             }
@@ -161,7 +161,7 @@ public class WndRoom : BaseWndSingleton<WndRoom, WndRoomMono>
     #region Chat
     public void OnRefreshChatList(ChatInfo info)
     {
-        if (IsShow == false)
+        if (!IsShow)
         {
             return;
         }
@@ -179,7 +179,7 @@ public class WndRoom : BaseWndSingleton<WndRoom, WndRoomMono>
         else
         {
             SubWndChatItem _sub = MyChatList[0];
-            GameObject _chatObj = CommonFunction.ResetItemWnd(mono.chatGrid.gameObject, _sub.baseWnd);
+            CommonFunction.ResetItemWnd(mono.chatGrid.gameObject, _sub.baseWnd);
             MyChatList.Remove(_sub);
             MyChatList.Add(_sub);
             _sub.SetData(info);
