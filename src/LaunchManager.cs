@@ -447,7 +447,7 @@ public class LaunchManager : PunBehaviour {
 		}
 
 		List<RefRandomRobotNameInfo> robotNames = new List<RefRandomRobotNameInfo>(BaseRefDataSingleton<RefRandomRobotName>.Instance.refList);
-		if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == 2)
+		if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)FightType.TeamFight)
 		{
 			foreach (TeamItemInfo teamItem in BaseMgrSingleton<MgrTeam>.Instance.teamList)
 			{
@@ -728,7 +728,7 @@ public class LaunchManager : PunBehaviour {
 						return;
 					}
 					int _teamID = 0;
-					if (currBattleType == 2)
+					if (currBattleType == (int)FightType.TeamFight)
 					{
 						_teamID = item;
 					}
@@ -919,7 +919,7 @@ public class LaunchManager : PunBehaviour {
 				break;
 			}
 
-			if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == 1)
+			if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)FightType.SingleFight)
 			{
 
 				if (waitTime == 19&& PhotonNetwork.room != null && !isEnter)
@@ -951,7 +951,7 @@ public class LaunchManager : PunBehaviour {
 
 
 			}
-			else if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == 2)
+			else if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)FightType.TeamFight)
 			{
  				if (waitTime == 1)
 				{
@@ -968,7 +968,7 @@ public class LaunchManager : PunBehaviour {
 					isEnter = true;
 				}
 			}
-			else if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == 3)
+			else if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)FightType.RobotFight)
 			{
 
 				if (waitTime == 1)
@@ -1029,7 +1029,7 @@ public class LaunchManager : PunBehaviour {
 
 		int waitTime = 0;
 		int step = PhotonNetwork.room.GetRoomMasterStep();
-		if (battleType == 1)
+		if (battleType == (int)FightType.SingleFight)
 		{
 			switch (step)
 			{
@@ -1047,7 +1047,7 @@ public class LaunchManager : PunBehaviour {
 					break;
 			}
 		}
-		else if (battleType == 2)
+		else if (battleType == (int)FightType.TeamFight)
 		{
 			switch (step)
 			{
@@ -1059,7 +1059,7 @@ public class LaunchManager : PunBehaviour {
 					break;
 			}
 		}
-		else if (battleType == 3)
+		else if (battleType == (int)FightType.RobotFight)
 		{
 			switch (step)
 			{
@@ -1078,7 +1078,7 @@ public class LaunchManager : PunBehaviour {
 
 			yield return new WaitForSeconds(1.0f);
 			DebugGame.Log("接盘倒计时:" + waitTime + "接盘步数:" + step + "接盘类型:" + battleType, DebugColor.Null);
-			if (battleType == 1)
+			if (battleType == (int)FightType.SingleFight)
 			{
 					if (waitTime == 19 && PhotonNetwork.room != null && !isEnter)
 					{
@@ -1107,7 +1107,7 @@ public class LaunchManager : PunBehaviour {
 					}
 
 			}
-			else if (battleType == 2)
+			else if (battleType == (int)FightType.TeamFight)
 			{
 				if (waitTime == 1)
 				{
@@ -1125,7 +1125,7 @@ public class LaunchManager : PunBehaviour {
 				}
 
 			}
-			else if (battleType == 3)
+			else if (battleType == (int)FightType.RobotFight)
 			{
 				if (waitTime == 1)
 				{
@@ -1369,7 +1369,7 @@ public class LaunchManager : PunBehaviour {
 		{
 			onReconnect = false;
 
-			if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == 2)
+			if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)FightType.TeamFight)
 			{
 				if (BaseMgrSingleton<MgrTeam>.Instance.teamDic.ContainsKey(BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id))
 				{
@@ -1477,12 +1477,12 @@ public class LaunchManager : PunBehaviour {
 			{RoomDataExtensions.TeamPosID_Dic,TeamSortDic},
 		};
 		PhotonNetwork.room.SetCustomProperties(roomInfo);
-		if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == 3)
+		if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)FightType.RobotFight)
 		{
 			PhotonNetwork.room.IsOpen = false;
 			PhotonNetwork.room.SetRoomMasterStep(1);
 		}
-		else if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == 2)
+		else if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)FightType.TeamFight)
 		{
 			PhotonNetwork.room.IsVisible = false;
 			PhotonNetwork.room.SetRoomMasterStep(1);

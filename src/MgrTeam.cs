@@ -412,21 +412,21 @@ public class MgrTeam : BaseMgrSingleton<MgrTeam>
 
         switch (this.roomType)
         {
-            case 1:
+            case (int)FightType.SingleFight:
                 if (!BaseWndSingleton<WndTeam, WndTeamMono>.Instance.isOpen)
                 {
                     BaseMgrSingleton<MgrTeam>.Instance.ReqTeamGetFriends();
                     BaseWndSingleton<WndTeam, WndTeamMono>.Instance.OnOpen();
                 }
                 break;
-            case 2:
+            case (int)FightType.TeamFight:
                 if (!BaseWndSingleton<WndRoom, WndRoomMono>.Instance.isOpen)
                 {
                     BaseMgrSingleton<MgrTeam>.Instance.ReqTeamGetFriends();
                     BaseWndSingleton<WndRoom, WndRoomMono>.Instance.OnOpen();
                 }
                 break;
-            case 3:
+            case (int)FightType.RobotFight:
                 if (!BaseWndSingleton<WndRobotMatch, WndRobotMatchMono>.Instance.isOpen)
                 {
                     BaseWndSingleton<WndRobotMatch, WndRobotMatchMono>.Instance.OnOpen();
